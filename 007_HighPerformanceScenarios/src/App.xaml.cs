@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace HighPerformanceScenarios
+{
+    public partial class App : Application
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace Infragistics.Olap.FlatData
+{
+    /// <summary>
+    /// And is zero and is therefore the default value.
+    /// </summary>
+    public enum LogicalOperator
+    {
+        And,
+        Or
+    }
+}

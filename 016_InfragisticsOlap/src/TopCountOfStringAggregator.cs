@@ -1,0 +1,9 @@
+namespace Infragistics.Olap
+{
+	/// <summary>
+	/// Calculates the most used string value.
+	/// </summary>
+	public class TopCountOfStringAggregator : TopCountAggregator<string>
+	{
+	}
+}
