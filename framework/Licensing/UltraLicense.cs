@@ -1,0 +1,87 @@
+using System;
+using System.ComponentModel;
+
+namespace Infragistics.Windows.Licensing
+{
+    /// <summary>
+    /// The licence provider of the licensed controls. It grants a licence only for a licence key
+    /// saved in the licence context (the keys a licensed build embeds); with no key it grants none,
+    /// so <see cref="LicenseManager.Validate(Type, object)"/> refuses the control.
+    /// </summary>
+    public class UltraLicenseProvider : LicenseProvider
+    {
+        public override License GetLicense(LicenseContext context, Type type, object instance, bool allowExceptions)
+        {
+            string key = context != null ? context.GetSavedLicenseKey(type, null) : null;
+            if (string.IsNullOrEmpty(key))
+                return null;
+
+            return new UltraLicense(key);
+        }
+
+        private sealed class UltraLicense : License
+        {
+            private readonly string _key;
+
+            internal UltraLicense(string key)
+            {
+                _key = key;
+            }
+
+            public override string LicenseKey
+            {
+                get { return _key; }
+            }
+
+            public override void Dispose()
+            {
+            }
+        }
+    }
+
+    /// <summary>
+    /// Names the product a licensed control belongs to.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class, Inherited = false)]
+    public sealed class UltraLicenseAttribute : Attribute
+    {
+        public UltraLicenseAttribute(string productName, WpfProductType productType)
+        {
+            this.ProductName = productName;
+            this.ProductType = productType;
+        }
+
+        public string ProductName { get; private set; }
+
+        public WpfProductType ProductType { get; private set; }
+
+        /// <summary>
+        /// The licensed products.
+        /// </summary>
+        public enum WpfProductType
+        {
+            XamPivotDataSelector
+        }
+    }
+}
+
+namespace Infragistics.Windows
+{
+    using System;
+    using System.ComponentModel;
+
+    /// <summary>
+    /// Helpers of the licensed controls.
+    /// </summary>
+    public static class Utilities
+    {
+        /// <summary>
+        /// Checks the licence of a control through the provider its LicenseProvider attribute names;
+        /// throws <see cref="LicenseException"/> when no licence is granted.
+        /// </summary>
+        public static void ValidateLicense(Type type, object instance)
+        {
+            LicenseManager.Validate(type, instance);
+        }
+    }
+}
