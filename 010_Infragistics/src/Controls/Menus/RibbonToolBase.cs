@@ -217,7 +217,7 @@ namespace Infragistics.Controls.Menus
 		/// A new control comes from the subclass each time, and it takes this tool's Style only
 		/// when the two differ.
 		/// </summary>
-		internal virtual Primitives.RibbonToolBaseControl GetToolControl()
+		internal virtual RibbonToolBaseControl GetToolControl()
 		{
 			RibbonToolBaseControl control = this.ResolveToolControl();
 

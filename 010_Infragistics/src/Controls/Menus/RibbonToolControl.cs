@@ -15,7 +15,7 @@ namespace Infragistics.Controls.Menus
     /// <summary>
     /// Base class for layout elements containing a <see cref="RibbonToolBase"/> of a <see cref="XamRibbon"/>.
     /// </summary>
-    public abstract class RibbonToolBaseControl : Control
+    public abstract class RibbonToolBaseControl : Control, IRibbonControl
     {
 		#region Member Variables
 

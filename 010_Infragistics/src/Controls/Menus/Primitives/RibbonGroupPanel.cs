@@ -1,0 +1,162 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Infragistics.Controls.Menus.Primitives
+{
+    /// <summary>
+    /// Lays out the <see cref="RibbonGroupControl"/>s of the selected tab side by side. When they
+    /// do not fit, the groups' variants are applied one step at a time until they do: by Priority,
+    /// then in each group's variant order, and among equal steps from the last group to the first.
+    /// </summary>
+    public class RibbonGroupPanel : Panel
+    {
+        protected override Size MeasureOverride(Size availableSize)
+        {
+            double height = double.IsInfinity(availableSize.Height) ? double.PositiveInfinity : availableSize.Height;
+            List<RibbonGroupControl> groups = new List<RibbonGroupControl>();
+
+            foreach (UIElement child in this.Children)
+            {
+                RibbonGroupControl group = child as RibbonGroupControl;
+                if (group != null)
+                {
+                    // Every pass starts again from the groups' full size.
+                    group.OriginalIndex = groups.Count;
+                    group.SizingMode = RibbonToolSizingMode.ImageAndTextLarge;
+                    group.HorizontalRowSize = 1;
+                    group.SetIsCollapsed(false);
+                    if (group.Group != null)
+                        group.ResetGallerySize();
+                    group.MeasureGroup(height);
+                    groups.Add(group);
+                }
+                else
+                {
+                    child.Measure(availableSize);
+                }
+            }
+
+            if (!double.IsInfinity(availableSize.Width))
+            {
+                List<KeyValuePair<RibbonGroupControl, GroupVariant>> steps = ResolveSteps(groups);
+                int next = 0;
+                while (this.TotalWidth() > availableSize.Width && next < steps.Count)
+                {
+                    RibbonGroupControl group = steps[next].Key;
+                    GroupVariant variant = steps[next].Value;
+                    next++;
+
+                    if (Apply(group, variant.ResizeAction))
+                        group.MeasureGroup(height);
+                }
+            }
+
+            Size desired = new Size();
+            foreach (UIElement child in this.Children)
+            {
+                desired.Width += child.DesiredSize.Width;
+                desired.Height = Math.Max(desired.Height, child.DesiredSize.Height);
+            }
+
+            return desired;
+        }
+
+        protected override Size ArrangeOverride(Size finalSize)
+        {
+            double left = 0;
+            foreach (UIElement child in this.Children)
+            {
+                child.Arrange(new Rect(left, 0, child.DesiredSize.Width, finalSize.Height));
+                left += child.DesiredSize.Width;
+            }
+
+            return new Size(Math.Max(left, finalSize.Width), finalSize.Height);
+        }
+
+        private double TotalWidth()
+        {
+            double width = 0;
+            foreach (UIElement child in this.Children)
+                width += child.DesiredSize.Width;
+            return width;
+        }
+
+        /// <summary>
+        /// All (group, variant) steps in the order they are applied.
+        /// </summary>
+        private static List<KeyValuePair<RibbonGroupControl, GroupVariant>> ResolveSteps(List<RibbonGroupControl> groups)
+        {
+            List<KeyValuePair<RibbonGroupControl, GroupVariant>> steps = new List<KeyValuePair<RibbonGroupControl, GroupVariant>>();
+            Dictionary<GroupVariant, int> position = new Dictionary<GroupVariant, int>();
+
+            foreach (RibbonGroupControl group in groups)
+            {
+                if (group.Group == null)
+                    continue;
+
+                int i = 0;
+                foreach (GroupVariant variant in group.Group.Variants)
+                {
+                    position[variant] = i++;
+                    steps.Add(new KeyValuePair<RibbonGroupControl, GroupVariant>(group, variant));
+                }
+            }
+
+            steps.Sort(delegate(KeyValuePair<RibbonGroupControl, GroupVariant> a, KeyValuePair<RibbonGroupControl, GroupVariant> b)
+            {
+                int result = a.Value.Priority.CompareTo(b.Value.Priority);
+                if (result == 0)
+                    result = position[a.Value].CompareTo(position[b.Value]);
+                if (result == 0)
+                    result = b.Key.OriginalIndex.CompareTo(a.Key.OriginalIndex);
+                return result;
+            });
+
+            return steps;
+        }
+
+        /// <summary>
+        /// Applies one resize action to the group; false when it changes nothing.
+        /// </summary>
+        private static bool Apply(RibbonGroupControl group, GroupVariantResizeAction action)
+        {
+            if (group.IsCollapsed)
+                return false;
+
+            switch (action)
+            {
+                case GroupVariantResizeAction.IncreaseHorizontalWrapRowCount:
+                    if (group.HorizontalRowSize >= 3)
+                        return false;
+                    group.HorizontalRowSize++;
+                    return true;
+                case GroupVariantResizeAction.ReduceGalleryPreviewItems:
+                    if (!group.CanReduceGalleryPreview)
+                        return false;
+                    group.ReduceGallerySize();
+                    return true;
+                case GroupVariantResizeAction.HideGalleryPreview:
+                    if (!group.CanCollapseGalleryPreview)
+                        return false;
+                    group.CollapseGalleryPreview();
+                    return true;
+                case GroupVariantResizeAction.ReduceImageAndTextLargeTools:
+                    if (group.SizingMode != RibbonToolSizingMode.ImageAndTextLarge)
+                        return false;
+                    group.SizingMode = RibbonToolSizingMode.ImageAndTextNormal;
+                    return true;
+                case GroupVariantResizeAction.ReduceImageAndTextNormalTools:
+                    if (group.SizingMode == RibbonToolSizingMode.ImageOnly)
+                        return false;
+                    group.SizingMode = RibbonToolSizingMode.ImageOnly;
+                    return true;
+                case GroupVariantResizeAction.CollapseRibbonGroup:
+                    return group.SetIsCollapsed(true);
+            }
+
+            return false;
+        }
+    }
+}
