@@ -180,7 +180,7 @@ namespace XamDataChartPerformance {
       get { return column0; }
       set {
         column0 = value;
-        RaisePropertyChanged("Column0");
+        RaisePropertyChanged("Date");
       }
     }
 
@@ -189,7 +189,7 @@ namespace XamDataChartPerformance {
       get { return column1; }
       set {
         column1 = value;
-        RaisePropertyChanged("Column1");
+        RaisePropertyChanged("Open");
       }
     }
 
@@ -198,7 +198,7 @@ namespace XamDataChartPerformance {
       get { return column2; }
       set {
         column2 = value;
-        RaisePropertyChanged("Column2");
+        RaisePropertyChanged("High");
       }
     }
 
@@ -207,7 +207,7 @@ namespace XamDataChartPerformance {
       get { return column3; }
       set {
         column3 = value;
-        RaisePropertyChanged("Column3");
+        RaisePropertyChanged("Low");
       }
     }
     double column4;
@@ -215,7 +215,7 @@ namespace XamDataChartPerformance {
       get { return column4; }
       set {
         column4 = value;
-        RaisePropertyChanged("Column4");
+        RaisePropertyChanged("Close");
       }
     }
     double column5;
@@ -223,7 +223,7 @@ namespace XamDataChartPerformance {
       get { return column5; }
       set {
         column5 = value;
-        RaisePropertyChanged("Column5");
+        RaisePropertyChanged("Volume");
       }
     }
     #region INotifyPropertyChanged Members

@@ -10,7 +10,7 @@ using System.ComponentModel;
 
 namespace HighPerformanceScenarios
 {
-    public partial class XamDataChartRealTimeData : UserControl
+    public partial class XamDataChartRealTimeData : UserControl, INotifyPropertyChanged
     {
         double totalSecondsDataToShow = 10.0;
         Random rand = new Random();
