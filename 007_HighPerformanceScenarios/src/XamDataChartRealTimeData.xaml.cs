@@ -10,7 +10,7 @@ using System.ComponentModel;
 
 namespace HighPerformanceScenarios
 {
-    public partial class XamDataChartRealTimeData : UserControl, INotifyPropertyChanged
+    public partial class XamDataChartRealTimeData : UserControl
     {
         double totalSecondsDataToShow = 10.0;
         Random rand = new Random();
@@ -30,10 +30,10 @@ namespace HighPerformanceScenarios
         public XamDataChartRealTimeData()
         {
             this.InitializeComponent();
-            this.DataContext = this;
             this.Data = new ObservableCollection<TestDataItem>[seriesCount];
             for (int i = 0; i < seriesCount; i++)
                 this.Data[i] = new ObservableCollection<TestDataItem>();
+            this.DataContext = this;
             timer.Interval = TimeSpan.FromMilliseconds(feedSlider.Value);
             timer.Tick += Timer_Tick;
         }
