@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using MeasureAggregator = Infragistics.Olap.Data.AggregatorType;
 
 
 namespace Infragistics.Olap

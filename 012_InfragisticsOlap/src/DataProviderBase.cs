@@ -41,6 +41,15 @@ namespace Infragistics.Olap
 
 		public abstract void LoadMembersAsync(Infragistics.Olap.Data.ICube cube, Infragistics.Olap.Data.ILevel level);
 
+		/// <summary>
+		/// Loads the root level of the hierarchy and reports the hierarchy as loaded.
+		/// </summary>
+		public virtual void LoadMembersAsync(Infragistics.Olap.Data.ICube cube, Infragistics.Olap.Data.IHierarchy hierarchy)
+		{
+			LoadMembersAsync(cube, hierarchy.Levels[0]);
+			OnLoadMembersCompleted(new AsyncCompletedEventArgs(null, false, hierarchy));
+		}
+
 		#endregion // Abstract
 
 		#region Events

@@ -6,7 +6,7 @@ using System.Resources;
 /// <summary>
 /// Provides access to the string resources of the assembly.
 /// </summary>
-internal static class SR
+internal static partial class SR
 {
     private static ResourceManager[] _ResourceManagers;
 

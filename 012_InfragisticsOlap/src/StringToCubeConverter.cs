@@ -40,6 +40,7 @@ namespace Infragistics.Olap
         }
     }
 
+#if EMBEDDED_STRINGCUBE // 016's StringCube.cs is the one built
     /// <summary>
     /// Implementation of <see cref="ICube"/>.
     /// </summary>
@@ -126,4 +127,5 @@ namespace Infragistics.Olap
             }
         }
     }
+#endif
 }

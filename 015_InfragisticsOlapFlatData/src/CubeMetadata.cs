@@ -8,7 +8,7 @@ namespace Infragistics.Olap.FlatData
     /// Child elements in XAML go into DimensionSettings.
     /// </summary>
     [ContentProperty("DimensionSettings")]
-    public class CubeMetadata
+    public partial class CubeMetadata
     {
         #region fields
         private List<DimensionMetadata> _dimensionSettings;

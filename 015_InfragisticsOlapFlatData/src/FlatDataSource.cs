@@ -344,7 +344,7 @@ namespace Infragistics.Olap.FlatData
 
 			if (this.ResultBuildInfo != null)
 			{
-				if (this.ResultBuildInfo.ExecutionContext == ExecutionContext.Column)
+				if (this.ResultBuildInfo.ExecutionContext == ExecutionContext.Columns)
 					columnVisualMember = this.ResultBuildInfo.VisualMember;
 				else
 					rowVisualMember = this.ResultBuildInfo.VisualMember;
@@ -354,19 +354,19 @@ namespace Infragistics.Olap.FlatData
 			// changed data before the axes are regenerated.
 			if (_providerChangeInfo != null)
 			{
-				this.SyncronizeVisualMembers(ExecutionContext.Column);
-				this.SyncronizeVisualMembers(ExecutionContext.Row);
+				this.SyncronizeVisualMembers(ExecutionContext.Columns);
+				this.SyncronizeVisualMembers(ExecutionContext.Rows);
 			}
 
 			this.ClearTupleVisualMember();
 
 			// Column axis
-			this.CurrentExecutionContext = ExecutionContext.Column;
+			this.CurrentExecutionContext = ExecutionContext.Columns;
 			var columnAreaItems = this.GetContextAreaItems();
 			var resultColumn = this.GenerateResultAxis(columnAreaItems, columnVisualMember);
 
 			// Row axis
-			this.CurrentExecutionContext = ExecutionContext.Row;
+			this.CurrentExecutionContext = ExecutionContext.Rows;
 			var rowAreaItems = this.GetContextAreaItems();
 			var resultRow = this.GenerateResultAxis(rowAreaItems, rowVisualMember);
 

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using Infragistics.Olap.Data;
 using Infragistics.Olap.Data.Base;
 
 namespace Infragistics.Olap.FlatData

@@ -8,11 +8,11 @@ namespace Infragistics.Olap
         /// <summary>
         /// The measure list is located in the columns.
         /// </summary>
-        Columns,
+        OnColumns,
 
         /// <summary>
         /// The measure list is located in the rows.
         /// </summary>
-        Rows
+        OnRows
     }
 }

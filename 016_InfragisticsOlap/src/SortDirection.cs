@@ -8,12 +8,12 @@ namespace Infragistics.Olap
         /// <summary>
         /// Ascending order within the hierarchy.
         /// </summary>
-        ASC,
+        Ascending,
 
         /// <summary>
         /// Descending order within the hierarchy.
         /// </summary>
-        DESC,
+        Descending,
 
         /// <summary>
         /// Ascending order that breaks the hierarchy.

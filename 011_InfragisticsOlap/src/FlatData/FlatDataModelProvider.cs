@@ -10,10 +10,12 @@ using System.Windows.Controls;
 using Infragistics.Olap.Data;
 using Infragistics.Olap.Data.Base;
 using Tuple = Infragistics.Olap.Data.Base.Tuple;
+// The per-measure aggregators are the 016 aggregator objects.
+using MeasureAggregator = Infragistics.Olap.IAggregator;
 
 namespace Infragistics.Olap.FlatData
 {
-    public class FlatDataModelProvider : DataProviderBase, ISupportsMeasureAggregations
+    public partial class FlatDataModelProvider : DataProviderBase, ISupportsMeasureAggregations
     {
         private readonly IFlatDataConnectionSettings _settings;
         private Dictionary<IMeasureViewModel, MeasureAggregator> _measureAggregations;
@@ -48,6 +50,7 @@ namespace Infragistics.Olap.FlatData
             }
 
             _settings = flatDataSettings;
+            _settings.ItemsSourceChanged += OnSettingsItemsSourceChanged;
         }
 
         /// <summary>
@@ -177,7 +180,7 @@ namespace Infragistics.Olap.FlatData
                                               fieldName,
                                               dataPropertyField.Name,
                                               string.Empty,
-                                              MeasureAggregator.Sum
+                                              AggregatorType.Sum
                                                   );
 
                 AddMeasure(cube as Cube, (IMeasure)measure);
@@ -1128,18 +1131,18 @@ namespace Infragistics.Olap.FlatData
                             continue;
                         }
 
-                        MeasureAggregator aggregator = currentMeasure.Measure.Aggregator;
                         // A per-request aggregator overrides the measure's own.
                         if (measureOperations.ContainsKey(currentMeasure))
                         {
-                            aggregator = measureOperations[currentMeasure];
+                            CollectCellItem(rowTupleIndex, columnTupleIndex, row, measureColumn, currentMeasure, measureOperations[currentMeasure]);
+                            continue;
                         }
 
                         // The running value is fed back with each record, so the aggregation folds
                         // over records one at a time. For a sum, values 3, 4 and 5 give 3, then 7,
                         // then 12.
                         object currentValue = cells[rowTupleIndex, columnTupleIndex] != null ? cells[rowTupleIndex, columnTupleIndex].Value : null;
-                        object aggregatedValue = this.AggregationContext.Evaluate(aggregator, new object[] { measureData.DataObject, currentValue });
+                        object aggregatedValue = this.AggregationContext.Evaluate(currentMeasure.Measure.AggregatorType, new object[] { measureData.DataObject, currentValue });
                         // A null result leaves the previous cell unchanged.
                         if (aggregatedValue != null)
                         {
@@ -1156,6 +1159,8 @@ namespace Infragistics.Olap.FlatData
                     }
                 }
             }
+
+            EvaluateCollectedCells(cells);
         }
 
         private void FillMembers(IFilterViewModel filterViewModel, ICollection<IMember> axisMembers)
@@ -1755,7 +1760,7 @@ namespace Infragistics.Olap.FlatData
         {
             // A hierarchy with a descriptor is treated as user defined with several levels.
             // Without one it is a named set with a single level named after the column.
-            HierarchyOrigin hierarchyOrigin = hierarchyDescriptor == null ? HierarchyOrigin.NamedSet : HierarchyOrigin.UserDefined;
+            HierarchyOrigin hierarchyOrigin = hierarchyDescriptor == null ? HierarchyOrigin.SystemEnabled : HierarchyOrigin.UserDefined;
             var dymensionUniqueName = ((IOlapElement) dimension).UniqueName;
             IHierarchy hierarchy = new Hierarchy(columnName,
                                                  dymensionUniqueName,

@@ -71,6 +71,16 @@ namespace Infragistics.Olap.Data.Base
 			private set;
 		}
 
+		/// <summary>
+		/// Sets the value, its formatted text and display format of the cell.
+		/// </summary>
+		public void SetValue(object value, string formattedValue, string displayFormat)
+		{
+			this.Value = value;
+			_formattedValue = formattedValue;
+			this.DisplayFormat = displayFormat;
+		}
+
 		#endregion // Public members
 	}
 }
