@@ -2,6 +2,7 @@
 # Runs the built test assembly under Mono with xunit's console runner and prints "N passed, N failed".
 set -u
 cd "$(dirname "$0")"
+. ./db.sh
 pkgs=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 runner="$pkgs/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
 mono "$runner" bin/Release/net48/Tests.dll -xml results.xml -noappdomain

@@ -1,0 +1,105 @@
+// Stand-in for WCF RIA Services (client): Entity, the base of the generated client entities.
+// Tracks its state in its EntitySet, captures the original values of [RoundtripOriginal] members
+// on the first change, validates property values (Editable rule, then the member's validation
+// attributes: a failure throws) and is filled from the service's rows without tracking.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.ComponentModel.DataAnnotations;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+
+namespace System.ServiceModel.DomainServices.Client
+{
+    public abstract class Entity : INotifyPropertyChanged
+    {
+        private bool materializing;
+        internal Dictionary<string, object> originalValues;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public EntityState EntityState { get; internal set; } = EntityState.Detached;
+
+        public bool HasChanges => EntityState == EntityState.New || EntityState == EntityState.Modified || EntityState == EntityState.Deleted;
+
+        internal EntitySet EntitySet { get; set; }
+
+        /// <summary>The identity (key value) of the entity; null while it has none.</summary>
+        public virtual object GetIdentity() => null;
+
+        protected void RaisePropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        protected void RaiseDataMemberChanging(string propertyName)
+        {
+            if (materializing || EntitySet == null || EntityState == EntityState.New)
+                return;
+            if ((EntitySet.Operations & EntitySetOperations.Edit) == 0)
+                throw new InvalidOperationException($"This EntitySet of type '{GetType().FullName}' does not support the 'Edit' operation.");
+            if (originalValues == null)
+                originalValues = DataMembers(GetType()).Where(p => p.IsDefined(typeof(RoundtripOriginalAttribute), true))
+                    .ToDictionary(p => p.Name, p => p.GetValue(this, null));
+        }
+
+        protected void RaiseDataMemberChanged(string propertyName)
+        {
+            if (!materializing && EntityState == EntityState.Unmodified)
+                EntityState = EntityState.Modified;
+            RaisePropertyChanged(propertyName);
+        }
+
+        protected void ValidateProperty(string propertyName, object value)
+        {
+            if (materializing)
+                return;
+            PropertyInfo property = GetType().GetProperty(propertyName);
+            var editable = (EditableAttribute)Attribute.GetCustomAttribute(property, typeof(EditableAttribute));
+            if (editable != null && !editable.AllowEdit &&
+                !(editable.AllowInitialValue && (EntityState == EntityState.Detached || EntityState == EntityState.New)))
+                throw new InvalidOperationException($"The property '{propertyName}' is read-only.");
+            Validator.ValidateProperty(value, new ValidationContext(this, null, null) { MemberName = propertyName });
+        }
+
+        /// <summary>An instance of the same type holding the original values of the [RoundtripOriginal] members.</summary>
+        internal Entity GetOriginal() =>
+            originalValues == null ? null : Materialize(GetType(), originalValues);
+
+        internal static IEnumerable<PropertyInfo> DataMembers(Type type) =>
+            type.GetProperties().Where(p => p.IsDefined(typeof(DataMemberAttribute), true) && p.CanWrite);
+
+        /// <summary>Creates an entity of the given type from a row of member values, as deserialization does.</summary>
+        internal static Entity Materialize(Type type, IDictionary<string, object> row)
+        {
+            var entity = (Entity)Activator.CreateInstance(type);
+            entity.materializing = true;
+            try
+            {
+                foreach (PropertyInfo property in DataMembers(type))
+                {
+                    if (!row.TryGetValue(property.Name, out object value))
+                        continue;
+                    property.SetValue(entity, ConvertValue(value, property.PropertyType), null);
+                }
+            }
+            finally
+            {
+                entity.materializing = false;
+            }
+            return entity;
+        }
+
+        private static object ConvertValue(object value, Type type)
+        {
+            Type target = Nullable.GetUnderlyingType(type) ?? type;
+            if (value == null || value is DBNull)
+                return type.IsValueType && Nullable.GetUnderlyingType(type) == null ? Activator.CreateInstance(type) : null;
+            if (target.IsInstanceOfType(value))
+                return value;
+            return Convert.ChangeType(value, target, CultureInfo.InvariantCulture);
+        }
+    }
+}

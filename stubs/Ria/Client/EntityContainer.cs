@@ -1,0 +1,74 @@
+// Stand-in for WCF RIA Services (client): EntityContainer (the entity sets of a DomainContext) and
+// EntityChangeSet (its pending inserts, updates and deletes).
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+
+namespace System.ServiceModel.DomainServices.Client
+{
+    public abstract class EntityContainer
+    {
+        private readonly Dictionary<Type, EntitySet> sets = new Dictionary<Type, EntitySet>();
+
+        public IEnumerable<EntitySet> EntitySets => sets.Values;
+
+        public bool HasChanges => sets.Values.Any(s => s.HasChanges);
+
+        protected void CreateEntitySet<TEntity>(EntitySetOperations supportedOperations) where TEntity : Entity
+        {
+            sets.Add(typeof(TEntity), new EntitySet<TEntity>(this, supportedOperations));
+        }
+
+        public EntitySet<TEntity> GetEntitySet<TEntity>() where TEntity : Entity =>
+            (EntitySet<TEntity>)GetEntitySet(typeof(TEntity));
+
+        public EntitySet GetEntitySet(Type entityType)
+        {
+            if (!sets.TryGetValue(entityType, out EntitySet set))
+                throw new InvalidOperationException($"There is no EntitySet of type '{entityType.FullName}' in the EntityContainer.");
+            return set;
+        }
+
+        internal EntitySet TryGetEntitySet(Type entityType) =>
+            sets.TryGetValue(entityType, out EntitySet set) ? set : null;
+
+        public EntityChangeSet GetChanges() => new EntityChangeSet(
+            sets.Values.SelectMany(s => s.list).Where(e => e.EntityState == EntityState.New).ToList(),
+            sets.Values.SelectMany(s => s.list).Where(e => e.EntityState == EntityState.Modified).ToList(),
+            sets.Values.SelectMany(s => s.removed).ToList());
+
+        internal void AcceptChanges()
+        {
+            foreach (EntitySet set in sets.Values)
+                set.AcceptChanges();
+        }
+    }
+
+    public sealed class EntityChangeSet
+    {
+        internal EntityChangeSet(IList<Entity> added, IList<Entity> modified, IList<Entity> removed)
+        {
+            AddedEntities = new ReadOnlyCollection<Entity>(added);
+            ModifiedEntities = new ReadOnlyCollection<Entity>(modified);
+            RemovedEntities = new ReadOnlyCollection<Entity>(removed);
+        }
+
+        public ReadOnlyCollection<Entity> AddedEntities { get; }
+        public ReadOnlyCollection<Entity> ModifiedEntities { get; }
+        public ReadOnlyCollection<Entity> RemovedEntities { get; }
+        public bool IsEmpty => AddedEntities.Count + ModifiedEntities.Count + RemovedEntities.Count == 0;
+
+        /// <summary>The entries sent to the service: inserts, updates (with originals), deletes.</summary>
+        public IEnumerable<ChangeSetEntry> GetChangeSetEntries()
+        {
+            int id = 0;
+            foreach (Entity e in AddedEntities)
+                yield return new ChangeSetEntry(id++, e, null, EntityOperationType.Insert);
+            foreach (Entity e in ModifiedEntities)
+                yield return new ChangeSetEntry(id++, e, e.GetOriginal(), EntityOperationType.Update);
+            foreach (Entity e in RemovedEntities)
+                yield return new ChangeSetEntry(id++, e, e.GetOriginal(), EntityOperationType.Delete);
+        }
+    }
+}

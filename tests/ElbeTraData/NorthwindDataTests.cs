@@ -1,0 +1,144 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.Linq;
+using System.Threading;
+using System.ServiceModel.DomainServices.Client;
+using System.Windows.Controls;
+using ElbeTra.Web;
+using ElbeTra.Web.ClientBin;
+using Xunit;
+
+namespace Tests.ElbeTraData
+{
+    // ElbeTra's data path: NorthwindDomainContext through the RIA stand-in and the domain service
+    // to the PostgreSQL database that tests/db.sh loads. Without a UI thread's synchronization
+    // context, loads and submits complete before Load/SubmitChanges return.
+    [Collection("Northwind database")]
+    public class NorthwindDataTests
+    {
+        private static NorthwindDomainContext NewContext()
+        {
+            SynchronizationContext.SetSynchronizationContext(null);
+            return new NorthwindDomainContext();
+        }
+
+        private static NorthwindDomainContext LoadCustomers()
+        {
+            NorthwindDomainContext context = NewContext();
+            context.Load(context.GetCustomersQuery());
+            return context;
+        }
+
+        [Fact]
+        public void LoadingCustomersGivesTheSeededRows()
+        {
+            NorthwindDomainContext context = LoadCustomers();
+
+            Customer alfki = context.Customers.Single(c => c.CustomerID == "ALFKI");
+            Assert.Equal("Alder Kitchen Supplies", alfki.CompanyName);
+            Assert.Equal("Berlin", alfki.City);
+            Assert.Null(alfki.Region);
+            Assert.Equal(EntityState.Unmodified, alfki.EntityState);
+            Assert.Subset(context.Customers.Select(c => c.CustomerID).ToHashSet(), new[] { "ALFKI", "CHOPS", "DUMON" }.ToHashSet());
+        }
+
+        [Fact]
+        public void EditAddAndDeleteAreSubmittedToTheDatabase()
+        {
+            NorthwindDomainContext context = LoadCustomers();
+
+            Customer bergs = context.Customers.Single(c => c.CustomerID == "BERGS");
+            bergs.ContactName = "Kari Nilsen";
+            Assert.Equal(EntityState.Modified, bergs.EntityState);
+            Assert.False(context.SubmitChanges().HasError);
+            Assert.Equal(EntityState.Unmodified, bergs.EntityState);
+
+            context.Customers.Add(new Customer { CustomerID = "FRANK", CompanyName = "Frankfurt Feinkost", Country = "Germany" });
+            Assert.False(context.SubmitChanges().HasError);
+
+            context.Customers.Remove(context.Customers.Single(c => c.CustomerID == "EASTC"));
+            Assert.False(context.SubmitChanges().HasError);
+            Assert.False(context.HasChanges);
+
+            var stored = LoadCustomers().Customers.ToDictionary(c => c.CustomerID);
+            Assert.Equal("Kari Nilsen", stored["BERGS"].ContactName);
+            Assert.Equal("Bergen Harbour Foods", stored["BERGS"].CompanyName);
+            Assert.Equal("Frankfurt Feinkost", stored["FRANK"].CompanyName);
+            Assert.Equal("Germany", stored["FRANK"].Country);
+            Assert.False(stored.ContainsKey("EASTC"));
+        }
+
+        [Fact]
+        public void ValidationRefusesAnEmptyRequiredFieldAndAKeyChange()
+        {
+            NorthwindDomainContext context = LoadCustomers();
+            Customer chops = context.Customers.Single(c => c.CustomerID == "CHOPS");
+
+            Assert.Throws<ValidationException>(() => chops.CompanyName = "");
+            Assert.Equal("Chop House Deli", chops.CompanyName);
+            Assert.Throws<InvalidOperationException>(() => chops.CustomerID = "CHOP2");
+
+            // A new customer never given its required name is stopped before the service.
+            var unnamed = new Customer { CustomerID = "NONAM" };
+            context.Customers.Add(unnamed);
+            SubmitOperation submit = context.SubmitChanges(op => op.MarkErrorAsHandled(), null);
+            Assert.Equal(OperationErrorStatus.ValidationFailed, ((DomainOperationException)submit.Error).Status);
+            Assert.Same(unnamed, submit.EntitiesInError.Single());
+            Assert.DoesNotContain(LoadCustomers().Customers, c => c.CustomerID == "NONAM");
+        }
+
+        [Fact]
+        public void ADuplicateKeyComesBackAsTheSubmitError()
+        {
+            var context = NewContext();
+            var copy = new Customer { CustomerID = "DUMON", CompanyName = "Second Dumont" };
+            context.Customers.Add(copy);
+
+            SubmitOperation submit = context.SubmitChanges(op => op.MarkErrorAsHandled(), null);
+
+            Assert.True(submit.HasError);
+            Assert.Contains("duplicate key", submit.Error.Message);
+            Assert.Equal(EntityState.New, copy.EntityState);
+            Assert.Equal("Dumont Epicerie", LoadCustomers().Customers.Single(c => c.CustomerID == "DUMON").CompanyName);
+            // Left unhandled, the submit's error is thrown.
+            Assert.Throws<DomainOperationException>(() => context.SubmitChanges());
+        }
+
+        [Fact]
+        public void CategorySalesAndDailySalesGiveRowsForTheCharts()
+        {
+            var context = NewContext();
+            context.Load(context.GetCategory_Sales_for_1997Query());
+            context.Load(context.GetDailySales1Query());
+
+            Assert.Equal(new[] { ("Beverages", 468.00m), ("Condiments", 50.00m), ("Seafood", 337.50m) },
+                context.Category_Sales_for_1997s.Select(s => (s.CategoryName, s.CategorySales.Value)));
+            Assert.Equal(new[] { (new DateTime(1997, 3, 10), 582.0), (new DateTime(1997, 6, 2), 273.5), (new DateTime(1998, 1, 20), 70.0) },
+                context.DailySales.Select(s => (s.OrderDate, s.TotalSales)));
+        }
+
+        [Fact]
+        public void AFailedLoadReachesLoadedDataWithItsError()
+        {
+            string setting = Environment.GetEnvironmentVariable("NORTHWIND_DB");
+            Environment.SetEnvironmentVariable("NORTHWIND_DB", "Host=127.0.0.1;Port=1;Username=postgres;Database=northwind");
+            try
+            {
+                var context = NewContext();
+                LoadedDataEventArgs loaded = null;
+                // As DomainDataSource raises LoadedData and the page's handler marks the error handled.
+                context.Load(context.GetCustomersQuery(), op => { loaded = new LoadedDataEventArgs(op); loaded.MarkErrorAsHandled(); }, null);
+
+                Assert.True(loaded.HasError);
+                Assert.Contains("GetCustomers", loaded.Error.Message);
+                Assert.True(loaded.IsErrorHandled);
+                Assert.Empty(loaded.AllEntities);
+                Assert.Throws<DomainOperationException>(() => context.Load(context.GetCustomersQuery()));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("NORTHWIND_DB", setting);
+            }
+        }
+    }
+}
