@@ -39,6 +39,11 @@ namespace Tests.ElbeTraData
             Assert.Equal("Berlin", alfki.City);
             Assert.Null(alfki.Region);
             Assert.Equal(EntityState.Unmodified, alfki.EntityState);
+            // A second load merges into the same set by key.
+            int count = context.Customers.Count;
+            context.Load(context.GetCustomersQuery());
+            Assert.Equal(count, context.Customers.Count);
+            Assert.Same(alfki, context.Customers.Single(c => c.CustomerID == "ALFKI"));
             Assert.Subset(context.Customers.Select(c => c.CustomerID).ToHashSet(), new[] { "ALFKI", "CHOPS", "DUMON" }.ToHashSet());
         }
 
@@ -105,6 +110,19 @@ namespace Tests.ElbeTraData
         }
 
         [Fact]
+        public void InvoicesLoadOneEntityPerOrderLine()
+        {
+            NorthwindDomainContext context = NewContext();
+            LoadOperation<Invoice> load = context.Load(context.GetInvoicesQuery());
+
+            Assert.Equal(7, load.Entities.Count());
+            Assert.Equal(7, context.Invoices.Select(i => i.GetIdentity()).Distinct().Count());
+            Invoice lager = context.Invoices.Single(i => i.ProductName == "Amber Lager");
+            Assert.Equal(("Norway", new DateTime(1997, 3, 10), 252.00m, 0.1f, "Paul Keller"),
+                (lager.Country, lager.OrderDate, lager.ExtendedPrice.Value, lager.Discount, lager.Salesperson));
+        }
+
+        [Fact]
         public void CategorySalesAndDailySalesGiveRowsForTheCharts()
         {
             var context = NewContext();
@@ -131,6 +149,7 @@ namespace Tests.ElbeTraData
 
                 Assert.True(loaded.HasError);
                 Assert.Contains("GetCustomers", loaded.Error.Message);
+                Assert.Contains("connecting", loaded.Error.Message);
                 Assert.True(loaded.IsErrorHandled);
                 Assert.Empty(loaded.AllEntities);
                 Assert.Throws<DomainOperationException>(() => context.Load(context.GetCustomersQuery()));
