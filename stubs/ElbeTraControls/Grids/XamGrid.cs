@@ -31,6 +31,8 @@ namespace Infragistics.Controls.Grids
                 foreach (Column column in Columns)
                     Grid.Columns.Add(column.CreateGridColumn());
             };
+            // The grid's row selection raises no routed SelectionChanged: a TabControl around it sees only its own.
+            Grid.SelectionChanged += (s, e) => e.Handled = true;
             Rows = new RowCollection(this);
             AddNewRowSettings = new AddNewRowSettings(this);
             SelectionSettings = new SelectionSettings(this);
