@@ -428,7 +428,7 @@ namespace Infragistics.Controls.Menus
                 keyTip.Value = entry.Value;
                 keyTip.ValueResolved = entry.Value;
 
-                Point location = entry.Key.KeyTipLocation;
+                Point location = ResolveKeyTipLocation(entry.Key);
                 Canvas.SetLeft(keyTip, location.X);
                 Canvas.SetTop(keyTip, location.Y);
 
@@ -439,6 +439,24 @@ namespace Infragistics.Controls.Menus
             _isDisplaying = true;
             this.UpdateKeyTipVisibility();
             _popup.IsOpen = true;
+        }
+
+        /// <summary>
+        /// The provider's KeyTipLocation relates it to the root visual. A provider inside a popup
+        /// (a menu, a collapsed group's drop-down) shares no visual tree with the root in WPF, so
+        /// its tip is then placed at its adorned element, found through screen coordinates.
+        /// </summary>
+        private static Point ResolveKeyTipLocation(IKeyTipProvider provider)
+        {
+            try
+            {
+                return provider.KeyTipLocation;
+            }
+            catch (InvalidOperationException)
+            {
+                UIElement element = provider.AdornedElement;
+                return element != null ? element.TransformToHost().Transform(new Point()) : new Point();
+            }
         }
 
         private void ClearKeyTips()

@@ -586,7 +586,7 @@ namespace Infragistics.Controls.Menus
 	                // The popup's position relative to the root is negated, so the canvas's
 	                // top-left sits at the host origin. Example: a popup at (120, 40) puts the
 	                // canvas at (-120, -40) within the popup.
-	                GeneralTransform transform2 = this._popup.TransformToVisual(Application.Current.RootVisual);
+	                GeneralTransform transform2 = this._popup.TransformToHost();
 
 	                Point relativeLocation2 = transform2.Transform(new Point(0, 0));
 

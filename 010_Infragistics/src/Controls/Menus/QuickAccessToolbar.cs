@@ -1077,7 +1077,7 @@ namespace Infragistics.Controls.Menus
                 this._elementOutofPopup.Height = height;
                 this._elementOutofPopup.Width = width;
 
-                Point transform = this._overflowButton.TransformToVisual(Application.Current.RootVisual).Transform(new Point());
+                Point transform = this._overflowButton.TransformToHost().Transform(new Point());
                 // Offsetting by the negated button position moves the canvas's origin to the
                 // window's top-left corner, since the popup itself is positioned relative to the
                 // button.

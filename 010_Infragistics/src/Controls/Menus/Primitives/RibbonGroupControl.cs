@@ -563,7 +563,7 @@ namespace Infragistics.Controls.Menus.Primitives
                 _elementOutofPopup.Width = currentIEWindowWidth;
                 // Negating the popup's own position puts the canvas at the host's top-left. For
                 // example, a popup at (200, 40) places the canvas at (-200, -40).
-                Point point = _popup.TransformToVisual(Application.Current.RootVisual).Transform(new Point(0, 0));
+                Point point = _popup.TransformToHost().Transform(new Point(0, 0));
                 Canvas.SetLeft(_elementOutofPopup, point.X * (-1));
                 Canvas.SetTop(_elementOutofPopup, point.Y * (-1));
             }

@@ -20,7 +20,13 @@ namespace Infragistics.Controls.Menus.Primitives
             foreach (UIElement child in this.Children)
             {
                 RibbonGroupControl group = child as RibbonGroupControl;
-                if (group != null)
+                if (group != null && group.IsDroppedDown)
+                {
+                    // A collapsed group showing its drop-down keeps its state, so a layout pass
+                    // never closes the drop-down.
+                    group.MeasureGroup(height);
+                }
+                else if (group != null)
                 {
                     // Every pass starts again from the groups' full size.
                     group.OriginalIndex = groups.Count;
