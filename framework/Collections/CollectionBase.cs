@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Windows;
 
 namespace Infragistics.Collections
 {
@@ -85,7 +86,7 @@ namespace Infragistics.Collections
 
         public bool Remove(T item)
         {
-            int index = _items.IndexOf(item);
+            int index = this.IndexOf(item);
             if (index < 0)
                 return false;
 
@@ -108,12 +109,17 @@ namespace Infragistics.Collections
 
         public int IndexOf(T item)
         {
+            // Items are matched by identity when they are DependencyObjects (WPF seals their
+            // Equals as identity; Mono's WindowsBase, which the tests run on, leaves it unimplemented).
+            if (item is DependencyObject)
+                return _items.FindIndex(i => ReferenceEquals(i, item));
+
             return _items.IndexOf(item);
         }
 
         public bool Contains(T item)
         {
-            return _items.Contains(item);
+            return this.IndexOf(item) >= 0;
         }
 
         public void CopyTo(T[] array, int arrayIndex)
