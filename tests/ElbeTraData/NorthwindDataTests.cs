@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Threading;
@@ -110,16 +111,28 @@ namespace Tests.ElbeTraData
         }
 
         [Fact]
-        public void InvoicesLoadOneEntityPerOrderLine()
+        public void InvoicesGiveThePivotOfExtendedPricesByProductAndCountry()
         {
             NorthwindDomainContext context = NewContext();
-            LoadOperation<Invoice> load = context.Load(context.GetInvoicesQuery());
+            LoadedDataEventArgs loaded = null;
+            context.Load(context.GetInvoicesQuery(), op => loaded = new LoadedDataEventArgs(op), null);
+            Assert.Equal(7, context.Invoices.Count);
 
-            Assert.Equal(7, load.Entities.Count());
-            Assert.Equal(7, context.Invoices.Select(i => i.GetIdentity()).Distinct().Count());
-            Invoice lager = context.Invoices.Single(i => i.ProductName == "Amber Lager");
-            Assert.Equal(("Norway", new DateTime(1997, 3, 10), 252.00m, 0.1f, "Paul Keller"),
-                (lager.Country, lager.OrderDate, lager.ExtendedPrice.Value, lager.Discount, lager.Salesperson));
+            // As MainPage.invoiceDomainDataSource_LoadedData builds the pivot's data source.
+            var result = Tests.Olap.Olap.ElbeTraSource(loaded.AllEntities).Result;
+
+            Assert.Equal(new[] { "All Periods" }, Tests.Olap.Olap.Captions(result.ColumnAxis));
+            string[] rows = Tests.Olap.Olap.Captions(result.RowAxis);
+            decimal?[,] cells = Tests.Olap.Olap.Values(result);
+            Assert.Equal(new Dictionary<string, decimal?>
+            {
+                { "Amber Lager/Norway", 252.00m },
+                { "Mountain Tea/Germany", 180.00m },
+                { "Mountain Tea/France", 36.00m },
+                { "Pepper Relish/Germany", 120.00m },
+                { "Smoked Herring/Norway", 100.00m },
+                { "Smoked Herring/France", 237.50m },
+            }, Enumerable.Range(0, rows.Length).ToDictionary(r => rows[r], r => cells[r, 0]));
         }
 
         [Fact]
