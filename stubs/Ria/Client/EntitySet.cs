@@ -13,6 +13,8 @@ namespace System.ServiceModel.DomainServices.Client
     {
         internal readonly List<Entity> list = new List<Entity>();
         internal readonly List<Entity> removed = new List<Entity>();
+        // The held entities by identity, for merging loads (new ones join when accepted).
+        private readonly Dictionary<object, Entity> identities = new Dictionary<object, Entity>();
 
         internal EntitySet(EntityContainer container, Type entityType, EntitySetOperations operations)
         {
@@ -72,9 +74,10 @@ namespace System.ServiceModel.DomainServices.Client
         internal Entity Load(Entity entity)
         {
             object identity = entity.GetIdentity();
-            Entity held = identity == null ? null : list.Concat(removed).FirstOrDefault(e => identity.Equals(e.GetIdentity()));
-            if (held != null)
+            if (identity != null && identities.TryGetValue(identity, out Entity held))
                 return held;
+            if (identity != null)
+                identities.Add(identity, entity);
             entity.EntitySet = this;
             entity.EntityState = EntityState.Unmodified;
             Insert(entity);
@@ -89,10 +92,13 @@ namespace System.ServiceModel.DomainServices.Client
                 entity.EntityState = EntityState.Detached;
             }
             removed.Clear();
+            identities.Clear();
             foreach (Entity entity in list)
             {
                 entity.EntityState = EntityState.Unmodified;
                 entity.originalValues = null;
+                if (entity.GetIdentity() != null)
+                    identities[entity.GetIdentity()] = entity;
             }
         }
 

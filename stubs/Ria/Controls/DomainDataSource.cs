@@ -1,6 +1,6 @@
 // Stand-in for the toolkit's System.Windows.Controls.DomainDataSource: a control without visuals
 // that loads its DomainContext's query (QueryName, with or without the "Query" suffix) when it is
-// loaded (AutoLoad) or asked to, shows the query's entity set as Data, raises LoadedData, and
+// first loaded (AutoLoad) or asked to, shows the query's entity set as Data, raises LoadedData, and
 // submits the context's changes. A load error that LoadedData leaves unhandled is thrown.
 using System;
 using System.Collections;
@@ -16,10 +16,19 @@ namespace System.Windows.Controls
 
         public static readonly DependencyProperty DataProperty = DataKey.DependencyProperty;
 
+        private bool autoLoaded;
+
         public DomainDataSource()
         {
             Visibility = Visibility.Collapsed;
-            Loaded += (s, e) => { if (AutoLoad) Load(); };
+            Loaded += (s, e) =>
+            {
+                if (AutoLoad && !autoLoaded)
+                {
+                    autoLoaded = true;
+                    Load();
+                }
+            };
         }
 
         public event EventHandler<LoadedDataEventArgs> LoadedData;
