@@ -36,19 +36,9 @@ namespace Infragistics.Controls.Menus
         private static void IsCheckedChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
         {
             CheckBoxTool tool = (CheckBoxTool)obj;
-            // The tool's controls raise the events when they hear of the change; the first one
-            // sets the suppress flag so that the events fire once per change.
+            // As for the radio button tool, the events are raised by the tool's controls when they
+            // hear of the change; the first one sets the suppress flag so that they fire once.
             tool.OnPropertyChanged("IsChecked");
-
-            // A tool with no control on screen still reports the change.
-            if (!tool.SupressIsCheckedEvent)
-            {
-                if ((bool)e.NewValue)
-                    tool.OnToolChecked();
-                else
-                    tool.OnToolUnchecked();
-            }
-
             tool.SupressIsCheckedEvent = false;
         }
 

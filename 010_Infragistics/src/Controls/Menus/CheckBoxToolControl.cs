@@ -57,6 +57,9 @@ namespace Infragistics.Controls.Menus
                         if (this.Unchecked != null)
                             this.Unchecked(this, EventArgs.Empty);
                     }
+
+                    if (this.OwnerMenu != null && this.CloseSubmenuOnClick)
+                        this.OwnerMenu.CloseDropDown(true);
                 }
             }
         }

@@ -272,7 +272,7 @@ namespace Infragistics.Controls.Menus
         }
 
         /// <summary>
-        /// Removes all key tips and ends every active container, then tells the ribbon.
+        /// Removes all key tips and forgets the active containers, then tells the ribbon.
         /// </summary>
         public void HideKeyTips()
         {
@@ -286,7 +286,10 @@ namespace Infragistics.Controls.Menus
                 this.ClearKeyTips();
                 _activeContainers.Clear();
                 _currentKeyTipValue = string.Empty;
-                _ribbon.OnKeyTipsHidden(false, true);
+                // The ribbon goes back to Normal only when the tips end while it still shows them,
+                // not when it hides them itself on changing mode (for example to arrow-key
+                // navigation).
+                _ribbon.OnKeyTipsHidden(false, _ribbon.IsDisplayingKeyTips);
             }
             finally
             {
