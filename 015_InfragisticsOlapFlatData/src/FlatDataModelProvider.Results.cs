@@ -162,10 +162,12 @@ namespace Infragistics.Olap.FlatData
 
         /// <summary>
         /// When the items source changes the storage and cube metadata are rebuilt from the
-        /// records, and the change is reported with the added and removed records.
+        /// records, and the change is reported with the added and removed records. The member
+        /// relations are dropped too: reloading the hierarchies relates the current records only.
         /// </summary>
         private void OnSettingsItemsSourceChanged(object sender, EventArgs e)
         {
+            _membersMap.Clear();
             UpdateDataManager();
             InitializeCubeMetadata();
 

@@ -454,15 +454,16 @@ namespace Infragistics.Olap
         }
 
         /// <summary>
-        /// Switches the order of the members of the member's hierarchy on its axis between
-        /// ascending and descending captions.
+        /// Orders the members of the member's hierarchy on its axis by name, ascending at first,
+        /// then switching between descending and ascending.
         /// </summary>
         public void SwitchMemberSortDirection(IMember member)
         {
             var key = HierarchyKey(member);
             SortDirection direction;
-            this._memberSortDirections.TryGetValue(key, out direction);
-            this._memberSortDirections[key] = direction == SortDirection.Ascending ? SortDirection.Descending : SortDirection.Ascending;
+            this._memberSortDirections[key] = this._memberSortDirections.TryGetValue(key, out direction) && direction == SortDirection.Ascending
+                ? SortDirection.Descending
+                : SortDirection.Ascending;
             this.RefreshGrid();
         }
 
@@ -960,7 +961,8 @@ namespace Infragistics.Olap
         /// <summary>
         /// Orders an axis by the member sort directions switched per hierarchy: tuples keep their
         /// groups of the members before the sorted position, and within a group are ordered by
-        /// the sorted member's caption (totals stay before or after their children).
+        /// the names along the sorted member's path, a parent staying in front of (or after) its
+        /// children as the axis puts it.
         /// </summary>
         private List<int> OrderAxis(IResultAxis axis, bool parentInFront)
         {
@@ -973,9 +975,8 @@ namespace Infragistics.Olap
             int width = axis.Tuples[0].Members.Count;
             for (int position = width - 1; position >= 0; position--)
             {
-                var member = axis.Tuples[0].Members[position];
                 SortDirection direction;
-                if (!this._memberSortDirections.TryGetValue(HierarchyKey(member), out direction) || direction != SortDirection.Descending)
+                if (!this._memberSortDirections.TryGetValue(HierarchyKey(axis.Tuples[0].Members[position]), out direction))
                 {
                     continue;
                 }
@@ -991,17 +992,41 @@ namespace Infragistics.Olap
                     }
                 }
 
-                order = order.OrderBy(i => groups.IndexOf(groupOf(i)))
-                    .ThenByDescending(i => SortPath(axis.Tuples[i].Members[p], parentInFront), StringComparer.CurrentCulture)
-                    .ToList();
+                int sign = direction == SortDirection.Descending ? -1 : 1;
+                Comparison<int> compare = (x, y) =>
+                {
+                    int groupCompare = groups.IndexOf(groupOf(x)).CompareTo(groups.IndexOf(groupOf(y)));
+                    return groupCompare != 0 ? groupCompare : ComparePaths(MemberPath(axis.Tuples[x].Members[p]), MemberPath(axis.Tuples[y].Members[p]), sign, parentInFront);
+                };
+                order = order.Select((i, n) => new { i, n }).OrderBy(x => x.i, Comparer<int>.Create(compare)).ThenBy(x => x.n).Select(x => x.i).ToList();
             }
 
             return order;
         }
 
-        private static string SortPath(IMember member, bool parentInFront)
+        /// <summary>
+        /// The names of a member and its ancestors from the root, read from the "&amp;[A]&amp;[B]"
+        /// end of its unique name.
+        /// </summary>
+        private static string[] MemberPath(IMember member)
         {
-            return member.IsTotal && !parentInFront ? member.UniqueName + "\uffff" : member.UniqueName;
+            int start = member.UniqueName.IndexOf(".&[", StringComparison.Ordinal);
+            var path = start < 0 ? member.UniqueName : member.UniqueName.Substring(start + 3, member.UniqueName.Length - start - 4);
+            return path.Split(new[] { "]&[" }, StringSplitOptions.None);
+        }
+
+        private static int ComparePaths(string[] x, string[] y, int sign, bool parentInFront)
+        {
+            for (int i = 0; i < x.Length && i < y.Length; i++)
+            {
+                int compare = string.Compare(x[i], y[i], StringComparison.CurrentCulture);
+                if (compare != 0)
+                {
+                    return sign * compare;
+                }
+            }
+
+            return x.Length == y.Length ? 0 : (x.Length < y.Length) == parentInFront ? -1 : 1;
         }
 
         private static List<int> OrderByCells(List<int> order, Func<int, ICell> cellOf, SortDirection direction)

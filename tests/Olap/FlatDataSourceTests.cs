@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using Infragistics.Olap;
 using Infragistics.Olap.Data;
+using Infragistics.Olap.FlatData;
 using Xunit;
 
 namespace Tests.Olap
@@ -18,6 +20,13 @@ namespace Tests.Olap
             return Enumerable.Range(0, rows.Length).ToDictionary(r => rows[r], r => Olap.Values(result)[r, column]);
         }
 
+        private static Dictionary<string, decimal?> Row(IResult result, string row)
+        {
+            int r = Array.IndexOf(Olap.Captions(result.RowAxis), row);
+            var columns = Olap.Captions(result.ColumnAxis);
+            return Enumerable.Range(0, columns.Length).ToDictionary(c => columns[c], c => Olap.Values(result)[r, c]);
+        }
+
         [Fact]
         public void ElbeTraLayoutSumsExtendedPriceByProductCountryAndDate()
         {
@@ -26,7 +35,6 @@ namespace Tests.Olap
 
             // One column: the date hierarchy's root, the total over all periods.
             Assert.Equal(new[] { "All Periods" }, Olap.Captions(result.ColumnAxis));
-            Assert.True(result.ColumnAxis.Tuples[0].Members[0].LevelDepth == 0);
             // Product then country, only the pairs that occur; each cell the hand sum.
             Assert.Equal(new Dictionary<string, decimal?>
             {
@@ -36,6 +44,231 @@ namespace Tests.Olap
                 { "Chai/Germany", 100.5m },
             }, Column(result, 0));
             Assert.Equal(new[] { 1, 2 }, result.RowAxis.MaxDepthAxis);
+        }
+
+        [Fact]
+        public void SwitchAxisMemberExpandsAndCollapsesTheDateHierarchyDownToDates()
+        {
+            var dataSource = Olap.ElbeTraSource(Invoice.Make());
+
+            var result = Olap.Wait(dataSource, () => dataSource.SwitchAxisMember(Olap.Member(dataSource.Result.ColumnAxis, "All Periods")));
+            // The expanded parent stays as the total, in front of its years.
+            Assert.Equal(new[] { "All Periods", "1997", "1996" }, Olap.Captions(result.ColumnAxis));
+            Assert.True(result.ColumnAxis.Tuples[0].Members[0].IsTotal);
+            Assert.Equal(new Dictionary<string, decimal?> { { "All Periods", 80m }, { "1997", 30m }, { "1996", 50m } }, Row(result, "Tofu/Germany"));
+            Assert.Equal(new Dictionary<string, decimal?> { { "All Periods", 70m }, { "1997", 70m }, { "1996", null } }, Row(result, "Ikura/France"));
+
+            // Year, semester, quarter, month, date: each level one level deeper.
+            foreach (var caption in new[] { "1996", "Semester 2 CY 1996", "Q3 CY 1996", "July 1996" })
+            {
+                result = Olap.Wait(dataSource, () => dataSource.SwitchAxisMember(Olap.Member(dataSource.Result.ColumnAxis, caption)));
+            }
+
+            var date = result.ColumnAxis.Tuples.Last().Members[0];
+            Assert.Equal(new[] { "All Periods", "1997", "1996", "Semester 2 CY 1996", "Q3 CY 1996", "July 1996", new DateTime(1996, 7, 4).ToShortDateString() },
+                Olap.Captions(result.ColumnAxis));
+            Assert.Equal(new[] { 0, 1, 1, 2, 3, 4, 5 }, result.ColumnAxis.Tuples.Select(t => t.Members[0].LevelDepth));
+            Assert.Equal("Dates", date.LevelName);
+            Assert.Equal(150.5m, Olap.Values(result)[Array.IndexOf(Olap.Captions(result.RowAxis), "Tofu/Germany"), 6] + Olap.Values(result)[Array.IndexOf(Olap.Captions(result.RowAxis), "Chai/Germany"), 6]);
+
+            // Collapsing the root hides every level below it again.
+            result = Olap.Wait(dataSource, () => dataSource.SwitchAxisMember(Olap.Member(dataSource.Result.ColumnAxis, "All Periods")));
+            Assert.Equal(new[] { "All Periods" }, Olap.Captions(result.ColumnAxis));
+            Assert.False(result.ColumnAxis.Tuples[0].Members[0].IsTotal);
+        }
+
+        [Fact]
+        public void CustomHierarchyGroupsProductsByCountry()
+        {
+            var dataSource = Olap.ElbeTraSource(Invoice.Make(), columns: "", rows: "[ProductName]", configure: ds =>
+            {
+                var byCountry = new HierarchyDescriptor<Invoice>(i => i.ProductName);
+                byCountry.AddLevel(i => i.Country, "Country");
+                byCountry.AddLevel(i => i.ProductName, "Product");
+                ds.AddHierarchyDescriptor(byCountry);
+            });
+
+            Assert.Equal(new Dictionary<string, decimal?> { { "France", 90.25m }, { "Germany", 180.5m } }, Column(dataSource.Result, 0));
+
+            var result = Olap.Wait(dataSource, () => dataSource.SwitchAxisMember(Olap.Member(dataSource.Result.RowAxis, "Germany")));
+            Assert.Equal(new Dictionary<string, decimal?> { { "France", 90.25m }, { "Germany", 180.5m }, { "Tofu", 80m }, { "Chai", 100.5m } }, Column(result, 0));
+            Assert.Equal("Product", Olap.Member(result.RowAxis, "Chai").LevelName);
+        }
+
+        [Fact]
+        public void DeselectedMembersAreFilteredOutOfAxesAndCells()
+        {
+            var dataSource = Olap.ElbeTraSource(Invoice.Make());
+
+            // A member deselected on a row hierarchy drops its rows.
+            var result = Olap.Wait(dataSource, () =>
+            {
+                Olap.FilterMember(Olap.Hierarchy(dataSource.Rows, "Country"), "Germany").IsSelected = false;
+                dataSource.RefreshGrid();
+            });
+            Assert.Equal(new Dictionary<string, decimal?> { { "Ikura/France", 70m }, { "Chai/France", 20.25m } }, Column(result, 0));
+
+            // A hierarchy in the filter area only narrows the records the cells sum.
+            dataSource = Olap.ElbeTraSource(Invoice.Make(), rows: "[Country]", columns: "");
+            result = Olap.Wait(dataSource, () =>
+            {
+                var year = dataSource.CreateFilterViewModel(dataSource.Cube.Dimensions["[OrderDate]"].Hierarchies[0]);
+                dataSource.Filters.Add(year);
+                var allPeriods = year.FilterMembers[0];
+                allPeriods.IsExpanded = true;
+                allPeriods.FilterMembers.First(m => m.Caption == "1996").IsSelected = false;
+                dataSource.RefreshGrid();
+            });
+            Assert.Equal(new Dictionary<string, decimal?> { { "France", 90.25m }, { "Germany", 30m } }, Column(result, 0));
+        }
+
+        [Fact]
+        public void SortingOrdersRowsByCellsAndMembersByName()
+        {
+            var dataSource = Olap.ElbeTraSource(Invoice.Make());
+
+            var result = Olap.Wait(dataSource, () => dataSource.Sort(dataSource.Result.ColumnAxis.Tuples[0], SortDirection.Descending, true));
+            Assert.Equal(new[] { "Chai/Germany", "Tofu/Germany", "Ikura/France", "Chai/France" }, Olap.Captions(result.RowAxis));
+            Assert.Equal(new decimal?[] { 100.5m, 80m, 70m, 20.25m }, Enumerable.Range(0, 4).Select(r => Olap.Values(result)[r, 0]));
+            Assert.Single(dataSource.SortDescriptors);
+
+            result = Olap.Wait(dataSource, () => dataSource.Sort(dataSource.Result.ColumnAxis.Tuples[0], SortDirection.None, true));
+            Assert.Empty(dataSource.SortDescriptors);
+
+            // Products by name, countries kept under their product; then the other way round.
+            var product = Olap.Member(result.RowAxis, "Chai");
+            result = Olap.Wait(dataSource, () => dataSource.SwitchMemberSortDirection(product));
+            Assert.Equal(new[] { "Chai", "Chai", "Ikura", "Tofu" }, result.RowAxis.Tuples.Select(t => t.Members[0].Caption));
+            result = Olap.Wait(dataSource, () => dataSource.SwitchMemberSortDirection(product));
+            Assert.Equal(new[] { "Tofu", "Ikura", "Chai", "Chai" }, result.RowAxis.Tuples.Select(t => t.Members[0].Caption));
+            Assert.Equal(100.5m, Row(result, "Chai/Germany")["All Periods"]);
+        }
+
+        [Fact]
+        public void PivotGridSwapsRowsAndColumns()
+        {
+            var dataSource = Olap.ElbeTraSource(Invoice.Make());
+            var before = dataSource.Result;
+
+            var result = Olap.Wait(dataSource, () => dataSource.PivotGrid());
+
+            Assert.Equal("Country", ((IFilterViewModel)dataSource.Columns[1]).Hierarchy.Name);
+            Assert.Equal("OrderDate", ((IFilterViewModel)dataSource.Rows[0]).Hierarchy.Name);
+            Assert.Equal(Olap.Captions(before.RowAxis), Olap.Captions(result.ColumnAxis));
+            Assert.Equal(Olap.Captions(before.ColumnAxis), Olap.Captions(result.RowAxis));
+            Assert.Equal(Column(before, 0).Values, Olap.Captions(result.ColumnAxis).Select(c => Row(result, "All Periods")[c]));
+        }
+
+        [Fact]
+        public void SetMeasureAggregatorChangesHowCellsAggregate()
+        {
+            var items = Invoice.Make();
+            items.Add(new Invoice { ProductName = "Chai", Country = "France", OrderDate = new DateTime(1997, 3, 1), ExtendedPrice = 20.25m, Quantity = 2 });
+            var dataSource = Olap.ElbeTraSource(items, rows: "[Country]", columns: "");
+            var measure = (IMeasureViewModel)dataSource.Measures[0];
+            Func<IAggregator, Dictionary<string, decimal?>> aggregate = aggregator =>
+                Column(Olap.Wait(dataSource, () => Assert.True(dataSource.SetMeasureAggregator(measure, aggregator))), 0);
+
+            Assert.Equal(new Dictionary<string, decimal?> { { "France", 110.5m }, { "Germany", 180.5m } }, Column(dataSource.Result, 0));
+            Assert.Equal(new Dictionary<string, decimal?> { { "France", 3 }, { "Germany", 3 } }, aggregate(new CountAggregator()));
+            Assert.Equal(new Dictionary<string, decimal?> { { "France", 70 }, { "Germany", 100.5m } }, aggregate(new DoubleMaxAggregator()));
+            var average = aggregate(new DoubleAverageAggregator());
+            Assert.Equal(110.5 / 3, (double)average["France"].Value, 6);
+            Assert.Equal(180.5 / 3, (double)average["Germany"].Value, 6);
+            var percent = aggregate(new PercentOfTotalAggregator { Parts = { new DoubleSumAggregator() } });
+            Assert.Equal(110.5 / 291 * 100, (double)percent["France"].Value, 6);
+            Assert.Equal(180.5 / 291 * 100, (double)percent["Germany"].Value, 6);
+            Assert.Equal(20.25m, aggregate(new TopCountAggregator<decimal>())["France"]);
+            Assert.Equal(new Dictionary<string, decimal?> { { "France", 110.5m }, { "Germany", 180.5m } }, aggregate(null));
+
+            // Average of children: the total cell gets the mean of its children's counts, the
+            // children (evaluated first, children in front) their own.
+            dataSource = Olap.ElbeTraSource(items, rows: "", columns: "[OrderDate]");
+            Olap.Wait(dataSource, () => dataSource.SwitchAxisMember(Olap.Member(dataSource.Result.ColumnAxis, "All Periods")));
+            var result = Olap.Wait(dataSource, () =>
+            {
+                ((IFilterViewModel)dataSource.Columns[0]).ParentInFront = false;
+                dataSource.SetMeasureAggregator((IMeasureViewModel)dataSource.Measures[0], new AverageOfChildrenAggregator { Parts = { new RecordCounter() } });
+            });
+            Assert.Equal(new Dictionary<string, decimal?> { { "1996", 2 }, { "1997", 4 }, { "All Periods", 3 } }, Row(result, ""));
+        }
+
+        /// <summary>
+        /// A part counting the records as an int, the value type AverageOfChildrenAggregator reads.
+        /// </summary>
+        private class RecordCounter : Aggregator<int>
+        {
+            public override IAggregationResult<int, int> Evaluate(IAggregationResult<int, int> oldResult, IAggregateable aggregateable, System.Collections.IEnumerable items)
+            {
+                return new SingleResult<int>(items.Cast<object>().Count());
+            }
+
+            public override IAggregationResult<int, int> Evaluate(IAggregationResult<int, int> oldResult, int value)
+            {
+                throw new NotSupportedException();
+            }
+        }
+
+        [Fact]
+        public void DrillThroughGivesTheRecordsOfACell()
+        {
+            var items = Invoice.Make();
+            var dataSource = Olap.ElbeTraSource(items);
+            var result = dataSource.Result;
+            var cell = result.Cells[Array.IndexOf(Olap.Captions(result.RowAxis), "Tofu/Germany"), 0];
+
+            var indexes = dataSource.GetCellItemsIndexes(cell);
+
+            Assert.Equal(new[] { 2, 3 }, indexes);
+            Assert.Same(items[3], dataSource.GetRecord(3));
+            Assert.Equal(cell.Value, indexes.Sum(i => ((Invoice)dataSource.GetRecord(i)).ExtendedPrice));
+            Assert.Throws<ArgumentOutOfRangeException>(() => dataSource.GetCellItemsIndexes(new Infragistics.Olap.Data.Base.Cell(1, "1")));
+        }
+
+        [Fact]
+        public void ChangesOfTheSourceCollectionUpdateTheResult()
+        {
+            var items = new ObservableCollection<Invoice>(Invoice.Make());
+            var dataSource = Olap.ElbeTraSource(items);
+            // Mono's WindowsBase does not call a dependency property's changed callback on
+            // SetValue as WPF does; call it as WPF would, so the settings watch the collection.
+            var settings = (FlatDataConnectionSettings)dataSource.ConnectionSettings;
+            var property = FlatDataConnectionSettings.ItemsSourceProperty;
+            Olap.Wait(dataSource, () => property.GetMetadata(settings).PropertyChangedCallback(settings, new System.Windows.DependencyPropertyChangedEventArgs(property, null, items)));
+            Olap.Wait(dataSource, () => dataSource.SwitchAxisMember(Olap.Member(dataSource.Result.ColumnAxis, "All Periods")));
+
+            var result = Olap.Wait(dataSource, () => items.Add(new Invoice { ProductName = "Tofu", Country = "Spain", OrderDate = new DateTime(1998, 1, 5), ExtendedPrice = 12m }));
+            // The new member appears, the expanded date root stays expanded, old cells keep their sums.
+            Assert.Equal(new Dictionary<string, decimal?> { { "All Periods", 12m }, { "1998", 12m }, { "1997", null }, { "1996", null } }, Row(result, "Tofu/Spain"));
+            Assert.Equal(80m, Row(result, "Tofu/Germany")["All Periods"]);
+
+            result = Olap.Wait(dataSource, () => items.RemoveAt(0));
+            Assert.DoesNotContain("Chai/Germany", Olap.Captions(result.RowAxis));
+            Assert.Equal(20.25m, Row(result, "Chai/France")["All Periods"]);
+        }
+
+        [Fact]
+        public void BadLayoutsAndUnknownMembersAreReportedAsTheCodeReportsThem()
+        {
+            // A layout string naming no field is skipped; the known fields still lay out.
+            var dataSource = Olap.ElbeTraSource(Invoice.Make(), rows: "[NoSuchField],[Country]");
+            Assert.Equal(new[] { "France", "Germany" }, Olap.Captions(dataSource.Result.RowAxis));
+
+            // A member on no axis switches nothing.
+            var unknown = new Infragistics.Olap.Data.Base.Member("X", "[X].&[X]", "X", "", "", 0, null, 0, false, false, false);
+            Assert.Null(dataSource.SwitchAxisMember(unknown));
+
+            // A hierarchy laid out twice is refused with the resource text.
+            var error = Assert.Throws<ArgumentException>(() => dataSource.Columns.Add(dataSource.CreateFilterViewModel(dataSource.Cube.Dimensions["[Country]"].Hierarchies[0])));
+            Assert.Equal("The item is already added to the layout.", error.Message);
+
+            // A cube name the data has not is refused when the cubes load.
+            error = Assert.Throws<ArgumentException>(() =>
+            {
+                var wrong = new FlatDataSource { Cube = DataSourceBase.GenerateInitialCube("Orders"), ConnectionSettings = new FlatDataConnectionSettings() };
+                wrong.ItemsSource = Invoice.Make();
+            });
+            Assert.Equal("The data source has no cube of the given name.", error.Message);
         }
     }
 }

@@ -39,7 +39,7 @@ namespace Tests.Olap
     /// </summary>
     public static class Olap
     {
-        public static FlatDataSource ElbeTraSource(System.Collections.IEnumerable items, string columns = "[OrderDate]", string rows = "[ProductName],[Country]", string measures = "ExtendedPrice")
+        public static FlatDataSource ElbeTraSource(System.Collections.IEnumerable items, string columns = "[OrderDate]", string rows = "[ProductName],[Country]", string measures = "ExtendedPrice", Action<FlatDataSource> configure = null)
         {
             FlatDataSource dataSource = null;
             Wait(() =>
@@ -51,6 +51,11 @@ namespace Tests.Olap
                 dataSource.Rows = DataSourceBase.GenerateInitialItems(rows);
                 dataSource.Measures = DataSourceBase.GenerateInitialItems(measures);
                 dataSource.ConnectionSettings = new FlatDataConnectionSettings();
+                if (configure != null)
+                {
+                    configure(dataSource);
+                }
+
                 dataSource.ItemsSource = items;
                 return dataSource;
             });
@@ -120,6 +125,21 @@ namespace Tests.Olap
             {
                 return this;
             }
+        }
+
+        public static IMember Member(IResultAxis axis, string caption, int position = 0)
+        {
+            return axis.Tuples.Select(t => t.Members[position]).First(m => m.Caption == caption);
+        }
+
+        public static IFilterViewModel Hierarchy(AreaItemsCollection area, string name)
+        {
+            return area.OfType<IFilterViewModel>().First(f => f.Hierarchy.Name == name);
+        }
+
+        public static IFilterMember FilterMember(IFilterViewModel filterViewModel, string caption)
+        {
+            return filterViewModel.FilterMembers.First(m => m.Caption == caption);
         }
 
         public static string[] Captions(IResultAxis axis)
