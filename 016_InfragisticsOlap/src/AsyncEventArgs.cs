@@ -31,11 +31,6 @@ namespace Infragistics.Olap
         }
 
         public ISchema Schema { get; private set; }
-
-        public OlapElementCollection<ICube> Cubes
-        {
-            get { return this.Schema == null ? null : this.Schema.Cubes; }
-        }
     }
 
     /// <summary>

@@ -14,7 +14,7 @@ namespace Infragistics.Olap
     /// (rows, columns, filters, measures), loads the metadata through the data provider and
     /// builds the result on a <see cref="BackgroundWorker"/>, raising ResultChanged when done.
     /// </summary>
-    public abstract class DataSourceBase : IOlapViewModel, ISortableOlapDatasource, IOlapConnection
+    public abstract class DataSourceBase : IOlapViewModel, ISortableOlapDatasource
     {
         private readonly UniqueItemsCollectionsGroup<AreaItemsCollection> _areaGroup = new UniqueItemsCollectionsGroup<AreaItemsCollection>();
         private readonly Dictionary<string, SortDirection> _memberSortDirections = new Dictionary<string, SortDirection>();
@@ -255,14 +255,6 @@ namespace Infragistics.Olap
         public SortDescriptionCollection SortDescriptors
         {
             get { return this._sortDescriptors; }
-        }
-
-        /// <summary>
-        /// The sort direction switched per hierarchy through <see cref="SwitchMemberSortDirection"/>.
-        /// </summary>
-        public IDictionary<string, SortDirection> MemberSortDirections
-        {
-            get { return this._memberSortDirections; }
         }
 
         protected ResultBuildInfo ResultBuildInfo { get; set; }

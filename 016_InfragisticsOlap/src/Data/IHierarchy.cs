@@ -5,12 +5,6 @@ namespace Infragistics.Olap.Data
     /// </summary>
     public interface IHierarchy : IOlapElement
     {
-        string Description { get; }
-
-        string DisplayFolder { get; }
-
-        HierarchyOrigin HierarchyOrigin { get; }
-
         OlapElementCollection<ILevel> Levels { get; }
 
         IDimension ParentDimension { get; }

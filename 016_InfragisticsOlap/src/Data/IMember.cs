@@ -13,10 +13,6 @@ namespace Infragistics.Olap.Data
 
         bool IsTotal { get; }
 
-        bool DrilledDown { get; }
-
-        bool ParentSameAsPrevious { get; }
-
         ILevel ParentLevel { get; }
 
         OlapElementCollection<IMember> Members { get; }

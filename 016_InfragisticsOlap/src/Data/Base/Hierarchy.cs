@@ -15,12 +15,7 @@ namespace Infragistics.Olap.Data.Base
             this.Name = name;
             this.UniqueName = uniqueName;
             this.Caption = caption;
-            this.Description = description;
-            this.DisplayFolder = displayFolder;
-            this.AllMemberName = allMemberName;
             this.ParentDimension = parentDimension;
-            this.DefaultMember = defaultMember;
-            this.HierarchyOrigin = hierarchyOrigin;
             this.Levels = new OlapElementCollection<ILevel>(this._levels);
         }
 
@@ -29,16 +24,6 @@ namespace Infragistics.Olap.Data.Base
         public string UniqueName { get; private set; }
 
         public string Caption { get; private set; }
-
-        public string Description { get; private set; }
-
-        public string DisplayFolder { get; private set; }
-
-        public string AllMemberName { get; private set; }
-
-        public string DefaultMember { get; private set; }
-
-        public HierarchyOrigin HierarchyOrigin { get; private set; }
 
         public IDimension ParentDimension { get; private set; }
 

@@ -71,10 +71,5 @@ namespace Infragistics.Olap.Data.Base
             var clone = (Member)this.MemberwiseClone();
             return clone;
         }
-
-        public override string ToString()
-        {
-            return this.Caption;
-        }
     }
 }
