@@ -35,6 +35,7 @@ namespace Infragistics.Olap
         private bool _buildPending;
         private VisualMember _columnVisualRoot;
         private VisualMember _rowVisualRoot;
+        private LoadSchemaCompletedEventArgs _loadedSchema;
 
         protected DataSourceBase()
         {
@@ -98,6 +99,7 @@ namespace Infragistics.Olap
                 }
 
                 this.OnDataProviderChanging();
+                this._loadedSchema = null;
                 this.AttachProvider(this._dataProvider, false);
                 this._dataProvider = value;
                 this.AttachProvider(this._dataProvider, true);
@@ -291,9 +293,21 @@ namespace Infragistics.Olap
 
         #region Public methods
 
+        /// <summary>
+        /// Loads the schema once per data provider: a provider reloading it would drop the
+        /// members loaded for the layout, so a later call only reports the loaded schema again.
+        /// </summary>
         public void LoadSchemaAsync()
         {
-            if (this.DataProvider != null)
+            if (this._loadedSchema != null)
+            {
+                var handler = this.LoadSchemaCompleted;
+                if (handler != null)
+                {
+                    handler(this, this._loadedSchema);
+                }
+            }
+            else if (this.DataProvider != null)
             {
                 this.DataProvider.LoadSchemaAsync();
             }
@@ -706,6 +720,11 @@ namespace Infragistics.Olap
 
         protected virtual void OnSchemaLoaded(LoadSchemaCompletedEventArgs e)
         {
+            if (e.Error == null && !e.Cancelled)
+            {
+                this._loadedSchema = e;
+            }
+
             var handler = this.LoadSchemaCompleted;
             if (handler != null)
             {

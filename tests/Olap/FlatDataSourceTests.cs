@@ -47,6 +47,24 @@ namespace Tests.Olap
         }
 
         [Fact]
+        public void LoadingTheSchemaAgainAsTheDataSelectorDoesKeepsTheResult()
+        {
+            var dataSource = Olap.ElbeTraSource(Invoice.Make());
+            var before = Column(dataSource.Result, 0);
+            bool loaded = false;
+            dataSource.LoadSchemaCompleted += (s, e) => loaded = true;
+
+            var result = Olap.Wait(dataSource, () =>
+            {
+                dataSource.LoadSchemaAsync();
+                dataSource.RefreshGrid();
+            });
+
+            Assert.True(loaded);
+            Assert.Equal(before, Column(result, 0));
+        }
+
+        [Fact]
         public void SwitchAxisMemberExpandsAndCollapsesTheDateHierarchyDownToDates()
         {
             var dataSource = Olap.ElbeTraSource(Invoice.Make());
