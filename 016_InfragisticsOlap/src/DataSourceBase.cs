@@ -113,9 +113,9 @@ namespace Infragistics.Olap
         }
 
         /// <summary>
-        /// A cube of the loaded schema loads its dimensions and measures and then the layout; a
-        /// cube made by <see cref="GenerateInitialCube"/> only names the cube to pick once the
-        /// cubes are loaded.
+        /// A cube of the loaded schema loads its dimensions and measures (unless it has them) and
+        /// then the layout; a cube made by <see cref="GenerateInitialCube"/> only names the cube
+        /// to pick once the cubes are loaded.
         /// </summary>
         public ICube Cube
         {
@@ -131,7 +131,14 @@ namespace Infragistics.Olap
                 this.OnPropertyChanged("Cube");
                 if (value != null && !(value is StringCube) && this.DataProvider != null)
                 {
-                    this.DataProvider.LoadDimensionsAsync(value);
+                    if (value.Dimensions.Count == 0)
+                    {
+                        this.DataProvider.LoadDimensionsAsync(value);
+                    }
+                    else
+                    {
+                        this.LayOutAreas();
+                    }
                 }
             }
         }
@@ -734,7 +741,9 @@ namespace Infragistics.Olap
 
         /// <summary>
         /// Takes the loaded cubes; a placeholder cube is replaced by the loaded cube of its name,
-        /// and a name no cube has is reported as WrongCube.
+        /// and a name no cube has is reported as WrongCube. A cube already set (the schema of a
+        /// new data provider, the source was replaced) is replaced the same way, its layout laid
+        /// out again through the new provider.
         /// </summary>
         protected virtual void OnCubesLoaded(LoadCubesCompletedEventArgs e)
         {
@@ -742,6 +751,22 @@ namespace Infragistics.Olap
             {
                 this._cubes = e.Schema.Cubes;
                 this.OnPropertyChanged("Cubes");
+                if (this.Cube != null && !(this.Cube is StringCube))
+                {
+                    this.RunLayoutChange(() =>
+                    {
+                        foreach (var area in new[] { this.Columns, this.Rows, this.Filters })
+                        {
+                            area.InitialValue = string.Join(",", area.OfType<IFilterViewModel>().Select(f => f.Hierarchy.UniqueName).ToArray());
+                            area.Clear();
+                        }
+
+                        this.Measures.InitialValue = string.Join(",", this.Measures.OfType<IMeasureViewModel>().Select(m => m.Measure.UniqueName).ToArray());
+                        this.Measures.Clear();
+                    });
+                    this._cube = new StringCube(this.Cube.Name);
+                }
+
                 var placeholder = this.Cube as StringCube;
                 if (placeholder != null)
                 {
@@ -882,7 +907,7 @@ namespace Infragistics.Olap
 
         /// <summary>
         /// With the cube's metadata loaded, the areas are filled from their layout strings and the
-        /// result is built once.
+        /// result is built once. A cube whose metadata a provider kept is laid out at once.
         /// </summary>
         private void ProviderLoadMeasuresCompleted(object sender, AsyncCompletedEventArgs e)
         {
@@ -892,11 +917,14 @@ namespace Infragistics.Olap
                 handler(this, e);
             }
 
-            if (e.Error != null || e.UserState != this.Cube)
+            if (e.Error == null && e.UserState == this.Cube)
             {
-                return;
+                this.LayOutAreas();
             }
+        }
 
+        private void LayOutAreas()
+        {
             this.RunLayoutChange(() =>
             {
                 this.UpdateHierarchiesCollection(this.Columns);

@@ -65,6 +65,18 @@ namespace Tests.Olap
         }
 
         [Fact]
+        public void ReplacingTheItemsSourceLaysTheSameLayoutOverTheNewRecords()
+        {
+            var dataSource = Olap.ElbeTraSource(Invoice.Make());
+            var items = Invoice.Make().Where(i => i.ProductName != "Tofu").ToList();
+
+            var result = Olap.Wait(dataSource, () => dataSource.ItemsSource = items);
+
+            Assert.Equal(new Dictionary<string, decimal?> { { "Ikura/France", 70m }, { "Chai/France", 20.25m }, { "Chai/Germany", 100.5m } }, Column(result, 0));
+            Assert.Equal(new[] { "All Periods" }, Olap.Captions(result.ColumnAxis));
+        }
+
+        [Fact]
         public void SwitchAxisMemberExpandsAndCollapsesTheDateHierarchyDownToDates()
         {
             var dataSource = Olap.ElbeTraSource(Invoice.Make());
