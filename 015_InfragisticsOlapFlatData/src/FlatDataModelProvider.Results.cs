@@ -33,8 +33,9 @@ namespace Infragistics.Olap.FlatData
         }
 
         /// <summary>
-        /// Builds the axes and cells of the layout over all records. Parents go in front of their
-        /// children unless the first hierarchy of the rows (or else the columns) says otherwise.
+        /// Builds the axes and cells of the layout over all records. The provider's algorithm puts
+        /// parents in front of their children on both axes or on neither: the first hierarchy of
+        /// the rows (or else the columns) decides.
         /// </summary>
         public IResult BuildResult(AreaItemsCollection columns, AreaItemsCollection rows, AreaItemsCollection filters, AreaItemsCollection measures,
             ResultBuildInfo resultBuildInfo, IResult rawResult, VisualMember columnAxis, VisualMember rowAxis, DataProviderSourceChangedInfo changeInfo)

@@ -506,6 +506,17 @@ namespace Infragistics.Olap
                 return;
             }
 
+            // The hierarchies tell the data provider whether parents go in front of children.
+            foreach (var filterViewModel in this.Columns.OfType<IFilterViewModel>())
+            {
+                filterViewModel.ParentInFront = this.ParentInFrontForColumns;
+            }
+
+            foreach (var filterViewModel in this.Rows.OfType<IFilterViewModel>())
+            {
+                filterViewModel.ParentInFront = this.ParentInFrontForRows;
+            }
+
             this.Processing = true;
             var worker = new BackgroundWorker { WorkerSupportsCancellation = true };
             worker.DoWork += (sender, e) => this.BuildDataInternal((BackgroundWorker)sender, e);

@@ -217,7 +217,7 @@ namespace Tests.Olap
             Olap.Wait(dataSource, () => dataSource.SwitchAxisMember(Olap.Member(dataSource.Result.ColumnAxis, "All Periods")));
             var result = Olap.Wait(dataSource, () =>
             {
-                ((IFilterViewModel)dataSource.Columns[0]).ParentInFront = false;
+                dataSource.ParentInFrontForColumns = false;
                 dataSource.SetMeasureAggregator((IMeasureViewModel)dataSource.Measures[0], new AverageOfChildrenAggregator { Parts = { new RecordCounter() } });
             });
             Assert.Equal(new Dictionary<string, decimal?> { { "1996", 2 }, { "1997", 4 }, { "All Periods", 3 } }, Row(result, ""));
