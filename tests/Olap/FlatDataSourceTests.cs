@@ -99,7 +99,8 @@ namespace Tests.Olap
                 Olap.Captions(result.ColumnAxis));
             Assert.Equal(new[] { 0, 1, 1, 2, 3, 4, 5 }, result.ColumnAxis.Tuples.Select(t => t.Members[0].LevelDepth));
             Assert.Equal("Dates", date.LevelName);
-            Assert.Equal(150.5m, Olap.Values(result)[Array.IndexOf(Olap.Captions(result.RowAxis), "Tofu/Germany"), 6] + Olap.Values(result)[Array.IndexOf(Olap.Captions(result.RowAxis), "Chai/Germany"), 6]);
+            Assert.Equal(50m, Row(result, "Tofu/Germany")[date.Caption]);
+            Assert.Equal(100.5m, Row(result, "Chai/Germany")[date.Caption]);
 
             // Collapsing the root hides every level below it again.
             result = Olap.Wait(dataSource, () => dataSource.SwitchAxisMember(Olap.Member(dataSource.Result.ColumnAxis, "All Periods")));
