@@ -16,6 +16,7 @@ namespace Infragistics.Silverlight.Chart
 		public Arc()
 		{
 		}
+		protected override Geometry DefiningGeometry => (CreateShape() as Path)?.Data ?? Geometry.Empty;
 
 
 		private Rect boundsValue;

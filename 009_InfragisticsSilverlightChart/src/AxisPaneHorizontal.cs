@@ -201,7 +201,7 @@ namespace Infragistics.Silverlight.Chart
 			this.Axis.CalculateWindowMinAndMax();
 
 			// Pie scenes have no horizontal axis geometry, so only the scroll panel is handled.
-			if (!ChartControl.IsSceneType(Infragistics.Controls.Charts.SceneType.Pie))
+			if (!ChartControl.IsSceneType(SceneType.Pie))
 			{
 				this.DrawTickMarks();
 				this.DrawAxisLabels();

@@ -8,6 +8,7 @@ namespace Infragistics.Silverlight.Chart
     [Flags]
     internal enum SceneType
     {
+        None,
         /// <summary>
         /// defines the chart appearance as a column chart
         /// </summary>
