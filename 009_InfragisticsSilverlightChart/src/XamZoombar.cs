@@ -49,6 +49,15 @@ namespace Infragistics.Controls
             OnPropertyChanged("Maximum");
         }
 
+        /// <summary>Moves both ends at once.</summary>
+        internal void Set(double minimum, double maximum)
+        {
+            _minimum = minimum;
+            _maximum = maximum;
+            OnPropertyChanged("Minimum");
+            OnPropertyChanged("Maximum");
+        }
+
         internal Range Clone()
         {
             return new Range() { _minimum = _minimum, _maximum = _maximum };
@@ -79,7 +88,7 @@ namespace Infragistics.Controls
     /// <summary>
     /// A zoom bar: a thumb over a track (and an optional preview, PlotAreaContent) that is dragged
     /// to scroll and resized at its ends to zoom. Changes are reported by ZoomChanging while the
-    /// thumb moves and ZoomChanged when it is let go.
+    /// thumb moves (NewRange is the zoom bar's own, live Range) and ZoomChanged when it is let go.
     /// </summary>
     [TemplatePart(Name = TrackName, Type = typeof(Canvas))]
     [TemplatePart(Name = ThumbName, Type = typeof(FrameworkElement))]
@@ -206,11 +215,11 @@ namespace Infragistics.Controls
                 min = Math.Max(0, Math.Min(max - smallest, min + delta));
             else
                 max = Math.Min(1, Math.Max(min + smallest, max + delta));
-            Range newRange = new Range() { Minimum = min, Maximum = max };
-            Range oldRange = Range;
+            // The range changes in place, so a listener that keeps NewRange sees the latest values.
+            Range oldRange = Range.Clone();
+            Range.Set(min, max);
             if (ZoomChanging != null)
-                ZoomChanging(this, new ZoomChangeEventArgs(oldRange, newRange));
-            Range = newRange;
+                ZoomChanging(this, new ZoomChangeEventArgs(oldRange, Range));
         }
 
         private void Thumb_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
