@@ -6,6 +6,6 @@ using System.Windows.Markup;
 
 // Default templates live in Themes/Generic.xaml of this assembly.
 [assembly: ThemeInfo(ResourceDictionaryLocation.None, ResourceDictionaryLocation.SourceAssembly)]
-[assembly: XmlnsDefinition("http://schemas.infragistics.com/xaml", "Infragistics.Silverlight.Chart")]
+// The zoom bar, which 005 names in XAML with this namespace.
 [assembly: XmlnsDefinition("http://schemas.infragistics.com/xaml", "Infragistics.Controls")]
 [assembly: InternalsVisibleTo("Tests")]

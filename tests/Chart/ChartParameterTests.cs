@@ -1,7 +1,8 @@
+extern alias ChartParts;
 using System;
 using System.Globalization;
 using System.Threading;
-using Infragistics.Silverlight.Chart;
+using ChartParts::Infragistics.Silverlight.Chart;
 using Xunit;
 
 namespace Tests.Chart

@@ -5,8 +5,8 @@ using System.Globalization;
 namespace Infragistics
 {
     /// <summary>
-    /// Lets XAML set an object-typed property (such as a chart parameter's Value) from text: the
-    /// string is kept as it is, for the owner to parse.
+    /// Lets a property of type object be set from XAML text: the text is kept as it is, for the
+    /// owner to read as a number, a color or whatever its kind of value asks for.
     /// </summary>
     public class ObjectConverter : TypeConverter
     {
@@ -17,7 +17,10 @@ namespace Infragistics
 
         public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
         {
-            return value is string ? value : base.ConvertFrom(context, culture, value);
+            if (value is string)
+                return value;
+
+            return base.ConvertFrom(context, culture, value);
         }
     }
 }
