@@ -438,7 +438,7 @@ namespace Infragistics.Controls.Grids
 						parentRow = GridLayout.Rows[Index - 1];
                     // A hidden row is 0 high with DoNotExpand or when the row before it is hidden
                     // too; otherwise it is 1 high.
-                    if (GridLayout.Grid.HiddenAxisSettings.HiddenAxis == HiddenAxis.DoNotExpand || (parentRow != null && !parentRow.IsVisible))
+                    if (GridLayout.Grid.HiddenAxisSettings.HiddenAxis == PivotHiddenAxis.DoNotExpand || (parentRow != null && !parentRow.IsVisible))
 						return 0;
 					return 1;
 				}

@@ -606,7 +606,7 @@ namespace Infragistics.Controls.Grids.Primitives
         {
             // Both ResizingStarting and ResizeStarted assume Grid.ColumnResizingSettings is not
             // null.
-            return Grid.ColumnResizingSettings.AllowColumnResizing != PivotColumnResizingType.Never;
+            return Grid.ColumnResizingSettings.AllowColumnResizing != PivotColumnResizingType.Disabled;
         }
 
         void IResizable.ResizeStarted()
