@@ -56,13 +56,14 @@ namespace Infragistics.Collections
         }
 
         /// <summary>
-        /// Gets or sets the item at the index.
+        /// Gets or sets the item at the index. A lazy collection hands out an item past its count
+        /// too (the pivot grid's rows and columns make one without a result).
         /// </summary>
         public T this[int index]
         {
             get
             {
-                if (index < 0 || index >= this.GetCount())
+                if (index < 0)
                     throw new ArgumentOutOfRangeException("index");
 
                 return this.GetItem(index);
