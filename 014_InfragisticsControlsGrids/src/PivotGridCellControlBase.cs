@@ -49,6 +49,7 @@ namespace Infragistics.Controls.Grids
         protected override void OnMouseEnter(MouseEventArgs e)
         {
             base.OnMouseEnter(e);
+            SetRowMouseOver(true);
             var panel = OwnerPanel;
             if (Cell != null && panel != null)
             {
@@ -60,6 +61,7 @@ namespace Infragistics.Controls.Grids
         {
             base.OnMouseLeave(e);
             _isPressed = false;
+            SetRowMouseOver(false);
             var panel = OwnerPanel;
             if (Cell != null && panel != null)
             {
@@ -101,6 +103,15 @@ namespace Infragistics.Controls.Grids
             if (Cell != null)
             {
                 Cell.OnCellMouseMove(e);
+            }
+        }
+
+        private void SetRowMouseOver(bool isMouseOver)
+        {
+            var cell = Cell as PivotCell;
+            if (cell != null && cell.DataRow != null)
+            {
+                cell.DataRow.IsMouseOver = isMouseOver;
             }
         }
 

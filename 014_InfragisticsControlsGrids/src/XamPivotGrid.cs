@@ -516,6 +516,54 @@ namespace Infragistics.Controls.Grids
             }
         }
 
+        /// <summary>
+        /// The arrow keys move the active cell (and its selection) and scroll it into view; the
+        /// active cell may handle a key first.
+        /// </summary>
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            var cell = ActiveCell;
+            if (e.Handled || cell == null || cell.DataRow == null || cell.DataColumn == null || GridPanel == null)
+            {
+                return;
+            }
+
+            if (cell.HandleKeyDown(e.Key, (int)e.Key))
+            {
+                e.Handled = true;
+                return;
+            }
+
+            int row = cell.DataRow.Index;
+            int column = cell.DataColumn.Index;
+            switch (e.Key)
+            {
+                case Key.Up: row = NextVisibleRow(row, -1); break;
+                case Key.Down: row = NextVisibleRow(row, 1); break;
+                case Key.Left: column = NextVisibleColumn(column, -1); break;
+                case Key.Right: column = NextVisibleColumn(column, 1); break;
+                default: return;
+            }
+
+            var next = DataRows[row].Cells[column];
+            ActiveCell = next;
+            SelectCell(next, PivotInvokeAction.Keyboard);
+            GridPanel.ScrollCellIntoView(next, PivotCellAlignment.NotSet);
+            e.Handled = true;
+        }
+
+        protected override void OnMouseWheel(MouseWheelEventArgs e)
+        {
+            base.OnMouseWheel(e);
+            var scrollBar = VerticalScrollBar;
+            if (!e.Handled && scrollBar != null && scrollBar.Visibility == Visibility.Visible)
+            {
+                scrollBar.Value = Math.Max(scrollBar.Minimum, Math.Min(scrollBar.Maximum, scrollBar.Value - Math.Sign(e.Delta) * 3));
+                e.Handled = true;
+            }
+        }
+
         bool ICommandTarget.SupportsCommand(ICommand command)
         {
             return command is PivotGridCommand || command is RefreshGridCommand || command is RefreshGridImmediatelyCommand ||
@@ -572,6 +620,7 @@ namespace Infragistics.Controls.Grids
 
         internal void OnCellClicked(PivotCell cell)
         {
+            Focus();
             ActiveCell = cell;
             if (SelectionSettings.CellClickAction == PivotCellSelectionAction.SelectRow)
             {
@@ -681,6 +730,32 @@ namespace Infragistics.Controls.Grids
             }
 
             return current as T;
+        }
+
+        private int NextVisibleRow(int index, int step)
+        {
+            for (int i = index + step; i >= 0 && i < DataRows.Count; i += step)
+            {
+                if (DataRows[i].IsVisible)
+                {
+                    return i;
+                }
+            }
+
+            return index;
+        }
+
+        private int NextVisibleColumn(int index, int step)
+        {
+            for (int i = index + step; i >= 0 && i < DataColumns.Count; i += step)
+            {
+                if (DataColumns[i].IsVisible)
+                {
+                    return i;
+                }
+            }
+
+            return index;
         }
 
         private void Raise<T>(EventHandler<T> handler, T args) where T : EventArgs
