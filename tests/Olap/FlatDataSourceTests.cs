@@ -50,7 +50,7 @@ namespace Tests.Olap
         public void LoadingTheSchemaAgainAsTheDataSelectorDoesKeepsTheResult()
         {
             var dataSource = Olap.ElbeTraSource(Invoice.Make());
-            var before = Column(dataSource.Result, 0);
+            var before = Olap.Wait(dataSource, () => dataSource.SwitchAxisMember(Olap.Member(dataSource.Result.ColumnAxis, "All Periods")));
             bool loaded = false;
             dataSource.LoadSchemaCompleted += (s, e) => loaded = true;
 
@@ -60,8 +60,10 @@ namespace Tests.Olap
                 dataSource.RefreshGrid();
             });
 
+            // The layout and its expanded member stay.
             Assert.True(loaded);
-            Assert.Equal(before, Column(result, 0));
+            Assert.Equal(Olap.Captions(before.ColumnAxis), Olap.Captions(result.ColumnAxis));
+            Assert.Equal(Olap.Values(before), Olap.Values(result));
         }
 
         [Fact]
@@ -151,6 +153,7 @@ namespace Tests.Olap
                 dataSource.RefreshGrid();
             });
             Assert.Equal(new Dictionary<string, decimal?> { { "France", 90.25m }, { "Germany", 30m } }, Column(result, 0));
+            Assert.Equal(new[] { 3 }, dataSource.GetCellItemsIndexes(result.Cells[Array.IndexOf(Olap.Captions(result.RowAxis), "Germany"), 0]));
         }
 
         [Fact]
@@ -244,13 +247,13 @@ namespace Tests.Olap
         public void DrillThroughGivesTheRecordsOfACell()
         {
             var items = Invoice.Make();
-            var dataSource = Olap.ElbeTraSource(items);
+            var dataSource = Olap.ElbeTraSource(items, columns: "[Country]", rows: "[ProductName]");
             var result = dataSource.Result;
-            var cell = result.Cells[Array.IndexOf(Olap.Captions(result.RowAxis), "Tofu/Germany"), 0];
+            var cell = result.Cells[Array.IndexOf(Olap.Captions(result.RowAxis), "Chai"), Array.IndexOf(Olap.Captions(result.ColumnAxis), "Germany")];
 
             var indexes = dataSource.GetCellItemsIndexes(cell);
 
-            Assert.Equal(new[] { 2, 3 }, indexes);
+            Assert.Equal(new[] { 0 }, indexes);
             Assert.Same(items[3], dataSource.GetRecord(3));
             Assert.Equal(cell.Value, indexes.Sum(i => ((Invoice)dataSource.GetRecord(i)).ExtendedPrice));
             Assert.Throws<ArgumentOutOfRangeException>(() => dataSource.GetCellItemsIndexes(new Infragistics.Olap.Data.Base.Cell(1, "1")));
