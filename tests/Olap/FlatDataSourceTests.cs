@@ -176,6 +176,33 @@ namespace Tests.Olap
             result = Olap.Wait(dataSource, () => dataSource.SwitchMemberSortDirection(product));
             Assert.Equal(new[] { "Tofu", "Ikura", "Chai", "Chai" }, result.RowAxis.Tuples.Select(t => t.Members[0].Caption));
             Assert.Equal(100.5m, Row(result, "Chai/Germany")["All Periods"]);
+
+            // On an expanded hierarchy a parent stays in front of its sorted children, or after them.
+            dataSource = Olap.ElbeTraSource(Invoice.Make(), columns: "", rows: "[OrderDate]");
+            Olap.Wait(dataSource, () => dataSource.SwitchAxisMember(Olap.Member(dataSource.Result.RowAxis, "All Periods")));
+            Olap.Wait(dataSource, () => dataSource.SwitchAxisMember(Olap.Member(dataSource.Result.RowAxis, "1996")));
+            result = Olap.Wait(dataSource, () => dataSource.SwitchMemberSortDirection(Olap.Member(dataSource.Result.RowAxis, "1997")));
+            Assert.Equal(new[] { "All Periods", "1996", "Semester 2 CY 1996", "1997" }, Olap.Captions(result.RowAxis));
+            result = Olap.Wait(dataSource, () =>
+            {
+                dataSource.ParentInFrontForRows = false;
+                dataSource.RefreshGrid();
+            });
+            Assert.Equal(new[] { "Semester 2 CY 1996", "1996", "1997", "All Periods" }, Olap.Captions(result.RowAxis));
+        }
+
+        [Fact]
+        public void SeveralMeasuresStandAsAMeasureListThatMovesWithTheSwap()
+        {
+            var dataSource = Olap.ElbeTraSource(Invoice.Make(), columns: "[Country]", rows: "[ProductName]", measures: "ExtendedPrice,Quantity");
+            Assert.Equal(1, dataSource.MeasureListIndex);
+            Assert.Equal(5m, Row(dataSource.Result, "Chai")["Germany/Quantity"]);
+            Assert.Equal(100.5m, Row(dataSource.Result, "Chai")["Germany/ExtendedPrice"]);
+
+            var result = Olap.Wait(dataSource, () => dataSource.PivotGrid());
+            Assert.Equal(MeasureListLocation.OnRows, dataSource.MeasureListLocation);
+            Assert.Same(dataSource.MeasureListViewModel, dataSource.Rows[1]);
+            Assert.Equal(5m, Row(result, "Germany/Quantity")["Chai"]);
         }
 
         [Fact]
