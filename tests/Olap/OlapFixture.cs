@@ -156,19 +156,5 @@ namespace Tests.Olap
                     values[r, c] = cells[r, c] == null ? (decimal?)null : Convert.ToDecimal(cells[r, c].Value);
             return values;
         }
-
-        public static string Dump(IResult result)
-        {
-            var sb = new System.Text.StringBuilder();
-            sb.AppendLine("cols: " + string.Join(" | ", Captions(result.ColumnAxis)));
-            for (int r = 0; r < result.RowAxis.Tuples.Count; r++)
-            {
-                sb.Append(Captions(result.RowAxis)[r]).Append(": ");
-                for (int c = 0; c < result.ColumnAxis.Tuples.Count; c++)
-                    sb.Append(result.Cells[r, c] == null ? "-" : result.Cells[r, c].FormattedValue).Append(" | ");
-                sb.AppendLine();
-            }
-            return sb.ToString();
-        }
     }
 }
