@@ -53,7 +53,8 @@ namespace Infragistics.Olap.FlatData
         }
 
         /// <summary>
-        /// The indexes of the records that pass the filters and belong to both tuples of the cell.
+        /// The indexes of the records that pass the filters and belong to both tuples of the cell,
+        /// chosen as CalculateData chooses the records a cell aggregates.
         /// </summary>
         public List<int> GetCellItemsIndexes(int rowIndex, int columnIndex, IResultAxis rowAxis, IResultAxis columnAxis,
             AreaItemsCollection columns, AreaItemsCollection rows, AreaItemsCollection filters)
@@ -74,27 +75,14 @@ namespace Infragistics.Olap.FlatData
                 if (MatchFilterForRow(index, row, filtersAreaColumns, filters) &&
                     MatchFilterForRow(index, row, rowsAreaColumns, rows) &&
                     MatchFilterForRow(index, row, columnsAreaColumns, columns) &&
-                    MatchTuple(index, row, rowsAreaColumns, rowAxis.Tuples[rowIndex]) &&
-                    MatchTuple(index, row, columnsAreaColumns, columnAxis.Tuples[columnIndex]))
+                    GetIntersectionTuplesIndexes(index, (ResultAxis)rowAxis, rowsAreaColumns, row).Contains(rowIndex) &&
+                    GetIntersectionTuplesIndexes(index, (ResultAxis)columnAxis, columnsAreaColumns, row).Contains(columnIndex))
                 {
                     result.Add(row);
                 }
             }
 
             return result;
-        }
-
-        private static bool MatchTuple(DataObjectMetadata[,] index, int row, int[] areaColumns, ITuple tuple)
-        {
-            for (int i = 0; i < areaColumns.Length && i < tuple.Members.Count; i++)
-            {
-                if (areaColumns[i] != -1 && !index[row, areaColumns[i]].MemberNames.Contains(tuple.Members[i].UniqueName))
-                {
-                    return false;
-                }
-            }
-
-            return true;
         }
 
         /// <summary>
