@@ -21,12 +21,12 @@ namespace Infragistics.Olap
                 throw new ArgumentException(OlapResources.GetString(OlapResources.ClassRequiredStringConstant));
             }
 
-            this._parts.Add(new KeyValuePair<Type, Type[]>(typeof(T), interfaceConnectors ?? Type.EmptyTypes));
+            this._parts.Add(new KeyValuePair<Type, Type[]>(typeof(T), interfaceConnectors));
         }
 
         public T ResolveOlapPart<T>(params object[] parameters) where T : class
         {
-            return this.Create(typeof(T), parameters ?? new object[0], new List<Type>()) as T;
+            return this.Create(typeof(T), parameters, new List<Type>()) as T;
         }
 
         private object Create(Type requested, object[] parameters, List<Type> building)
@@ -76,10 +76,7 @@ namespace Infragistics.Olap
 
         public void Register(Type connectionSettingsType, IOlapComposition composition)
         {
-            lock (this._compositions)
-            {
-                this._compositions[connectionSettingsType] = composition;
-            }
+            this._compositions[connectionSettingsType] = composition;
         }
 
         /// <summary>
@@ -87,22 +84,14 @@ namespace Infragistics.Olap
         /// </summary>
         public T Resolve(IConnectionSettings settings, params object[] parameters)
         {
-            IOlapComposition composition = null;
-            lock (this._compositions)
-            {
-                for (Type type = settings == null ? null : settings.GetType(); type != null && composition == null; type = type.BaseType)
-                {
-                    this._compositions.TryGetValue(type, out composition);
-                }
-            }
-
-            if (composition == null)
+            IOlapComposition composition;
+            if (!this._compositions.TryGetValue(settings.GetType(), out composition))
             {
                 throw new NotSupportedException(OlapResources.GetString(OlapResources.NotSupportedObjectTypeStringConstant));
             }
 
             var allParameters = new List<object> { settings };
-            allParameters.AddRange(parameters ?? new object[0]);
+            allParameters.AddRange(parameters);
             return composition.ResolveOlapPart<T>(allParameters.ToArray());
         }
     }
