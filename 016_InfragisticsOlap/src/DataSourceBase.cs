@@ -425,7 +425,7 @@ namespace Infragistics.Olap
         public bool SetMeasureAggregator(IMeasureViewModel measureViewModel, IAggregator aggregator)
         {
             var provider = this.DataProvider as ISupportsMeasureAggregations;
-            if (provider == null || measureViewModel == null)
+            if (provider == null)
             {
                 return false;
             }
