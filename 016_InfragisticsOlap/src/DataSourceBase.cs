@@ -344,11 +344,6 @@ namespace Infragistics.Olap
         /// </summary>
         public virtual ResultBuildInfo SwitchAxisMember(IMember axisMember)
         {
-            if (axisMember == null)
-            {
-                return null;
-            }
-
             foreach (var context in new[] { ExecutionContext.Columns, ExecutionContext.Rows })
             {
                 var area = context == ExecutionContext.Columns ? this.Columns : this.Rows;
@@ -607,7 +602,7 @@ namespace Infragistics.Olap
         protected void LoadVisualMember(VisualMember visualMember)
         {
             var filterMember = visualMember.RegisterKey as IFilterMember;
-            if (filterMember != null && !filterMember.IsLoaded && filterMember.FilterViewModel != null && this.DataProvider != null)
+            if (filterMember != null && !filterMember.IsLoaded)
             {
                 var filterViewModel = filterMember.FilterViewModel as FilterViewModelBase;
                 if (filterViewModel != null)
