@@ -11,7 +11,7 @@ namespace Infragistics.Controls.Menus
     /// </summary>
     public class GalleryWrapPanel : Panel
     {
-        private int? _columnsAtLastMeasure;
+        private int _columnsAtLastMeasure;
         private Size _cellSize;
         private int _columns;
 
@@ -41,9 +41,9 @@ namespace Infragistics.Controls.Menus
         }
 
         /// <summary>
-        /// The number of columns the last measure pass used (null before the first).
+        /// The number of columns the last measure pass used (0 before the first).
         /// </summary>
-        public int? ColumnsAtLastMeasure
+        public int ColumnsAtLastMeasure
         {
             get { return _columnsAtLastMeasure; }
         }
