@@ -51,11 +51,18 @@ namespace Infragistics.Controls.Menus.Primitives
                 while (this.TotalWidth() > availableSize.Width && next < steps.Count)
                 {
                     RibbonGroupControl group = steps[next].Key;
-                    GroupVariant variant = steps[next].Value;
-                    next++;
+                    double width = group.DesiredSize.Width;
 
-                    if (Apply(group, variant.ResizeAction))
+                    // A step is taken again while it still narrows its group (another row, one
+                    // gallery column less); then the next step follows.
+                    if (!Apply(group, steps[next].Value.ResizeAction))
+                        next++;
+                    else
+                    {
                         group.MeasureGroup(height);
+                        if (group.DesiredSize.Width >= width)
+                            next++;
+                    }
                 }
             }
 
@@ -141,6 +148,10 @@ namespace Infragistics.Controls.Menus.Primitives
                 case GroupVariantResizeAction.ReduceGalleryPreviewItems:
                     if (!group.CanReduceGalleryPreview)
                         return false;
+                    // Each pass left PreferredColumns at int.MaxValue: reduce from the columns shown.
+                    foreach (MenuToolControlBase menu in group.Group.RegisteredMenuTools)
+                        if (menu != null && menu.GalleryPreviewWrapPanel != null && menu.GalleryPreviewWrapPanel.PreferredColumns > menu.GalleryPreviewWrapPanel.ColumnsAtLastMeasure)
+                            menu.GalleryPreviewWrapPanel.PreferredColumns = menu.GalleryPreviewWrapPanel.ColumnsAtLastMeasure;
                     group.ReduceGallerySize();
                     return true;
                 case GroupVariantResizeAction.HideGalleryPreview:
