@@ -1,5 +1,3 @@
-using System;
-using System.Windows;
 using System.Windows.Automation.Peers;
 using Infragistics.AutomationPeers;
 
@@ -15,21 +13,9 @@ namespace Infragistics.Controls.Menus
             this.DefaultStyleKey = typeof(CheckBoxToolControl);
         }
 
-        public event EventHandler<EventArgs> Checked;
-
-        public event EventHandler<EventArgs> Unchecked;
-
         protected override AutomationPeer OnCreateAutomationPeer()
         {
             return new CheckBoxToolControlAutomationPeer(this);
-        }
-
-        protected internal override void EnsureVisualState()
-        {
-            base.EnsureVisualState();
-            CheckBoxTool tool = this.Tool as CheckBoxTool;
-            if (tool != null)
-                VisualStateManager.GoToState(this, tool.IsChecked ? "Checked" : "Unchecked", false);
         }
 
         protected override void OnToolPropertyChanged(string propertyName)
@@ -46,16 +32,12 @@ namespace Infragistics.Controls.Menus
                         tool.OnToolChecked();
                         if (tool.Ribbon != null)
                             tool.Ribbon.OnToolChecked(tool, this);
-                        if (this.Checked != null)
-                            this.Checked(this, EventArgs.Empty);
                     }
                     else
                     {
                         tool.OnToolUnchecked();
                         if (tool.Ribbon != null)
                             tool.Ribbon.OnToolUnchecked(tool, this);
-                        if (this.Unchecked != null)
-                            this.Unchecked(this, EventArgs.Empty);
                     }
 
                     if (this.OwnerMenu != null && this.CloseSubmenuOnClick)

@@ -8,16 +8,9 @@ namespace Infragistics.Controls.Menus
     /// </summary>
     public class GalleryItem : DependencyObjectNotifier
     {
-        public static readonly DependencyProperty KeyProperty = DependencyProperty.Register("Key", typeof(string), typeof(GalleryItem), new PropertyMetadata(OnChanged("Key")));
         public static readonly DependencyProperty TextProperty = DependencyProperty.Register("Text", typeof(string), typeof(GalleryItem), new PropertyMetadata(OnChanged("Text")));
         public static readonly DependencyProperty ImageProperty = DependencyProperty.Register("Image", typeof(System.Uri), typeof(GalleryItem), new PropertyMetadata(OnChanged("Image")));
         public static readonly DependencyProperty IsSelectedProperty = DependencyProperty.Register("IsSelected", typeof(bool), typeof(GalleryItem), new PropertyMetadata(IsSelectedChanged));
-
-        public string Key
-        {
-            get { return (string)this.GetValue(KeyProperty); }
-            set { this.SetValue(KeyProperty, value); }
-        }
 
         public string Text
         {

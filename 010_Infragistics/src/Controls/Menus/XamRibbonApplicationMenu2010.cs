@@ -107,14 +107,6 @@ namespace Infragistics.Controls.Menus
         /// </summary>
         public Office2010ApplicationMenuTabTool InitialSelectedTab { get; set; }
 
-        public static readonly DependencyProperty ImageProperty = DependencyProperty.Register("Image", typeof(Uri), typeof(XamRibbonApplicationMenu2010), null);
-
-        public Uri Image
-        {
-            get { return (Uri)this.GetValue(ImageProperty); }
-            set { this.SetValue(ImageProperty, value); }
-        }
-
         public static readonly DependencyProperty CaptionProperty = DependencyProperty.Register("Caption", typeof(string), typeof(XamRibbonApplicationMenu2010), new PropertyMetadata("File"));
 
         /// <summary>The text of the menu's button.</summary>
