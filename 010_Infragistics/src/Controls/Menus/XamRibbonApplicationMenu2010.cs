@@ -1,9 +1,7 @@
-using System;
+using System.Collections;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
 using System.Windows.Markup;
 using Infragistics.Controls.Menus.Primitives;
 
@@ -15,25 +13,19 @@ namespace Infragistics.Controls.Menus
     /// separators) and the selected tab's content on the right.
     /// </summary>
     [ContentProperty("BackStage")]
-    [TemplatePart(Name = "ApplicationMenuButton", Type = typeof(ButtonBase))]
-    [TemplatePart(Name = "Popup", Type = typeof(Popup))]
     [TemplatePart(Name = "BackStageRoot", Type = typeof(FrameworkElement))]
     [TemplatePart(Name = "NavigationPanel", Type = typeof(Panel))]
     [TemplatePart(Name = "BackStageContentAreaSite", Type = typeof(ContentControl))]
-    public class XamRibbonApplicationMenu2010 : Control, IKeyTipProvider, IKeyTipContainer, INotifyPropertyChanged
+    public class XamRibbonApplicationMenu2010 : ApplicationMenuBase
     {
         #region Member Variables
 
         private readonly BackStageItemCollection _backStage = new BackStageItemCollection();
         private readonly KeyTipProvidingContentControl _backStageContentArea = new KeyTipProvidingContentControl();
-        private XamRibbon _ribbon;
         private Office2010ApplicationMenuTabTool _selectedTab;
-        private ButtonBase _button;
-        private Popup _popup;
         private FrameworkElement _backStageRoot;
         private Panel _navigationPanel;
         private ContentControl _contentAreaSite;
-        private string _keyTipValueResolved;
 
         #endregion //Member Variables
 
@@ -57,28 +49,6 @@ namespace Infragistics.Controls.Menus
         public KeyTipProvidingContentControl BackStageContentArea
         {
             get { return _backStageContentArea; }
-        }
-
-        public XamRibbon Ribbon
-        {
-            get { return _ribbon; }
-            internal set
-            {
-                if (_ribbon == value)
-                    return;
-
-                if (_ribbon != null)
-                    foreach (IRibbonBackStageItem item in _backStage)
-                        this.Unregister(item);
-
-                _ribbon = value;
-
-                if (_ribbon != null)
-                    foreach (IRibbonBackStageItem item in _backStage)
-                        this.Register(item);
-
-                this.BuildNavigation();
-            }
         }
 
         /// <summary>
@@ -116,112 +86,66 @@ namespace Infragistics.Controls.Menus
             set { this.SetValue(CaptionProperty, value); }
         }
 
-        public static readonly DependencyProperty KeyTipProperty = DependencyProperty.Register("KeyTip", typeof(string), typeof(XamRibbonApplicationMenu2010), new PropertyMetadata("F"));
-
-        public string KeyTip
-        {
-            get { return (string)this.GetValue(KeyTipProperty); }
-            set { this.SetValue(KeyTipProperty, value); }
-        }
-
-        public static readonly DependencyProperty IsOpenProperty = DependencyProperty.Register("IsOpen", typeof(bool), typeof(XamRibbonApplicationMenu2010), new PropertyMetadata(IsOpenChanged));
-
-        /// <summary>Whether the backstage is shown.</summary>
-        public bool IsOpen
-        {
-            get { return (bool)this.GetValue(IsOpenProperty); }
-            set { this.SetValue(IsOpenProperty, value); }
-        }
-
-        private static void IsOpenChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
-        {
-            XamRibbonApplicationMenu2010 menu = (XamRibbonApplicationMenu2010)obj;
-            bool open = (bool)e.NewValue;
-
-            if (open)
-            {
-                if (menu.Ribbon != null)
-                    menu.Ribbon.CloseAllOpenDropwDownMenus();
-
-                Office2010ApplicationMenuTabTool tab = menu.InitialSelectedTab;
-                if (tab == null)
-                {
-                    foreach (IRibbonBackStageItem item in menu._backStage)
-                    {
-                        tab = item as Office2010ApplicationMenuTabTool;
-                        if (tab != null)
-                            break;
-                    }
-                }
-                if (tab != null)
-                    tab.IsSelected = true;
-
-                menu.SizeBackStage();
-            }
-
-            if (menu._popup != null)
-                menu._popup.IsOpen = open;
-
-            VisualStateManager.GoToState(menu, open ? "Open" : "Closed", false);
-            menu.OnPropertyChanged("IsOpen");
-        }
-
         #endregion //Properties
 
         #region Overrides
 
         public override void OnApplyTemplate()
         {
-            if (_button != null)
-                _button.Click -= this.Button_Click;
-            if (_popup != null)
-                _popup.Closed -= this.Popup_Closed;
             if (_contentAreaSite != null)
                 _contentAreaSite.Content = null;
 
             base.OnApplyTemplate();
 
-            _button = this.GetTemplateChild("ApplicationMenuButton") as ButtonBase;
-            _popup = this.GetTemplateChild("Popup") as Popup;
             _backStageRoot = this.GetTemplateChild("BackStageRoot") as FrameworkElement;
             _navigationPanel = this.GetTemplateChild("NavigationPanel") as Panel;
             _contentAreaSite = this.GetTemplateChild("BackStageContentAreaSite") as ContentControl;
 
-            if (_button != null)
-                _button.Click += this.Button_Click;
-            if (_popup != null)
-            {
-                _popup.Closed += this.Popup_Closed;
-                _popup.IsOpen = this.IsOpen;
-            }
             if (_contentAreaSite != null)
                 _contentAreaSite.Content = _backStageContentArea;
 
-            this.BuildNavigation();
+            this.BuildToolControls();
+        }
+
+        protected override void OnIsOpenChanged(bool open)
+        {
+            if (!open)
+                return;
+
+            Office2010ApplicationMenuTabTool tab = this.InitialSelectedTab;
+            if (tab == null)
+            {
+                foreach (IRibbonBackStageItem item in _backStage)
+                {
+                    tab = item as Office2010ApplicationMenuTabTool;
+                    if (tab != null)
+                        break;
+                }
+            }
+            if (tab != null)
+                tab.IsSelected = true;
+
+            this.SizeBackStage();
+        }
+
+        protected override IEnumerable Tools
+        {
+            get { return _backStage; }
+        }
+
+        protected override string KeyTipCaption
+        {
+            get { return this.Caption; }
         }
 
         #endregion //Overrides
 
         #region Private Methods
 
-        private void Register(IRibbonBackStageItem item)
-        {
-            IRibbonGroupItem groupItem = item as IRibbonGroupItem;
-            if (groupItem != null)
-                _ribbon.RegisterTool(groupItem);
-        }
-
-        private void Unregister(IRibbonBackStageItem item)
-        {
-            IRibbonGroupItem groupItem = item as IRibbonGroupItem;
-            if (groupItem != null)
-                _ribbon.UnregisterTool(groupItem);
-        }
-
         /// <summary>
         /// Fills the navigation list: a tab control per tab tool, a tool control for the other items.
         /// </summary>
-        private void BuildNavigation()
+        protected override void BuildToolControls()
         {
             if (_navigationPanel == null)
                 return;
@@ -264,15 +188,8 @@ namespace Infragistics.Controls.Menus
 
         private void BackStage_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
-            if (_ribbon != null)
-            {
-                if (e.OldItems != null)
-                    foreach (IRibbonBackStageItem item in e.OldItems)
-                        this.Unregister(item);
-                if (e.NewItems != null)
-                    foreach (IRibbonBackStageItem item in e.NewItems)
-                        this.Register(item);
-            }
+            this.Register(e.OldItems, false);
+            this.Register(e.NewItems, true);
 
             if (e.NewItems != null)
             {
@@ -284,147 +201,13 @@ namespace Infragistics.Controls.Menus
                 }
             }
 
-            this.BuildNavigation();
+            this.BuildToolControls();
         }
 
-        private void Button_Click(object sender, RoutedEventArgs e)
-        {
-            this.IsOpen = !this.IsOpen;
-        }
-
-        private void Popup_Closed(object sender, EventArgs e)
-        {
-            this.IsOpen = false;
-        }
-
-        #endregion //Private Methods
-
-        #region INotifyPropertyChanged
-
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        protected virtual void OnPropertyChanged(string propertyName)
-        {
-            if (this.PropertyChanged != null)
-                this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
-        }
-
-        #endregion //INotifyPropertyChanged
-
-        #region IKeyTipProvider Members
-
-        bool IKeyTipProvider.Activate()
-        {
-            if (!this.IsEnabled)
-                return false;
-
-            if (this.Ribbon != null)
-                this.Ribbon.ClearKeyInput();
-            this.IsOpen = true;
-            this.UpdateLayout();
-            return this.IsOpen;
-        }
-
-        bool IKeyTipProvider.Equals(IKeyTipProvider provider)
-        {
-            return provider == this;
-        }
-
-        IKeyTipContainer IKeyTipProvider.GetContainer()
-        {
-            return this;
-        }
-
-        KeyTipAlignment IKeyTipProvider.Alignment
-        {
-            get { return KeyTipAlignment.MiddleCenter; }
-        }
-
-        string IKeyTipProvider.AutoGeneratePrefix
-        {
-            get { return null; }
-        }
-
-        string IKeyTipProvider.Caption
-        {
-            get { return this.Caption ?? string.Empty; }
-        }
-
-        bool IKeyTipProvider.DeactivateParentContainersOnActivate
-        {
-            get { return true; }
-        }
-
-        bool IKeyTipProvider.IsKeyTipEnabled
-        {
-            get { return this.IsEnabled; }
-        }
-
-        bool IKeyTipProvider.IsVisible
-        {
-            get { return this.Visibility == Visibility.Visible; }
-        }
-
-        string IKeyTipProvider.KeyTipValue
-        {
-            get { return this.KeyTip; }
-        }
-
-        string IKeyTipProvider.KeyTipValueResolved
-        {
-            get { return _keyTipValueResolved; }
-            set { _keyTipValueResolved = value; }
-        }
-
-        Point IKeyTipProvider.KeyTipLocation
-        {
-            get
-            {
-                UIElement root = Application.Current.RootVisual;
-                if (root == null || this.ActualWidth == 0)
-                    return new Point();
-
-                Point location = this.TransformToVisual(root).Transform(new Point(0, 0));
-                location.X += this.ActualWidth / 2;
-                location.Y += this.ActualHeight / 2;
-                return location;
-            }
-        }
-
-        char IKeyTipProvider.Mnemonic
-        {
-            get { return '\0'; }
-        }
-
-        UIElement IKeyTipProvider.AdornedElement
-        {
-            get { return this; }
-        }
-
-        char IKeyTipProvider.DefaultPrefix
-        {
-            get { return 'F'; }
-        }
-
-        bool IKeyTipProvider.CanAutoGenerateKeyTip
-        {
-            get { return true; }
-        }
-
-        #endregion //IKeyTipProvider Members
-
-        #region IKeyTipContainer Members
-
-        bool IKeyTipContainer.Deactivate()
-        {
-            this.IsOpen = false;
-            return true;
-        }
-
-        IKeyTipProvider[] IKeyTipContainer.GetKeyTipProviders()
+        protected override IKeyTipProvider[] GetItemKeyTipProviders()
         {
             List<IKeyTipProvider> providers = new List<IKeyTipProvider>();
-            if (!this.IsOpen || _navigationPanel == null)
+            if (_navigationPanel == null)
                 return providers.ToArray();
 
             foreach (UIElement child in _navigationPanel.Children)
@@ -437,11 +220,6 @@ namespace Infragistics.Controls.Menus
             return providers.ToArray();
         }
 
-        bool IKeyTipContainer.ReuseParentKeyTips
-        {
-            get { return false; }
-        }
-
-        #endregion //IKeyTipContainer Members
+        #endregion //Private Methods
     }
 }
