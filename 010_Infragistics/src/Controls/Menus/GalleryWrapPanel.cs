@@ -11,7 +11,7 @@ namespace Infragistics.Controls.Menus
     /// </summary>
     public class GalleryWrapPanel : Panel
     {
-        private int _columnsAtLastMeasure;
+        private int? _columnsAtLastMeasure = 0;
         private Size _cellSize;
         private int _columns;
 
@@ -43,7 +43,7 @@ namespace Infragistics.Controls.Menus
         /// <summary>
         /// The number of columns the last measure pass used (0 before the first).
         /// </summary>
-        public int ColumnsAtLastMeasure
+        public int? ColumnsAtLastMeasure
         {
             get { return _columnsAtLastMeasure; }
         }
