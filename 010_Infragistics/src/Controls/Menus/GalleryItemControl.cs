@@ -72,9 +72,6 @@ namespace Infragistics.Controls.Menus
             if (item == null || !this.IsEnabled)
                 return;
 
-            if (item.GalleryTool == null)
-                item.GalleryTool = this.GalleryTool;
-
             item.IsSelected = true;
 
             // A choice made in the drop-down closes the menu; the preview in the group stays.

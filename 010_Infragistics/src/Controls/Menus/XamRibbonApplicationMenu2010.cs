@@ -179,7 +179,7 @@ namespace Infragistics.Controls.Menus
         /// </summary>
         private void SizeBackStage()
         {
-            if (_backStageRoot == null || Application.Current == null || Application.Current.Host == null || Application.Current.Host.Content == null)
+            if (_backStageRoot == null)
                 return;
 
             _backStageRoot.Width = Application.Current.Host.Content.ActualWidth;
