@@ -422,6 +422,12 @@ namespace Infragistics.Controls.Menus
                 _popup.Placement = PlacementMode.Relative;
             }
             _popup.PlacementTarget = root;
+            if (root != null)
+            {
+                // A Canvas has no size of its own; the popup takes the size of the area the key tips cover.
+                _canvas.Width = root.RenderSize.Width;
+                _canvas.Height = root.RenderSize.Height;
+            }
 
             foreach (KeyValuePair<IKeyTipProvider, string> entry in this.ResolveKeyTips(container))
             {
