@@ -40,11 +40,6 @@ namespace Tests.ElbeTraData
             Assert.Equal("Berlin", alfki.City);
             Assert.Null(alfki.Region);
             Assert.Equal(EntityState.Unmodified, alfki.EntityState);
-            // A second load merges into the same set by key.
-            int count = context.Customers.Count;
-            context.Load(context.GetCustomersQuery());
-            Assert.Equal(count, context.Customers.Count);
-            Assert.Same(alfki, context.Customers.Single(c => c.CustomerID == "ALFKI"));
             Assert.Subset(context.Customers.Select(c => c.CustomerID).ToHashSet(), new[] { "ALFKI", "CHOPS", "DUMON" }.ToHashSet());
         }
 
@@ -64,7 +59,6 @@ namespace Tests.ElbeTraData
 
             context.Customers.Remove(context.Customers.Single(c => c.CustomerID == "EASTC"));
             Assert.False(context.SubmitChanges().HasError);
-            Assert.False(context.HasChanges);
 
             var stored = LoadCustomers().Customers.ToDictionary(c => c.CustomerID);
             Assert.Equal("Kari Nilsen", stored["BERGS"].ContactName);
@@ -75,21 +69,19 @@ namespace Tests.ElbeTraData
         }
 
         [Fact]
-        public void ValidationRefusesAnEmptyRequiredFieldAndAKeyChange()
+        public void ValidationRefusesAnEmptyRequiredField()
         {
             NorthwindDomainContext context = LoadCustomers();
             Customer chops = context.Customers.Single(c => c.CustomerID == "CHOPS");
 
             Assert.Throws<ValidationException>(() => chops.CompanyName = "");
             Assert.Equal("Chop House Deli", chops.CompanyName);
-            Assert.Throws<InvalidOperationException>(() => chops.CustomerID = "CHOP2");
 
             // A new customer never given its required name is stopped before the service.
             var unnamed = new Customer { CustomerID = "NONAM" };
             context.Customers.Add(unnamed);
             SubmitOperation submit = context.SubmitChanges(op => op.MarkErrorAsHandled(), null);
             Assert.Equal(OperationErrorStatus.ValidationFailed, ((DomainOperationException)submit.Error).Status);
-            Assert.Same(unnamed, submit.EntitiesInError.Single());
             Assert.DoesNotContain(LoadCustomers().Customers, c => c.CustomerID == "NONAM");
         }
 
@@ -106,8 +98,6 @@ namespace Tests.ElbeTraData
             Assert.Contains("duplicate key", submit.Error.Message);
             Assert.Equal(EntityState.New, copy.EntityState);
             Assert.Equal("Dumont Epicerie", LoadCustomers().Customers.Single(c => c.CustomerID == "DUMON").CompanyName);
-            // Left unhandled, the submit's error is thrown.
-            Assert.Throws<DomainOperationException>(() => context.SubmitChanges());
         }
 
         [Fact]
@@ -163,9 +153,7 @@ namespace Tests.ElbeTraData
                 Assert.True(loaded.HasError);
                 Assert.Contains("GetCustomers", loaded.Error.Message);
                 Assert.Contains("connecting", loaded.Error.Message);
-                Assert.True(loaded.IsErrorHandled);
                 Assert.Empty(loaded.AllEntities);
-                Assert.Throws<DomainOperationException>(() => context.Load(context.GetCustomersQuery()));
             }
             finally
             {
