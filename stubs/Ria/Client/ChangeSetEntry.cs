@@ -1,5 +1,6 @@
 // Stand-in for WCF RIA Services (client): ChangeSetEntry (one insert, update or delete sent to the
-// domain service), DomainServiceFault (the service's error answer), QueryResult<T> (a query's answer).
+// domain service), DomainServiceFault (the fault type the contract names), QueryResult<T> (a query's
+// answer).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,16 +25,11 @@ namespace System.ServiceModel.DomainServices.Client
 
     public sealed class DomainServiceFault
     {
-        public int ErrorCode { get; set; }
-        public string ErrorMessage { get; set; }
-        public bool IsDomainException { get; set; }
-        public string StackTrace { get; set; }
     }
 
     public abstract class QueryResult
     {
         public abstract IEnumerable<Entity> Entities { get; }
-        public int TotalCount { get; internal set; }
     }
 
     public sealed class QueryResult<T> : QueryResult
@@ -41,7 +37,6 @@ namespace System.ServiceModel.DomainServices.Client
         public QueryResult(IEnumerable<T> results)
         {
             RootResults = results.ToList();
-            TotalCount = RootResults.Count();
         }
 
         public IEnumerable<T> RootResults { get; }

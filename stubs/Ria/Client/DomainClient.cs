@@ -1,9 +1,8 @@
 // Stand-in for WCF RIA Services (client): DomainClient and WebDomainClient<TContract>, the link to
 // the domain service. Here the service runs in-process: WebDomainClient finds it by the service
 // name of its URI ("ElbeTra-Web-NorthwindDomainService.svc" is the DomainService type
-// ElbeTra.Web.NorthwindDomainService, in the assembly of that name or one already loaded), checks
-// the operation against the contract, builds entities from the rows it answers and turns its
-// errors into DomainOperationExceptions carrying a DomainServiceFault, as the wire would.
+// ElbeTra.Web.NorthwindDomainService, in the assembly of that name or one already loaded), builds
+// entities from the rows it answers and turns its errors into DomainOperationExceptions.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,12 +26,10 @@ namespace System.ServiceModel.DomainServices.Client
             ServiceUri = serviceUri ?? throw new ArgumentNullException(nameof(serviceUri));
         }
 
-        public Uri ServiceUri { get; }
+        private Uri ServiceUri { get; }
 
         public override QueryResult Query(EntityQuery query)
         {
-            if (typeof(TContract).GetMethod("Begin" + query.QueryName) == null)
-                throw new InvalidOperationException($"This DomainContext does not support operation '{query.QueryName}'.");
             List<IDictionary<string, object>> rows = Call(s => s.Query(query.QueryName, query.Parameters).ToList());
             var entities = rows.Select(r => Entity.Materialize(query.EntityType, r)).ToList();
             var typed = typeof(Enumerable).GetMethod(nameof(Enumerable.Cast)).MakeGenericMethod(query.EntityType).Invoke(null, new object[] { entities });
@@ -54,14 +51,7 @@ namespace System.ServiceModel.DomainServices.Client
             }
             catch (Exception ex)
             {
-                var fault = new DomainServiceFault
-                {
-                    ErrorCode = 500,
-                    ErrorMessage = ex.Message,
-                    IsDomainException = ex is DomainException,
-                    StackTrace = ex.StackTrace
-                };
-                throw new DomainOperationException(fault);
+                throw new DomainOperationException(ex.Message, OperationErrorStatus.ServerError);
             }
             finally
             {

@@ -25,8 +25,6 @@ namespace System.ServiceModel.DomainServices.Client
 
         public EntityContainer EntityContainer => entityContainer ?? (entityContainer = CreateEntityContainer());
 
-        public bool HasChanges => EntityContainer.HasChanges;
-
         protected abstract EntityContainer CreateEntityContainer();
 
         /// <summary>Checks that the named method of this context takes the given parameters.</summary>
@@ -38,21 +36,21 @@ namespace System.ServiceModel.DomainServices.Client
         }
 
         protected EntityQuery<TEntity> CreateQuery<TEntity>(string queryName, IDictionary<string, object> parameters, bool hasSideEffects, bool isComposable) where TEntity : Entity =>
-            new EntityQuery<TEntity>(DomainClient, queryName, parameters, hasSideEffects, isComposable);
+            new EntityQuery<TEntity>(DomainClient, queryName, parameters);
 
         public LoadOperation<TEntity> Load<TEntity>(EntityQuery<TEntity> query) where TEntity : Entity =>
             Load(query, (Action<LoadOperation<TEntity>>)null, null);
 
         public LoadOperation<TEntity> Load<TEntity>(EntityQuery<TEntity> query, Action<LoadOperation<TEntity>> callback, object userState) where TEntity : Entity
         {
-            var operation = new LoadOperation<TEntity>(query, callback, userState);
+            var operation = new LoadOperation<TEntity>(callback);
             Load(query, operation);
             return operation;
         }
 
         public LoadOperation Load(EntityQuery query, Action<LoadOperation> callback, object userState)
         {
-            var operation = new LoadOperation(query, callback == null ? null : op => callback((LoadOperation)op), userState);
+            var operation = new LoadOperation(callback == null ? null : op => callback((LoadOperation)op));
             Load(query, operation);
             return operation;
         }
@@ -62,9 +60,7 @@ namespace System.ServiceModel.DomainServices.Client
             EntitySet set = EntityContainer.GetEntitySet(query.EntityType);
             Run(operation, () => query.DomainClient.Query(query), result =>
             {
-                var loaded = ((QueryResult)result).Entities.Select(set.Load).ToList();
-                operation.Entities = loaded;
-                operation.TotalEntityCount = ((QueryResult)result).TotalCount;
+                operation.AllEntities = ((QueryResult)result).Entities.Select(set.Load).ToList();
             }, ex => $"Load operation failed for query '{query.QueryName}'. {ex.Message}");
         }
 
@@ -73,12 +69,10 @@ namespace System.ServiceModel.DomainServices.Client
         public SubmitOperation SubmitChanges(Action<SubmitOperation> callback, object userState)
         {
             EntityChangeSet changes = EntityContainer.GetChanges();
-            var operation = new SubmitOperation(changes, callback, userState);
-            var invalid = changes.AddedEntities.Concat(changes.ModifiedEntities)
-                .Where(e => !Validator.TryValidateObject(e, new ValidationContext(e, null, null), new List<ValidationResult>(), true)).ToList();
-            if (invalid.Count > 0)
+            var operation = new SubmitOperation(callback);
+            if (changes.AddedEntities.Concat(changes.ModifiedEntities)
+                .Any(e => !Validator.TryValidateObject(e, new ValidationContext(e, null, null), new List<ValidationResult>(), true)))
             {
-                operation.EntitiesInError = invalid;
                 operation.Complete(new DomainOperationException("Submit operation failed validation. Please inspect Entity.ValidationErrors for each entity in EntitiesInError for more information.", OperationErrorStatus.ValidationFailed));
             }
             else if (changes.IsEmpty)

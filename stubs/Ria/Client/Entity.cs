@@ -22,8 +22,6 @@ namespace System.ServiceModel.DomainServices.Client
 
         public EntityState EntityState { get; internal set; } = EntityState.Detached;
 
-        public bool HasChanges => EntityState == EntityState.New || EntityState == EntityState.Modified || EntityState == EntityState.Deleted;
-
         internal EntitySet EntitySet { get; set; }
 
         /// <summary>The identity (key value) of the entity; null while it has none.</summary>

@@ -11,10 +11,6 @@ namespace System.ServiceModel.DomainServices.Client
     {
         private readonly Dictionary<Type, EntitySet> sets = new Dictionary<Type, EntitySet>();
 
-        public IEnumerable<EntitySet> EntitySets => sets.Values;
-
-        public bool HasChanges => sets.Values.Any(s => s.HasChanges);
-
         protected void CreateEntitySet<TEntity>(EntitySetOperations supportedOperations) where TEntity : Entity
         {
             sets.Add(typeof(TEntity), new EntitySet<TEntity>(this, supportedOperations));

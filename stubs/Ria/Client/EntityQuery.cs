@@ -7,28 +7,24 @@ namespace System.ServiceModel.DomainServices.Client
 {
     public class EntityQuery
     {
-        internal EntityQuery(DomainClient domainClient, string queryName, Type entityType, IDictionary<string, object> parameters, bool hasSideEffects, bool isComposable)
+        internal EntityQuery(DomainClient domainClient, string queryName, Type entityType, IDictionary<string, object> parameters)
         {
             DomainClient = domainClient;
             QueryName = queryName;
             EntityType = entityType;
             Parameters = parameters;
-            HasSideEffects = hasSideEffects;
-            IsComposable = isComposable;
         }
 
         public DomainClient DomainClient { get; }
         public string QueryName { get; }
         public Type EntityType { get; }
         public IDictionary<string, object> Parameters { get; }
-        public bool HasSideEffects { get; }
-        public bool IsComposable { get; }
     }
 
     public sealed class EntityQuery<TEntity> : EntityQuery where TEntity : Entity
     {
-        internal EntityQuery(DomainClient domainClient, string queryName, IDictionary<string, object> parameters, bool hasSideEffects, bool isComposable)
-            : base(domainClient, queryName, typeof(TEntity), parameters, hasSideEffects, isComposable)
+        internal EntityQuery(DomainClient domainClient, string queryName, IDictionary<string, object> parameters)
+            : base(domainClient, queryName, typeof(TEntity), parameters)
         {
         }
     }

@@ -28,11 +28,7 @@ namespace System.ServiceModel.DomainServices.Client
         public EntityContainer EntityContainer { get; }
         public Type EntityType { get; }
         internal EntitySetOperations Operations { get; }
-        public bool CanAdd => (Operations & EntitySetOperations.Add) != 0;
-        public bool CanEdit => (Operations & EntitySetOperations.Edit) != 0;
-        public bool CanRemove => (Operations & EntitySetOperations.Remove) != 0;
         public int Count => list.Count;
-        public bool HasChanges => removed.Count > 0 || list.Any(e => e.HasChanges);
 
         public IEnumerator GetEnumerator() => list.ToList().GetEnumerator();
 
@@ -40,7 +36,7 @@ namespace System.ServiceModel.DomainServices.Client
         {
             if (entity == null)
                 throw new ArgumentNullException(nameof(entity));
-            if (!CanAdd)
+            if ((Operations & EntitySetOperations.Add) == 0)
                 throw new InvalidOperationException($"This EntitySet of type '{EntityType.FullName}' does not support the 'Add' operation.");
             if (entity.EntitySet != null)
                 throw new InvalidOperationException("The entity is already attached to an EntitySet.");
@@ -51,7 +47,7 @@ namespace System.ServiceModel.DomainServices.Client
 
         public void Remove(Entity entity)
         {
-            if (!CanRemove)
+            if ((Operations & EntitySetOperations.Remove) == 0)
                 throw new InvalidOperationException($"This EntitySet of type '{EntityType.FullName}' does not support the 'Remove' operation.");
             if (entity == null || entity.EntitySet != this)
                 throw new InvalidOperationException("The entity is not contained in this EntitySet.");

@@ -1,5 +1,5 @@
 // Stand-in for the toolkit's System.Windows.Controls.DomainDataSource: a control without visuals
-// that loads its DomainContext's query (QueryName, with or without the "Query" suffix) when it is
+// that loads its DomainContext's query (QueryName, the context's query method) when it is
 // first loaded (AutoLoad) or asked to, shows the query's entity set as Data, raises LoadedData, and
 // submits the context's changes. A load error that LoadedData leaves unhandled is thrown.
 using System;
@@ -46,7 +46,6 @@ namespace System.Windows.Controls
             if (DomainContext == null || string.IsNullOrEmpty(QueryName))
                 throw new InvalidOperationException("DomainDataSource needs a DomainContext and a QueryName to load.");
             MethodInfo method = DomainContext.GetType().GetMethod(QueryName, Type.EmptyTypes)
-                ?? DomainContext.GetType().GetMethod(QueryName + "Query", Type.EmptyTypes)
                 ?? throw new InvalidOperationException($"The DomainContext has no query method '{QueryName}'.");
             var query = (EntityQuery)method.Invoke(DomainContext, null);
             SetValue(DataKey, DomainContext.EntityContainer.GetEntitySet(query.EntityType));

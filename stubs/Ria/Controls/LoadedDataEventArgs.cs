@@ -15,12 +15,9 @@ namespace System.Windows.Controls
             this.operation = operation;
         }
 
-        public IEnumerable<Entity> Entities => operation.Entities;
         public IEnumerable<Entity> AllEntities => operation.AllEntities;
-        public int TotalEntityCount => operation.TotalEntityCount;
         public Exception Error => operation.Error;
         public bool HasError => operation.HasError;
-        public bool IsErrorHandled => operation.IsErrorHandled;
 
         public void MarkErrorAsHandled() => operation.MarkErrorAsHandled();
     }
