@@ -1,6 +1,6 @@
 // Stands in for Silverlight's System.Windows.Printing.PrintDocument and PrintPageEventArgs
-// (PageVisual, HasMorePages). Print shows WPF's print dialog and prints each page's PageVisual
-// through PrintDialog.PrintVisual, asking for pages while HasMorePages is set.
+// (PageVisual). Print shows WPF's print dialog and prints the page's PageVisual through
+// PrintDialog.PrintVisual.
 using System.Windows.Controls;
 
 namespace System.Windows.Printing
@@ -8,7 +8,7 @@ namespace System.Windows.Printing
     public class PrintDocument
     {
         /// <summary>
-        /// Occurs for each page; the handler sets the page's visual.
+        /// Occurs for the page; the handler sets the page's visual.
         /// </summary>
         public event EventHandler<PrintPageEventArgs> PrintPage;
 
@@ -21,19 +21,10 @@ namespace System.Windows.Printing
             if (dialog.ShowDialog() != true)
                 return;
 
-            Size area = new Size(dialog.PrintableAreaWidth, dialog.PrintableAreaHeight);
-            PrintPageEventArgs args;
-            do
-            {
-                args = new PrintPageEventArgs(area);
-                EventHandler<PrintPageEventArgs> handler = this.PrintPage;
-                if (handler != null)
-                    handler(this, args);
-
-                if (args.PageVisual != null)
-                    dialog.PrintVisual(args.PageVisual, documentName);
-            }
-            while (args.HasMorePages);
+            PrintPageEventArgs args = new PrintPageEventArgs();
+            this.PrintPage?.Invoke(this, args);
+            if (args.PageVisual != null)
+                dialog.PrintVisual(args.PageVisual, documentName);
         }
     }
 
@@ -42,24 +33,9 @@ namespace System.Windows.Printing
     /// </summary>
     public class PrintPageEventArgs : EventArgs
     {
-        internal PrintPageEventArgs(Size printableArea)
-        {
-            this.PrintableArea = printableArea;
-        }
-
         /// <summary>
-        /// Gets or sets the element printed as this page.
+        /// Gets or sets the element printed as the page.
         /// </summary>
         public UIElement PageVisual { get; set; }
-
-        /// <summary>
-        /// Gets or sets whether another page follows.
-        /// </summary>
-        public bool HasMorePages { get; set; }
-
-        /// <summary>
-        /// Gets the size of the printable area of the page.
-        /// </summary>
-        public Size PrintableArea { get; private set; }
     }
 }

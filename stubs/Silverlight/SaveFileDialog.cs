@@ -10,13 +10,11 @@ namespace System.Windows.Controls
 
         public string Filter
         {
-            get { return _dialog.Filter; }
             set { _dialog.Filter = value; }
         }
 
         public string DefaultExt
         {
-            get { return _dialog.DefaultExt; }
             set { _dialog.DefaultExt = value; }
         }
 
