@@ -102,7 +102,7 @@ namespace Infragistics.Controls.Grids
         protected internal override void OnCellClick()
         {
             base.OnCellClick();
-            Grid.SelectHeaderCell(this, PivotInvokeAction.Click);
+            Grid.OnHeaderCellClickSelect(this);
         }
     }
 }

@@ -50,6 +50,11 @@ namespace Infragistics.Controls.Grids
         {
             base.OnMouseEnter(e);
             SetRowMouseOver(true);
+            if (Cell != null && Cell.Grid != null && e.LeftButton == MouseButtonState.Pressed && Cell.Grid.DragSelectType != PivotDragSelectType.None)
+            {
+                Cell.OnCellDragging(Cell.Grid.DragSelectType);
+            }
+
             var panel = OwnerPanel;
             if (Cell != null && panel != null)
             {
@@ -84,7 +89,10 @@ namespace Infragistics.Controls.Grids
             }
 
             _isPressed = true;
-            Cell.OnCellMouseDown(e);
+            if (Cell.Grid != null)
+            {
+                Cell.Grid.DragSelectType = Cell.OnCellMouseDown(e);
+            }
         }
 
         protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)

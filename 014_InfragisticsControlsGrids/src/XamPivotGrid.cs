@@ -82,6 +82,7 @@ namespace Infragistics.Controls.Grids
             Unloaded += (sender, e) => PivotCellEditController.UnregisterGrid(this);
             AddHandler(PreviewMouseLeftButtonDownEvent, new MouseButtonEventHandler(Field_PreviewMouseLeftButtonDown), true);
             AddHandler(PreviewMouseMoveEvent, new MouseEventHandler(Field_PreviewMouseMove), true);
+            AddHandler(PreviewMouseLeftButtonUpEvent, new MouseButtonEventHandler((sender, e) => DragSelectType = PivotDragSelectType.None), true);
             AllowDrop = true;
             DragOver += Grid_DragOver;
             Drop += Grid_Drop;
@@ -251,6 +252,9 @@ namespace Infragistics.Controls.Grids
                 OnPropertyChanged("ActiveCell");
             }
         }
+
+        /// <summary>What a press on a cell started selecting while the button is down; None otherwise.</summary>
+        internal PivotDragSelectType DragSelectType { get; set; }
 
         /// <summary>Gets or sets the style of the text box a cell is edited in.</summary>
         public Style EditorStyle { get; set; }
@@ -494,6 +498,7 @@ namespace Infragistics.Controls.Grids
         /// <summary>Selects the data rows or columns a header cell spans.</summary>
         public void SelectHeaderCell(PivotHeaderCell cell, PivotInvokeAction action)
         {
+
             var rowCell = cell as PivotRowHeaderCell;
             if (rowCell != null)
             {
@@ -615,7 +620,16 @@ namespace Infragistics.Controls.Grids
                 return;
             }
 
-            SelectHeaderCell(cell, PivotInvokeAction.Click);
+            OnHeaderCellClickSelect(cell);
+        }
+
+        /// <summary>A click on a header selects what it spans, unless its template selects through its own select command.</summary>
+        internal void OnHeaderCellClickSelect(PivotHeaderCell cell)
+        {
+            if (cell.Control == null || !PivotHeaderCell.IsObjectAttachedSelectCommand(cell.Control))
+            {
+                SelectHeaderCell(cell, PivotInvokeAction.Click);
+            }
         }
 
         internal void OnCellClicked(PivotCell cell)
@@ -718,7 +732,7 @@ namespace Infragistics.Controls.Grids
         private static bool IsAdding(PivotSelectionType type, PivotInvokeAction action)
         {
             return type == PivotSelectionType.Multiple &&
-                (action == PivotInvokeAction.Code || (Keyboard.Modifiers & (ModifierKeys.Control | ModifierKeys.Shift)) != 0);
+                (action == PivotInvokeAction.Code || action == PivotInvokeAction.MouseMove || (Keyboard.Modifiers & (ModifierKeys.Control | ModifierKeys.Shift)) != 0);
         }
 
         private static T FindAncestor<T>(object source) where T : DependencyObject
