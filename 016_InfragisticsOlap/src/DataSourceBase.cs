@@ -14,7 +14,7 @@ namespace Infragistics.Olap
     /// (rows, columns, filters, measures), loads the metadata through the data provider and
     /// builds the result on a <see cref="BackgroundWorker"/>, raising ResultChanged when done.
     /// </summary>
-    public abstract class DataSourceBase : IOlapViewModel, ISortableOlapDatasource, IOlapConnection
+    public abstract class DataSourceBase : IOlapViewModel, ISortableOlapDatasource
     {
         private readonly UniqueItemsCollectionsGroup<AreaItemsCollection> _areaGroup = new UniqueItemsCollectionsGroup<AreaItemsCollection>();
         private readonly Dictionary<string, SortDirection> _memberSortDirections = new Dictionary<string, SortDirection>();
@@ -35,6 +35,7 @@ namespace Infragistics.Olap
         private bool _buildPending;
         private VisualMember _columnVisualRoot;
         private VisualMember _rowVisualRoot;
+        private LoadSchemaCompletedEventArgs _loadedSchema;
 
         protected DataSourceBase()
         {
@@ -98,6 +99,7 @@ namespace Infragistics.Olap
                 }
 
                 this.OnDataProviderChanging();
+                this._loadedSchema = null;
                 this.AttachProvider(this._dataProvider, false);
                 this._dataProvider = value;
                 this.AttachProvider(this._dataProvider, true);
@@ -111,9 +113,9 @@ namespace Infragistics.Olap
         }
 
         /// <summary>
-        /// A cube of the loaded schema loads its dimensions and measures and then the layout; a
-        /// cube made by <see cref="GenerateInitialCube"/> only names the cube to pick once the
-        /// cubes are loaded.
+        /// A cube of the loaded schema loads its dimensions and measures (unless it has them) and
+        /// then the layout; a cube made by <see cref="GenerateInitialCube"/> only names the cube
+        /// to pick once the cubes are loaded.
         /// </summary>
         public ICube Cube
         {
@@ -129,7 +131,14 @@ namespace Infragistics.Olap
                 this.OnPropertyChanged("Cube");
                 if (value != null && !(value is StringCube) && this.DataProvider != null)
                 {
-                    this.DataProvider.LoadDimensionsAsync(value);
+                    if (value.Dimensions.Count == 0)
+                    {
+                        this.DataProvider.LoadDimensionsAsync(value);
+                    }
+                    else
+                    {
+                        this.LayOutAreas();
+                    }
                 }
             }
         }
@@ -257,14 +266,6 @@ namespace Infragistics.Olap
             get { return this._sortDescriptors; }
         }
 
-        /// <summary>
-        /// The sort direction switched per hierarchy through <see cref="SwitchMemberSortDirection"/>.
-        /// </summary>
-        public IDictionary<string, SortDirection> MemberSortDirections
-        {
-            get { return this._memberSortDirections; }
-        }
-
         protected ResultBuildInfo ResultBuildInfo { get; set; }
 
         protected ExecutionContext CurrentExecutionContext { get; set; }
@@ -299,9 +300,21 @@ namespace Infragistics.Olap
 
         #region Public methods
 
+        /// <summary>
+        /// Loads the schema once per data provider: a provider reloading it would drop the
+        /// members loaded for the layout, so a later call only reports the loaded schema again.
+        /// </summary>
         public void LoadSchemaAsync()
         {
-            if (this.DataProvider != null)
+            if (this._loadedSchema != null)
+            {
+                var handler = this.LoadSchemaCompleted;
+                if (handler != null)
+                {
+                    handler(this, this._loadedSchema);
+                }
+            }
+            else if (this.DataProvider != null)
             {
                 this.DataProvider.LoadSchemaAsync();
             }
@@ -454,15 +467,16 @@ namespace Infragistics.Olap
         }
 
         /// <summary>
-        /// Switches the order of the members of the member's hierarchy on its axis between
-        /// ascending and descending captions.
+        /// Orders the members of the member's hierarchy on its axis by name, ascending at first,
+        /// then switching between descending and ascending.
         /// </summary>
         public void SwitchMemberSortDirection(IMember member)
         {
             var key = HierarchyKey(member);
             SortDirection direction;
-            this._memberSortDirections.TryGetValue(key, out direction);
-            this._memberSortDirections[key] = direction == SortDirection.Ascending ? SortDirection.Descending : SortDirection.Ascending;
+            this._memberSortDirections[key] = this._memberSortDirections.TryGetValue(key, out direction) && direction == SortDirection.Ascending
+                ? SortDirection.Descending
+                : SortDirection.Ascending;
             this.RefreshGrid();
         }
 
@@ -490,6 +504,17 @@ namespace Infragistics.Olap
             {
                 this._buildPending = true;
                 return;
+            }
+
+            // The hierarchies tell the data provider whether parents go in front of children.
+            foreach (var filterViewModel in this.Columns.OfType<IFilterViewModel>())
+            {
+                filterViewModel.ParentInFront = this.ParentInFrontForColumns;
+            }
+
+            foreach (var filterViewModel in this.Rows.OfType<IFilterViewModel>())
+            {
+                filterViewModel.ParentInFront = this.ParentInFrontForRows;
             }
 
             this.Processing = true;
@@ -713,6 +738,11 @@ namespace Infragistics.Olap
 
         protected virtual void OnSchemaLoaded(LoadSchemaCompletedEventArgs e)
         {
+            if (e.Error == null && !e.Cancelled)
+            {
+                this._loadedSchema = e;
+            }
+
             var handler = this.LoadSchemaCompleted;
             if (handler != null)
             {
@@ -722,7 +752,9 @@ namespace Infragistics.Olap
 
         /// <summary>
         /// Takes the loaded cubes; a placeholder cube is replaced by the loaded cube of its name,
-        /// and a name no cube has is reported as WrongCube.
+        /// and a name no cube has is reported as WrongCube. A cube already set (the schema of a
+        /// new data provider, the source was replaced) is replaced the same way, its layout laid
+        /// out again through the new provider.
         /// </summary>
         protected virtual void OnCubesLoaded(LoadCubesCompletedEventArgs e)
         {
@@ -730,6 +762,22 @@ namespace Infragistics.Olap
             {
                 this._cubes = e.Schema.Cubes;
                 this.OnPropertyChanged("Cubes");
+                if (this.Cube != null && !(this.Cube is StringCube))
+                {
+                    this.RunLayoutChange(() =>
+                    {
+                        foreach (var area in new[] { this.Columns, this.Rows, this.Filters })
+                        {
+                            area.InitialValue = string.Join(",", area.OfType<IFilterViewModel>().Select(f => f.Hierarchy.UniqueName).ToArray());
+                            area.Clear();
+                        }
+
+                        this.Measures.InitialValue = string.Join(",", this.Measures.OfType<IMeasureViewModel>().Select(m => m.Measure.UniqueName).ToArray());
+                        this.Measures.Clear();
+                    });
+                    this._cube = new StringCube(this.Cube.Name);
+                }
+
                 var placeholder = this.Cube as StringCube;
                 if (placeholder != null)
                 {
@@ -870,7 +918,7 @@ namespace Infragistics.Olap
 
         /// <summary>
         /// With the cube's metadata loaded, the areas are filled from their layout strings and the
-        /// result is built once.
+        /// result is built once. A cube whose metadata a provider kept is laid out at once.
         /// </summary>
         private void ProviderLoadMeasuresCompleted(object sender, AsyncCompletedEventArgs e)
         {
@@ -880,11 +928,14 @@ namespace Infragistics.Olap
                 handler(this, e);
             }
 
-            if (e.Error != null || e.UserState != this.Cube)
+            if (e.Error == null && e.UserState == this.Cube)
             {
-                return;
+                this.LayOutAreas();
             }
+        }
 
+        private void LayOutAreas()
+        {
             this.RunLayoutChange(() =>
             {
                 this.UpdateHierarchiesCollection(this.Columns);
@@ -960,7 +1011,8 @@ namespace Infragistics.Olap
         /// <summary>
         /// Orders an axis by the member sort directions switched per hierarchy: tuples keep their
         /// groups of the members before the sorted position, and within a group are ordered by
-        /// the sorted member's caption (totals stay before or after their children).
+        /// the names along the sorted member's path, a parent staying in front of (or after) its
+        /// children as the axis puts it.
         /// </summary>
         private List<int> OrderAxis(IResultAxis axis, bool parentInFront)
         {
@@ -973,9 +1025,8 @@ namespace Infragistics.Olap
             int width = axis.Tuples[0].Members.Count;
             for (int position = width - 1; position >= 0; position--)
             {
-                var member = axis.Tuples[0].Members[position];
                 SortDirection direction;
-                if (!this._memberSortDirections.TryGetValue(HierarchyKey(member), out direction) || direction != SortDirection.Descending)
+                if (!this._memberSortDirections.TryGetValue(HierarchyKey(axis.Tuples[0].Members[position]), out direction))
                 {
                     continue;
                 }
@@ -991,17 +1042,41 @@ namespace Infragistics.Olap
                     }
                 }
 
-                order = order.OrderBy(i => groups.IndexOf(groupOf(i)))
-                    .ThenByDescending(i => SortPath(axis.Tuples[i].Members[p], parentInFront), StringComparer.CurrentCulture)
-                    .ToList();
+                int sign = direction == SortDirection.Descending ? -1 : 1;
+                Comparison<int> compare = (x, y) =>
+                {
+                    int groupCompare = groups.IndexOf(groupOf(x)).CompareTo(groups.IndexOf(groupOf(y)));
+                    return groupCompare != 0 ? groupCompare : ComparePaths(MemberPath(axis.Tuples[x].Members[p]), MemberPath(axis.Tuples[y].Members[p]), sign, parentInFront);
+                };
+                order = order.Select((i, n) => new { i, n }).OrderBy(x => x.i, Comparer<int>.Create(compare)).ThenBy(x => x.n).Select(x => x.i).ToList();
             }
 
             return order;
         }
 
-        private static string SortPath(IMember member, bool parentInFront)
+        /// <summary>
+        /// The names of a member and its ancestors from the root, read from the "&amp;[A]&amp;[B]"
+        /// end of its unique name.
+        /// </summary>
+        private static string[] MemberPath(IMember member)
         {
-            return member.IsTotal && !parentInFront ? member.UniqueName + "\uffff" : member.UniqueName;
+            int start = member.UniqueName.IndexOf(".&[", StringComparison.Ordinal);
+            var path = start < 0 ? member.UniqueName : member.UniqueName.Substring(start + 3, member.UniqueName.Length - start - 4);
+            return path.Split(new[] { "]&[" }, StringSplitOptions.None);
+        }
+
+        private static int ComparePaths(string[] x, string[] y, int sign, bool parentInFront)
+        {
+            for (int i = 0; i < x.Length && i < y.Length; i++)
+            {
+                int compare = string.Compare(x[i], y[i], StringComparison.CurrentCulture);
+                if (compare != 0)
+                {
+                    return sign * compare;
+                }
+            }
+
+            return x.Length == y.Length ? 0 : (x.Length < y.Length) == parentInFront ? -1 : 1;
         }
 
         private static List<int> OrderByCells(List<int> order, Func<int, ICell> cellOf, SortDirection direction)
