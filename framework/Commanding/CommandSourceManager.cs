@@ -36,15 +36,6 @@ namespace Infragistics
             }
         }
 
-        /// <summary>
-        /// Removes a registered target.
-        /// </summary>
-        public static void UnregisterCommandTarget(ICommandTarget target)
-        {
-            lock (RegisteredTargets)
-                RegisteredTargets.RemoveAll(r => !r.IsAlive || r.Target == target);
-        }
-
         internal static IEnumerable<ICommandTarget> GetTargets(DependencyObject element)
         {
             List<ICommandTarget> targets = new List<ICommandTarget>();

@@ -74,14 +74,6 @@ namespace Infragistics
             return commands;
         }
 
-        /// <summary>
-        /// Sets the collection of command sources placed on the element.
-        /// </summary>
-        public static void SetCommands(DependencyObject element, CommandSourceCollection value)
-        {
-            element.SetValue(CommandsProperty, value);
-        }
-
         private static void OnCommandsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             CommandSourceCollection oldCommands = e.OldValue as CommandSourceCollection;
