@@ -15,11 +15,6 @@ namespace Infragistics
             return sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
         }
 
-        public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
-        {
-            return destinationType == typeof(string) || base.CanConvertTo(context, destinationType);
-        }
-
         public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
         {
             string text = value as string;
@@ -31,14 +26,6 @@ namespace Infragistics
                 return null;
 
             return (T?)(T)Enum.Parse(typeof(T), text, true);
-        }
-
-        public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
-        {
-            if (destinationType == typeof(string))
-                return value == null ? string.Empty : value.ToString();
-
-            return base.ConvertTo(context, culture, value, destinationType);
         }
     }
 }
