@@ -3,7 +3,6 @@
 // for those lines.
 
 namespace Infragistics.AutomationPeers { internal static class NamespaceMarker { } }
-namespace Infragistics.Controls { internal static class NamespaceMarker { } }
 namespace Infragistics.Controls.Editors { internal static class NamespaceMarker { } }
 namespace Infragistics.Controls.Primitives { internal static class NamespaceMarker { } }
 namespace Infragistics.Controls.Menus.Primitives { internal static class NamespaceMarker { } }
@@ -17,5 +16,4 @@ namespace Infragistics.Windows.Controls { internal static class NamespaceMarker 
 namespace Infragistics.Windows.DataVisualization { internal static class NamespaceMarker { } }
 namespace Infragistics.Windows.DragDrop { internal static class NamespaceMarker { } }
 namespace Infragistics.Windows.Helpers { internal static class NamespaceMarker { } }
-namespace Infragistics.Silverlight.Utilities { internal static class NamespaceMarker { } }
 namespace Infragistics.Silverlight.Controls.DataVisualization.Primitives { internal static class NamespaceMarker { } }
