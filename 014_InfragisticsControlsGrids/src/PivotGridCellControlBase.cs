@@ -49,6 +49,12 @@ namespace Infragistics.Controls.Grids
         protected override void OnMouseEnter(MouseEventArgs e)
         {
             base.OnMouseEnter(e);
+            SetRowMouseOver(true);
+            if (Cell != null && Cell.Grid != null && e.LeftButton == MouseButtonState.Pressed && Cell.Grid.DragSelectType != PivotDragSelectType.None)
+            {
+                Cell.OnCellDragging(Cell.Grid.DragSelectType);
+            }
+
             var panel = OwnerPanel;
             if (Cell != null && panel != null)
             {
@@ -60,6 +66,7 @@ namespace Infragistics.Controls.Grids
         {
             base.OnMouseLeave(e);
             _isPressed = false;
+            SetRowMouseOver(false);
             var panel = OwnerPanel;
             if (Cell != null && panel != null)
             {
@@ -82,7 +89,10 @@ namespace Infragistics.Controls.Grids
             }
 
             _isPressed = true;
-            Cell.OnCellMouseDown(e);
+            if (Cell.Grid != null)
+            {
+                Cell.Grid.DragSelectType = Cell.OnCellMouseDown(e);
+            }
         }
 
         protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
@@ -101,6 +111,15 @@ namespace Infragistics.Controls.Grids
             if (Cell != null)
             {
                 Cell.OnCellMouseMove(e);
+            }
+        }
+
+        private void SetRowMouseOver(bool isMouseOver)
+        {
+            var cell = Cell as PivotCell;
+            if (cell != null && cell.DataRow != null)
+            {
+                cell.DataRow.IsMouseOver = isMouseOver;
             }
         }
 

@@ -82,6 +82,7 @@ namespace Infragistics.Controls.Grids
             Unloaded += (sender, e) => PivotCellEditController.UnregisterGrid(this);
             AddHandler(PreviewMouseLeftButtonDownEvent, new MouseButtonEventHandler(Field_PreviewMouseLeftButtonDown), true);
             AddHandler(PreviewMouseMoveEvent, new MouseEventHandler(Field_PreviewMouseMove), true);
+            AddHandler(PreviewMouseLeftButtonUpEvent, new MouseButtonEventHandler((sender, e) => DragSelectType = PivotDragSelectType.None), true);
             AllowDrop = true;
             DragOver += Grid_DragOver;
             Drop += Grid_Drop;
@@ -251,6 +252,9 @@ namespace Infragistics.Controls.Grids
                 OnPropertyChanged("ActiveCell");
             }
         }
+
+        /// <summary>What a press on a cell started selecting while the button is down; None otherwise.</summary>
+        internal PivotDragSelectType DragSelectType { get; set; }
 
         /// <summary>Gets or sets the style of the text box a cell is edited in.</summary>
         public Style EditorStyle { get; set; }
@@ -494,6 +498,7 @@ namespace Infragistics.Controls.Grids
         /// <summary>Selects the data rows or columns a header cell spans.</summary>
         public void SelectHeaderCell(PivotHeaderCell cell, PivotInvokeAction action)
         {
+
             var rowCell = cell as PivotRowHeaderCell;
             if (rowCell != null)
             {
@@ -513,6 +518,54 @@ namespace Infragistics.Controls.Grids
             if (columnCell != null)
             {
                 SelectColumn(columnCell.RealColumn, action, columnCell.RealColumnSpan);
+            }
+        }
+
+        /// <summary>
+        /// The arrow keys move the active cell (and its selection) and scroll it into view; the
+        /// active cell may handle a key first.
+        /// </summary>
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            var cell = ActiveCell;
+            if (e.Handled || cell == null || cell.DataRow == null || cell.DataColumn == null || GridPanel == null)
+            {
+                return;
+            }
+
+            if (cell.HandleKeyDown(e.Key, (int)e.Key))
+            {
+                e.Handled = true;
+                return;
+            }
+
+            int row = cell.DataRow.Index;
+            int column = cell.DataColumn.Index;
+            switch (e.Key)
+            {
+                case Key.Up: row = NextVisibleRow(row, -1); break;
+                case Key.Down: row = NextVisibleRow(row, 1); break;
+                case Key.Left: column = NextVisibleColumn(column, -1); break;
+                case Key.Right: column = NextVisibleColumn(column, 1); break;
+                default: return;
+            }
+
+            var next = DataRows[row].Cells[column];
+            ActiveCell = next;
+            SelectCell(next, PivotInvokeAction.Keyboard);
+            GridPanel.ScrollCellIntoView(next, PivotCellAlignment.NotSet);
+            e.Handled = true;
+        }
+
+        protected override void OnMouseWheel(MouseWheelEventArgs e)
+        {
+            base.OnMouseWheel(e);
+            var scrollBar = VerticalScrollBar;
+            if (!e.Handled && scrollBar != null && scrollBar.Visibility == Visibility.Visible)
+            {
+                scrollBar.Value = Math.Max(scrollBar.Minimum, Math.Min(scrollBar.Maximum, scrollBar.Value - Math.Sign(e.Delta) * 3));
+                e.Handled = true;
             }
         }
 
@@ -567,11 +620,21 @@ namespace Infragistics.Controls.Grids
                 return;
             }
 
-            SelectHeaderCell(cell, PivotInvokeAction.Click);
+            OnHeaderCellClickSelect(cell);
+        }
+
+        /// <summary>A click on a header selects what it spans, unless its template selects through its own select command.</summary>
+        internal void OnHeaderCellClickSelect(PivotHeaderCell cell)
+        {
+            if (cell.Control == null || !PivotHeaderCell.IsObjectAttachedSelectCommand(cell.Control))
+            {
+                SelectHeaderCell(cell, PivotInvokeAction.Click);
+            }
         }
 
         internal void OnCellClicked(PivotCell cell)
         {
+            Focus();
             ActiveCell = cell;
             if (SelectionSettings.CellClickAction == PivotCellSelectionAction.SelectRow)
             {
@@ -669,7 +732,7 @@ namespace Infragistics.Controls.Grids
         private static bool IsAdding(PivotSelectionType type, PivotInvokeAction action)
         {
             return type == PivotSelectionType.Multiple &&
-                (action == PivotInvokeAction.Code || (Keyboard.Modifiers & (ModifierKeys.Control | ModifierKeys.Shift)) != 0);
+                (action == PivotInvokeAction.Code || action == PivotInvokeAction.MouseMove || (Keyboard.Modifiers & (ModifierKeys.Control | ModifierKeys.Shift)) != 0);
         }
 
         private static T FindAncestor<T>(object source) where T : DependencyObject
@@ -681,6 +744,32 @@ namespace Infragistics.Controls.Grids
             }
 
             return current as T;
+        }
+
+        private int NextVisibleRow(int index, int step)
+        {
+            for (int i = index + step; i >= 0 && i < DataRows.Count; i += step)
+            {
+                if (DataRows[i].IsVisible)
+                {
+                    return i;
+                }
+            }
+
+            return index;
+        }
+
+        private int NextVisibleColumn(int index, int step)
+        {
+            for (int i = index + step; i >= 0 && i < DataColumns.Count; i += step)
+            {
+                if (DataColumns[i].IsVisible)
+                {
+                    return i;
+                }
+            }
+
+            return index;
         }
 
         private void Raise<T>(EventHandler<T> handler, T args) where T : EventArgs
