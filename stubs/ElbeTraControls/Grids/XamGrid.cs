@@ -77,6 +77,8 @@ namespace Infragistics.Controls.Grids
 
         internal void Remove(Row row)
         {
+            // A row still in edit leaves edit mode first: the view refuses a removal during an edit.
+            Grid.CancelEdit(DataGridEditingUnit.Row);
             IEditableCollectionView view = Grid.Items;
             view.Remove(row.Data);
             RowDeleted?.Invoke(this, new RowEventArgs());
