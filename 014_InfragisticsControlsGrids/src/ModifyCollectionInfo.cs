@@ -37,10 +37,5 @@ namespace Infragistics.Controls.Grids
         {
             return obj == null ? null : (ModifyCollectionInfo)obj.GetValue(CollectionInfoProperty);
         }
-
-        public static void SetCollectionInfo(DependencyObject obj, ModifyCollectionInfo value)
-        {
-            obj.SetValue(CollectionInfoProperty, value);
-        }
     }
 }

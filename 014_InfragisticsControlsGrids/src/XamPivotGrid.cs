@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;
@@ -258,26 +257,6 @@ namespace Infragistics.Controls.Grids
 
         /// <summary>Gets or sets the style of the text box a cell is edited in.</summary>
         public Style EditorStyle { get; set; }
-
-        public ReadOnlyCollection<PivotCell> SelectedCells
-        {
-            get { return _selectedCells.AsReadOnly(); }
-        }
-
-        public ReadOnlyCollection<PivotDataRow> SelectedRows
-        {
-            get { return _selectedRows.AsReadOnly(); }
-        }
-
-        public ReadOnlyCollection<PivotDataColumn> SelectedColumns
-        {
-            get { return _selectedColumns.AsReadOnly(); }
-        }
-
-        public static PivotPartType GetPivotPartType(DependencyObject obj)
-        {
-            return (PivotPartType)obj.GetValue(PivotPartTypeProperty);
-        }
 
         public static void SetPivotPartType(DependencyObject obj, PivotPartType value)
         {
@@ -571,8 +550,7 @@ namespace Infragistics.Controls.Grids
 
         bool ICommandTarget.SupportsCommand(ICommand command)
         {
-            return command is PivotGridCommand || command is RefreshGridCommand || command is RefreshGridImmediatelyCommand ||
-                command is LoadCubesCommand || command is PivotChangedCommand || command is RequestMembersCommand;
+            return command is PivotGridCommand;
         }
 
         object ICommandTarget.GetParameter(CommandSource source)
