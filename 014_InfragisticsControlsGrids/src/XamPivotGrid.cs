@@ -649,12 +649,12 @@ namespace Infragistics.Controls.Grids
 
         internal bool OnColumnVisibilityChanging(PivotDataColumn column)
         {
-            return RaiseCancel(ColumnVisibilityChanging, new PivotColumnCancelEventArgs { Column = column, NewSortDirection = column.IsSorted });
+            return RaiseCancel(ColumnVisibilityChanging, new PivotColumnCancelEventArgs { Column = column });
         }
 
         internal void OnColumnVisibilityChanged(PivotDataColumn column)
         {
-            Raise(ColumnVisibilityChanged, new PivotColumnEventArgs { Column = column, PreviousSortDirection = column.IsSorted });
+            Raise(ColumnVisibilityChanged, new PivotColumnEventArgs { Column = column });
         }
 
         internal bool OnRowVisibilityChanging(PivotDataRow row)
