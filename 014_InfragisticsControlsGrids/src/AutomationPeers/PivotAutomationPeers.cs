@@ -10,16 +10,6 @@ namespace Infragistics.Controls.Grids.AutomationPeers
             : base(owner)
         {
         }
-
-        protected override AutomationControlType GetAutomationControlTypeCore()
-        {
-            return AutomationControlType.Header;
-        }
-
-        protected override string GetClassNameCore()
-        {
-            return "PivotRowsPanel";
-        }
     }
 
     /// <summary>Exposes the data area (the panel of data rows) to UI automation.</summary>
@@ -28,16 +18,6 @@ namespace Infragistics.Controls.Grids.AutomationPeers
         public PivotDataRowsPanelAutomationPeer(PivotDataRowsPanel owner)
             : base(owner)
         {
-        }
-
-        protected override AutomationControlType GetAutomationControlTypeCore()
-        {
-            return AutomationControlType.DataGrid;
-        }
-
-        protected override string GetClassNameCore()
-        {
-            return "PivotDataRowsPanel";
         }
     }
 
@@ -48,16 +28,6 @@ namespace Infragistics.Controls.Grids.AutomationPeers
             : base(owner)
         {
         }
-
-        protected override AutomationControlType GetAutomationControlTypeCore()
-        {
-            return AutomationControlType.DataItem;
-        }
-
-        protected override string GetClassNameCore()
-        {
-            return "PivotCellsPanel";
-        }
     }
 
     /// <summary>Exposes a field item of a drop area to UI automation.</summary>
@@ -67,22 +37,6 @@ namespace Infragistics.Controls.Grids.AutomationPeers
             : base(owner)
         {
         }
-
-        protected override AutomationControlType GetAutomationControlTypeCore()
-        {
-            return AutomationControlType.ListItem;
-        }
-
-        protected override string GetClassNameCore()
-        {
-            return "FieldItemControl";
-        }
-
-        protected override string GetNameCore()
-        {
-            var item = ((FieldItemControl)Owner).Content as Infragistics.Olap.IAreaItemViewModel;
-            return item != null ? item.Caption : base.GetNameCore();
-        }
     }
 
     /// <summary>Exposes a field drop area (rows, columns, filters, measures) to UI automation.</summary>
@@ -91,21 +45,6 @@ namespace Infragistics.Controls.Grids.AutomationPeers
         public FieldsDropAreaControlAutomationPeer(FieldsDropAreaControl owner)
             : base(owner)
         {
-        }
-
-        protected override AutomationControlType GetAutomationControlTypeCore()
-        {
-            return AutomationControlType.List;
-        }
-
-        protected override string GetClassNameCore()
-        {
-            return Owner.GetType().Name;
-        }
-
-        protected override string GetNameCore()
-        {
-            return ((FieldsDropAreaControl)Owner).DropTargetType.ToString();
         }
     }
 }
