@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Resources;
 
 namespace Infragistics.Controls.Grids
@@ -11,10 +10,10 @@ namespace Infragistics.Controls.Grids
         private static readonly ResourceManager Manager =
             new ResourceManager("Infragistics.Controls.Grids.Resources", typeof(Resources).Assembly);
 
-        /// <summary>Gets the text for a key in the current UI culture, or the key itself when none exists.</summary>
+        /// <summary>Gets the text for a key in the current UI culture.</summary>
         public static string GetString(string name)
         {
-            return Manager.GetString(name, CultureInfo.CurrentUICulture) ?? name;
+            return Manager.GetString(name);
         }
     }
 }
