@@ -13,13 +13,10 @@ namespace Infragistics.Controls.Grids
         public override void Execute(object parameter)
         {
             var cell = parameter as PivotHeaderCell;
-            if (cell != null && cell.Grid != null)
+            if (cell != null)
             {
                 cell.Grid.SelectHeaderCell(cell, PivotInvokeAction.Click);
-                if (this.CommandSource != null)
-                {
-                    this.CommandSource.Handled = true;
-                }
+                this.CommandSource.Handled = true;
             }
 
             base.Execute(parameter);
