@@ -50,8 +50,6 @@ namespace Infragistics.Controls.Grids
         private readonly List<PivotDataColumn> _selectedColumns = new List<PivotDataColumn>();
         private readonly HeaderAreaSettings[] _areaSettings = { new HeaderAreaSettings(), new HeaderAreaSettings(), new HeaderAreaSettings(), new HeaderAreaSettings() };
         private FieldsDropAreaControl[] _areas = new FieldsDropAreaControl[4];
-        private bool _parentInFrontForRows;
-        private bool _parentInFrontForColumns;
         private PivotCell _activeCell;
         private PivotRowHoverType _rowHover = PivotRowHoverType.Cell;
         private Point _dragStart;
@@ -155,18 +153,16 @@ namespace Infragistics.Controls.Grids
             set { SetValue(AllowCompactLayoutProperty, value); }
         }
 
-        /// <summary>Gets or sets whether an expanded row member comes before its children (the data source's setting).</summary>
+        /// <summary>Gets whether an expanded row member comes before its children (the data source's setting).</summary>
         public bool ParentInFrontForRows
         {
-            get { return DataSource != null ? DataSource.ParentInFrontForRows : _parentInFrontForRows; }
-            set { SetParentInFront(value, true); }
+            get { return DataSource != null && DataSource.ParentInFrontForRows; }
         }
 
-        /// <summary>Gets or sets whether an expanded column member comes before its children (the data source's setting).</summary>
+        /// <summary>Gets whether an expanded column member comes before its children (the data source's setting).</summary>
         public bool ParentInFrontForColumns
         {
-            get { return DataSource != null ? DataSource.ParentInFrontForColumns : _parentInFrontForColumns; }
-            set { SetParentInFront(value, false); }
+            get { return DataSource != null && DataSource.ParentInFrontForColumns; }
         }
 
         public PivotHiddenAxisSettings HiddenAxisSettings { get; set; }
@@ -247,8 +243,6 @@ namespace Infragistics.Controls.Grids
                 {
                     value.EnsureCurrentState();
                 }
-
-                OnPropertyChanged("ActiveCell");
             }
         }
 
@@ -684,16 +678,13 @@ namespace Infragistics.Controls.Grids
             if (oldSource != null)
             {
                 oldSource.ResultChanged -= grid.DataSource_ResultChanged;
-                oldSource.PropertyChanged -= grid.DataSource_PropertyChanged;
             }
 
             if (newSource != null)
             {
                 newSource.ResultChanged += grid.DataSource_ResultChanged;
-                newSource.PropertyChanged += grid.DataSource_PropertyChanged;
             }
 
-            grid.OnPropertyChanged("DataSource");
             grid.OnPropertyChanged("ParentInFrontForRows");
             grid.OnPropertyChanged("ParentInFrontForColumns");
             grid.UpdateAreaSources();
@@ -703,7 +694,6 @@ namespace Infragistics.Controls.Grids
         private static void AllowCompactLayoutChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
         {
             var grid = (XamPivotGrid)obj;
-            grid.OnPropertyChanged("AllowCompactLayout");
             grid.UpdateLayoutFromResult();
         }
 
@@ -764,49 +754,12 @@ namespace Infragistics.Controls.Grids
             return args.Cancel;
         }
 
-        private void SetParentInFront(bool value, bool forRows)
-        {
-            if (forRows)
-            {
-                _parentInFrontForRows = value;
-            }
-            else
-            {
-                _parentInFrontForColumns = value;
-            }
-
-            var dataSource = DataSource;
-            if (dataSource != null)
-            {
-                if (forRows)
-                {
-                    dataSource.ParentInFrontForRows = value;
-                }
-                else
-                {
-                    dataSource.ParentInFrontForColumns = value;
-                }
-
-                dataSource.RefreshGrid();
-            }
-
-            OnPropertyChanged(forRows ? "ParentInFrontForRows" : "ParentInFrontForColumns");
-        }
-
         private void DataSource_ResultChanged(object sender, AsyncCompletedEventArgs e)
         {
             // After a swap of rows and columns the parent-in-front settings swap too.
             OnPropertyChanged("ParentInFrontForRows");
             OnPropertyChanged("ParentInFrontForColumns");
             UpdateLayoutFromResult();
-        }
-
-        private void DataSource_PropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            if (e.PropertyName == "ParentInFrontForRows" || e.PropertyName == "ParentInFrontForColumns")
-            {
-                OnPropertyChanged(e.PropertyName);
-            }
         }
 
         private void UpdateAreaSources()
