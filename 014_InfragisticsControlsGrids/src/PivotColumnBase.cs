@@ -1,5 +1,4 @@
 using System.Collections;
-using System.ComponentModel;
 
 namespace Infragistics.Controls.Grids
 {
@@ -94,21 +93,13 @@ namespace Infragistics.Controls.Grids
     /// <summary>
     /// A read-only view of a collection of columns (data columns or row header columns).
     /// </summary>
-    public class PivotColumnBaseCollection : INotifyPropertyChanged
+    public class PivotColumnBaseCollection
     {
         private readonly Infragistics.ICollectionBase _actualCollection;
 
         public PivotColumnBaseCollection(Infragistics.ICollectionBase actualCollection)
         {
             _actualCollection = actualCollection;
-            _actualCollection.CollectionChanged += (sender, e) => OnPropertyChanged("Count");
-        }
-
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        public Infragistics.ICollectionBase ActualCollection
-        {
-            get { return _actualCollection; }
         }
 
         public int Count
@@ -129,15 +120,6 @@ namespace Infragistics.Controls.Grids
         public IEnumerator GetEnumerator()
         {
             return _actualCollection.GetEnumerator();
-        }
-
-        protected virtual void OnPropertyChanged(string name)
-        {
-            var handler = PropertyChanged;
-            if (handler != null)
-            {
-                handler(this, new PropertyChangedEventArgs(name));
-            }
         }
     }
 }
