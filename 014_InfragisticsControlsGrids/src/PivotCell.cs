@@ -7,7 +7,7 @@ namespace Infragistics.Controls.Grids
     /// A data cell: the result cell at its row's and column's tuples, or a value set on it (the
     /// placeholder text of an empty grid, an edited value).
     /// </summary>
-    public class PivotCell : PivotCellBase, IPivotSelectableItem
+    public class PivotCell : PivotCellBase
     {
         private object _data;
         private bool _hasData;
@@ -66,31 +66,6 @@ namespace Infragistics.Controls.Grids
         public bool IsActive
         {
             get { return Grid != null && ReferenceEquals(Grid.ActiveCell, this); }
-        }
-
-        public bool IsSelected
-        {
-            get
-            {
-                return _isSelected;
-            }
-
-            set
-            {
-                if (Grid == null)
-                {
-                    return;
-                }
-
-                if (value)
-                {
-                    Grid.SelectCell(this, PivotInvokeAction.Code);
-                }
-                else
-                {
-                    Grid.UnselectCell(this);
-                }
-            }
         }
 
         /// <summary>A cell of a total row or column.</summary>
@@ -161,17 +136,6 @@ namespace Infragistics.Controls.Grids
         {
             _isSelected = isSelected;
             EnsureCurrentState();
-        }
-
-        bool IPivotSelectableItem.IsSelected
-        {
-            get { return IsSelected; }
-            set { IsSelected = value; }
-        }
-
-        void IPivotSelectableItem.SetSelected(bool isSelected)
-        {
-            SetSelected(isSelected);
         }
     }
 
