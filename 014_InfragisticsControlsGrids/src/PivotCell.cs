@@ -65,7 +65,7 @@ namespace Infragistics.Controls.Grids
 
         public bool IsActive
         {
-            get { return Grid != null && ReferenceEquals(Grid.ActiveCell, this); }
+            get { return ReferenceEquals(Grid.ActiveCell, this); }
         }
 
         /// <summary>A cell of a total row or column.</summary>
@@ -98,7 +98,7 @@ namespace Infragistics.Controls.Grids
             }
 
             bool hovered = false;
-            if (Grid != null && DataRow != null)
+            if (DataRow != null)
             {
                 var hover = DataRow.ResolveRowHover;
                 hovered = hover == PivotRowHoverType.Row ? DataRow.IsMouseOver : hover == PivotRowHoverType.Cell && Control.IsMouseOver;
@@ -118,15 +118,12 @@ namespace Infragistics.Controls.Grids
 
         protected internal override void OnCellClick()
         {
-            if (Grid != null)
-            {
-                Grid.OnCellClicked(this);
-            }
+            Grid.OnCellClicked(this);
         }
 
         protected internal override void OnCellDragging(PivotDragSelectType type)
         {
-            if (Grid != null && type == PivotDragSelectType.Cell)
+            if (type == PivotDragSelectType.Cell)
             {
                 Grid.SelectCell(this, PivotInvokeAction.MouseMove);
             }

@@ -28,15 +28,9 @@ namespace Infragistics.Controls.Grids
 
             set
             {
-                if (value >= 0.0)
-                {
-                    IsColumnWidthSetFrom = true;
-                    ColumnWidthInternal = value;
-                    if (GridLayout != null && GridLayout.Grid != null)
-                    {
-                        GridLayout.Grid.InvalidateScrollPanel();
-                    }
-                }
+                IsColumnWidthSetFrom = true;
+                ColumnWidthInternal = value;
+                GridLayout.Grid.InvalidateScrollPanel();
             }
         }
 

@@ -83,11 +83,6 @@ namespace Infragistics.Controls.Grids
 
         private void Owner_MouseMove(object sender, MouseEventArgs e)
         {
-            if (_resizable == null)
-            {
-                return;
-            }
-
             if (_isResizing)
             {
                 _value = System.Math.Max(0, _startValue + Distance(e.GetPosition(null)));
@@ -105,7 +100,7 @@ namespace Infragistics.Controls.Grids
 
         private void Owner_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            if (_resizable == null || _isResizing || !IsAtEdge(e.GetPosition(_owner)))
+            if (_isResizing || !IsAtEdge(e.GetPosition(_owner)))
             {
                 return;
             }
