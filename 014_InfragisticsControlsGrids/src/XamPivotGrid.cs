@@ -531,17 +531,6 @@ namespace Infragistics.Controls.Grids
             e.Handled = true;
         }
 
-        protected override void OnMouseWheel(MouseWheelEventArgs e)
-        {
-            base.OnMouseWheel(e);
-            var scrollBar = VerticalScrollBar;
-            if (!e.Handled && scrollBar != null && scrollBar.Visibility == Visibility.Visible)
-            {
-                scrollBar.Value = Math.Max(scrollBar.Minimum, Math.Min(scrollBar.Maximum, scrollBar.Value - Math.Sign(e.Delta) * 3));
-                e.Handled = true;
-            }
-        }
-
         bool ICommandTarget.SupportsCommand(ICommand command)
         {
             return command is PivotGridCommand;
