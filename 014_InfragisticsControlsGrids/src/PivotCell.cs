@@ -7,7 +7,7 @@ namespace Infragistics.Controls.Grids
     /// A data cell: the result cell at its row's and column's tuples, or a value set on it (the
     /// placeholder text of an empty grid, an edited value).
     /// </summary>
-    public class PivotCell : PivotCellBase, IPivotSelectableItem
+    public class PivotCell : PivotCellBase
     {
         private object _data;
         private bool _hasData;
@@ -65,32 +65,7 @@ namespace Infragistics.Controls.Grids
 
         public bool IsActive
         {
-            get { return Grid != null && ReferenceEquals(Grid.ActiveCell, this); }
-        }
-
-        public bool IsSelected
-        {
-            get
-            {
-                return _isSelected;
-            }
-
-            set
-            {
-                if (Grid == null)
-                {
-                    return;
-                }
-
-                if (value)
-                {
-                    Grid.SelectCell(this, PivotInvokeAction.Code);
-                }
-                else
-                {
-                    Grid.UnselectCell(this);
-                }
-            }
+            get { return ReferenceEquals(Grid.ActiveCell, this); }
         }
 
         /// <summary>A cell of a total row or column.</summary>
@@ -123,7 +98,7 @@ namespace Infragistics.Controls.Grids
             }
 
             bool hovered = false;
-            if (Grid != null && DataRow != null)
+            if (DataRow != null)
             {
                 var hover = DataRow.ResolveRowHover;
                 hovered = hover == PivotRowHoverType.Row ? DataRow.IsMouseOver : hover == PivotRowHoverType.Cell && Control.IsMouseOver;
@@ -143,15 +118,12 @@ namespace Infragistics.Controls.Grids
 
         protected internal override void OnCellClick()
         {
-            if (Grid != null)
-            {
-                Grid.OnCellClicked(this);
-            }
+            Grid.OnCellClicked(this);
         }
 
         protected internal override void OnCellDragging(PivotDragSelectType type)
         {
-            if (Grid != null && type == PivotDragSelectType.Cell)
+            if (type == PivotDragSelectType.Cell)
             {
                 Grid.SelectCell(this, PivotInvokeAction.MouseMove);
             }
@@ -161,17 +133,6 @@ namespace Infragistics.Controls.Grids
         {
             _isSelected = isSelected;
             EnsureCurrentState();
-        }
-
-        bool IPivotSelectableItem.IsSelected
-        {
-            get { return IsSelected; }
-            set { IsSelected = value; }
-        }
-
-        void IPivotSelectableItem.SetSelected(bool isSelected)
-        {
-            SetSelected(isSelected);
         }
     }
 

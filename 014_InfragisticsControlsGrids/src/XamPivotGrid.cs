@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;
@@ -51,8 +50,6 @@ namespace Infragistics.Controls.Grids
         private readonly List<PivotDataColumn> _selectedColumns = new List<PivotDataColumn>();
         private readonly HeaderAreaSettings[] _areaSettings = { new HeaderAreaSettings(), new HeaderAreaSettings(), new HeaderAreaSettings(), new HeaderAreaSettings() };
         private FieldsDropAreaControl[] _areas = new FieldsDropAreaControl[4];
-        private bool _parentInFrontForRows;
-        private bool _parentInFrontForColumns;
         private PivotCell _activeCell;
         private PivotRowHoverType _rowHover = PivotRowHoverType.Cell;
         private Point _dragStart;
@@ -156,18 +153,16 @@ namespace Infragistics.Controls.Grids
             set { SetValue(AllowCompactLayoutProperty, value); }
         }
 
-        /// <summary>Gets or sets whether an expanded row member comes before its children (the data source's setting).</summary>
+        /// <summary>Gets whether an expanded row member comes before its children (the data source's setting).</summary>
         public bool ParentInFrontForRows
         {
-            get { return DataSource != null ? DataSource.ParentInFrontForRows : _parentInFrontForRows; }
-            set { SetParentInFront(value, true); }
+            get { return DataSource != null && DataSource.ParentInFrontForRows; }
         }
 
-        /// <summary>Gets or sets whether an expanded column member comes before its children (the data source's setting).</summary>
+        /// <summary>Gets whether an expanded column member comes before its children (the data source's setting).</summary>
         public bool ParentInFrontForColumns
         {
-            get { return DataSource != null ? DataSource.ParentInFrontForColumns : _parentInFrontForColumns; }
-            set { SetParentInFront(value, false); }
+            get { return DataSource != null && DataSource.ParentInFrontForColumns; }
         }
 
         public PivotHiddenAxisSettings HiddenAxisSettings { get; set; }
@@ -248,8 +243,6 @@ namespace Infragistics.Controls.Grids
                 {
                     value.EnsureCurrentState();
                 }
-
-                OnPropertyChanged("ActiveCell");
             }
         }
 
@@ -258,26 +251,6 @@ namespace Infragistics.Controls.Grids
 
         /// <summary>Gets or sets the style of the text box a cell is edited in.</summary>
         public Style EditorStyle { get; set; }
-
-        public ReadOnlyCollection<PivotCell> SelectedCells
-        {
-            get { return _selectedCells.AsReadOnly(); }
-        }
-
-        public ReadOnlyCollection<PivotDataRow> SelectedRows
-        {
-            get { return _selectedRows.AsReadOnly(); }
-        }
-
-        public ReadOnlyCollection<PivotDataColumn> SelectedColumns
-        {
-            get { return _selectedColumns.AsReadOnly(); }
-        }
-
-        public static PivotPartType GetPivotPartType(DependencyObject obj)
-        {
-            return (PivotPartType)obj.GetValue(PivotPartTypeProperty);
-        }
 
         public static void SetPivotPartType(DependencyObject obj, PivotPartType value)
         {
@@ -558,21 +531,9 @@ namespace Infragistics.Controls.Grids
             e.Handled = true;
         }
 
-        protected override void OnMouseWheel(MouseWheelEventArgs e)
-        {
-            base.OnMouseWheel(e);
-            var scrollBar = VerticalScrollBar;
-            if (!e.Handled && scrollBar != null && scrollBar.Visibility == Visibility.Visible)
-            {
-                scrollBar.Value = Math.Max(scrollBar.Minimum, Math.Min(scrollBar.Maximum, scrollBar.Value - Math.Sign(e.Delta) * 3));
-                e.Handled = true;
-            }
-        }
-
         bool ICommandTarget.SupportsCommand(ICommand command)
         {
-            return command is PivotGridCommand || command is RefreshGridCommand || command is RefreshGridImmediatelyCommand ||
-                command is LoadCubesCommand || command is PivotChangedCommand || command is RequestMembersCommand;
+            return command is PivotGridCommand;
         }
 
         object ICommandTarget.GetParameter(CommandSource source)
@@ -671,12 +632,12 @@ namespace Infragistics.Controls.Grids
 
         internal bool OnColumnVisibilityChanging(PivotDataColumn column)
         {
-            return RaiseCancel(ColumnVisibilityChanging, new PivotColumnCancelEventArgs { Column = column, NewSortDirection = column.IsSorted });
+            return RaiseCancel(ColumnVisibilityChanging, new PivotColumnCancelEventArgs { Column = column });
         }
 
         internal void OnColumnVisibilityChanged(PivotDataColumn column)
         {
-            Raise(ColumnVisibilityChanged, new PivotColumnEventArgs { Column = column, PreviousSortDirection = column.IsSorted });
+            Raise(ColumnVisibilityChanged, new PivotColumnEventArgs { Column = column });
         }
 
         internal bool OnRowVisibilityChanging(PivotDataRow row)
@@ -706,16 +667,13 @@ namespace Infragistics.Controls.Grids
             if (oldSource != null)
             {
                 oldSource.ResultChanged -= grid.DataSource_ResultChanged;
-                oldSource.PropertyChanged -= grid.DataSource_PropertyChanged;
             }
 
             if (newSource != null)
             {
                 newSource.ResultChanged += grid.DataSource_ResultChanged;
-                newSource.PropertyChanged += grid.DataSource_PropertyChanged;
             }
 
-            grid.OnPropertyChanged("DataSource");
             grid.OnPropertyChanged("ParentInFrontForRows");
             grid.OnPropertyChanged("ParentInFrontForColumns");
             grid.UpdateAreaSources();
@@ -725,7 +683,6 @@ namespace Infragistics.Controls.Grids
         private static void AllowCompactLayoutChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
         {
             var grid = (XamPivotGrid)obj;
-            grid.OnPropertyChanged("AllowCompactLayout");
             grid.UpdateLayoutFromResult();
         }
 
@@ -786,49 +743,12 @@ namespace Infragistics.Controls.Grids
             return args.Cancel;
         }
 
-        private void SetParentInFront(bool value, bool forRows)
-        {
-            if (forRows)
-            {
-                _parentInFrontForRows = value;
-            }
-            else
-            {
-                _parentInFrontForColumns = value;
-            }
-
-            var dataSource = DataSource;
-            if (dataSource != null)
-            {
-                if (forRows)
-                {
-                    dataSource.ParentInFrontForRows = value;
-                }
-                else
-                {
-                    dataSource.ParentInFrontForColumns = value;
-                }
-
-                dataSource.RefreshGrid();
-            }
-
-            OnPropertyChanged(forRows ? "ParentInFrontForRows" : "ParentInFrontForColumns");
-        }
-
         private void DataSource_ResultChanged(object sender, AsyncCompletedEventArgs e)
         {
             // After a swap of rows and columns the parent-in-front settings swap too.
             OnPropertyChanged("ParentInFrontForRows");
             OnPropertyChanged("ParentInFrontForColumns");
             UpdateLayoutFromResult();
-        }
-
-        private void DataSource_PropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            if (e.PropertyName == "ParentInFrontForRows" || e.PropertyName == "ParentInFrontForColumns")
-            {
-                OnPropertyChanged(e.PropertyName);
-            }
         }
 
         private void UpdateAreaSources()
