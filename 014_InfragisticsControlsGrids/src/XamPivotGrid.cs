@@ -80,6 +80,9 @@ namespace Infragistics.Controls.Grids
             AddHandler(PreviewMouseLeftButtonDownEvent, new MouseButtonEventHandler(Field_PreviewMouseLeftButtonDown), true);
             AddHandler(PreviewMouseMoveEvent, new MouseEventHandler(Field_PreviewMouseMove), true);
             AddHandler(PreviewMouseLeftButtonUpEvent, new MouseButtonEventHandler((sender, e) => DragSelectType = PivotDragSelectType.None), true);
+            // WPF's SelectionChanged bubbles, Silverlight's does not: the hidden-row/column choosers'
+            // picks stop at the grid instead of reaching a TabControl around it.
+            AddHandler(System.Windows.Controls.Primitives.Selector.SelectionChangedEvent, new SelectionChangedEventHandler((sender, e) => e.Handled = true));
             AllowDrop = true;
             DragOver += Grid_DragOver;
             Drop += Grid_Drop;
