@@ -50,7 +50,7 @@ namespace Tests.Olap
         public void LoadingTheSchemaAgainAsTheDataSelectorDoesKeepsTheResult()
         {
             var dataSource = Olap.ElbeTraSource(Invoice.Make());
-            var before = Column(dataSource.Result, 0);
+            var before = Olap.Wait(dataSource, () => dataSource.SwitchAxisMember(Olap.Member(dataSource.Result.ColumnAxis, "All Periods")));
             bool loaded = false;
             dataSource.LoadSchemaCompleted += (s, e) => loaded = true;
 
@@ -60,8 +60,10 @@ namespace Tests.Olap
                 dataSource.RefreshGrid();
             });
 
+            // The layout and its expanded member stay.
             Assert.True(loaded);
-            Assert.Equal(before, Column(result, 0));
+            Assert.Equal(Olap.Captions(before.ColumnAxis), Olap.Captions(result.ColumnAxis));
+            Assert.Equal(Olap.Values(before), Olap.Values(result));
         }
 
         [Fact]
@@ -151,6 +153,7 @@ namespace Tests.Olap
                 dataSource.RefreshGrid();
             });
             Assert.Equal(new Dictionary<string, decimal?> { { "France", 90.25m }, { "Germany", 30m } }, Column(result, 0));
+            Assert.Equal(new[] { 3 }, dataSource.GetCellItemsIndexes(result.Cells[Array.IndexOf(Olap.Captions(result.RowAxis), "Germany"), 0]));
         }
 
         [Fact]
@@ -173,6 +176,33 @@ namespace Tests.Olap
             result = Olap.Wait(dataSource, () => dataSource.SwitchMemberSortDirection(product));
             Assert.Equal(new[] { "Tofu", "Ikura", "Chai", "Chai" }, result.RowAxis.Tuples.Select(t => t.Members[0].Caption));
             Assert.Equal(100.5m, Row(result, "Chai/Germany")["All Periods"]);
+
+            // On an expanded hierarchy a parent stays in front of its sorted children, or after them.
+            dataSource = Olap.ElbeTraSource(Invoice.Make(), columns: "", rows: "[OrderDate]");
+            Olap.Wait(dataSource, () => dataSource.SwitchAxisMember(Olap.Member(dataSource.Result.RowAxis, "All Periods")));
+            Olap.Wait(dataSource, () => dataSource.SwitchAxisMember(Olap.Member(dataSource.Result.RowAxis, "1996")));
+            result = Olap.Wait(dataSource, () => dataSource.SwitchMemberSortDirection(Olap.Member(dataSource.Result.RowAxis, "1997")));
+            Assert.Equal(new[] { "All Periods", "1996", "Semester 2 CY 1996", "1997" }, Olap.Captions(result.RowAxis));
+            result = Olap.Wait(dataSource, () =>
+            {
+                dataSource.ParentInFrontForRows = false;
+                dataSource.RefreshGrid();
+            });
+            Assert.Equal(new[] { "Semester 2 CY 1996", "1996", "1997", "All Periods" }, Olap.Captions(result.RowAxis));
+        }
+
+        [Fact]
+        public void SeveralMeasuresStandAsAMeasureListThatMovesWithTheSwap()
+        {
+            var dataSource = Olap.ElbeTraSource(Invoice.Make(), columns: "[Country]", rows: "[ProductName]", measures: "ExtendedPrice,Quantity");
+            Assert.Equal(1, dataSource.MeasureListIndex);
+            Assert.Equal(5m, Row(dataSource.Result, "Chai")["Germany/Quantity"]);
+            Assert.Equal(100.5m, Row(dataSource.Result, "Chai")["Germany/ExtendedPrice"]);
+
+            var result = Olap.Wait(dataSource, () => dataSource.PivotGrid());
+            Assert.Equal(MeasureListLocation.OnRows, dataSource.MeasureListLocation);
+            Assert.Same(dataSource.MeasureListViewModel, dataSource.Rows[1]);
+            Assert.Equal(5m, Row(result, "Germany/Quantity")["Chai"]);
         }
 
         [Fact]
@@ -244,13 +274,13 @@ namespace Tests.Olap
         public void DrillThroughGivesTheRecordsOfACell()
         {
             var items = Invoice.Make();
-            var dataSource = Olap.ElbeTraSource(items);
+            var dataSource = Olap.ElbeTraSource(items, columns: "[Country]", rows: "[ProductName]");
             var result = dataSource.Result;
-            var cell = result.Cells[Array.IndexOf(Olap.Captions(result.RowAxis), "Tofu/Germany"), 0];
+            var cell = result.Cells[Array.IndexOf(Olap.Captions(result.RowAxis), "Chai"), Array.IndexOf(Olap.Captions(result.ColumnAxis), "Germany")];
 
             var indexes = dataSource.GetCellItemsIndexes(cell);
 
-            Assert.Equal(new[] { 2, 3 }, indexes);
+            Assert.Equal(new[] { 0 }, indexes);
             Assert.Same(items[3], dataSource.GetRecord(3));
             Assert.Equal(cell.Value, indexes.Sum(i => ((Invoice)dataSource.GetRecord(i)).ExtendedPrice));
             Assert.Throws<ArgumentOutOfRangeException>(() => dataSource.GetCellItemsIndexes(new Infragistics.Olap.Data.Base.Cell(1, "1")));
