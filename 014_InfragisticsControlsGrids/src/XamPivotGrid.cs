@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;
@@ -51,8 +50,6 @@ namespace Infragistics.Controls.Grids
         private readonly List<PivotDataColumn> _selectedColumns = new List<PivotDataColumn>();
         private readonly HeaderAreaSettings[] _areaSettings = { new HeaderAreaSettings(), new HeaderAreaSettings(), new HeaderAreaSettings(), new HeaderAreaSettings() };
         private FieldsDropAreaControl[] _areas = new FieldsDropAreaControl[4];
-        private bool _parentInFrontForRows;
-        private bool _parentInFrontForColumns;
         private PivotCell _activeCell;
         private PivotRowHoverType _rowHover = PivotRowHoverType.Cell;
         private Point _dragStart;
@@ -82,6 +79,10 @@ namespace Infragistics.Controls.Grids
             Unloaded += (sender, e) => PivotCellEditController.UnregisterGrid(this);
             AddHandler(PreviewMouseLeftButtonDownEvent, new MouseButtonEventHandler(Field_PreviewMouseLeftButtonDown), true);
             AddHandler(PreviewMouseMoveEvent, new MouseEventHandler(Field_PreviewMouseMove), true);
+            AddHandler(PreviewMouseLeftButtonUpEvent, new MouseButtonEventHandler((sender, e) => DragSelectType = PivotDragSelectType.None), true);
+            // WPF's SelectionChanged bubbles, Silverlight's does not: the hidden-row/column choosers'
+            // picks stop at the grid instead of reaching a TabControl around it.
+            AddHandler(System.Windows.Controls.Primitives.Selector.SelectionChangedEvent, new SelectionChangedEventHandler((sender, e) => e.Handled = true));
             AllowDrop = true;
             DragOver += Grid_DragOver;
             Drop += Grid_Drop;
@@ -155,18 +156,16 @@ namespace Infragistics.Controls.Grids
             set { SetValue(AllowCompactLayoutProperty, value); }
         }
 
-        /// <summary>Gets or sets whether an expanded row member comes before its children (the data source's setting).</summary>
+        /// <summary>Gets whether an expanded row member comes before its children (the data source's setting).</summary>
         public bool ParentInFrontForRows
         {
-            get { return DataSource != null ? DataSource.ParentInFrontForRows : _parentInFrontForRows; }
-            set { SetParentInFront(value, true); }
+            get { return DataSource != null && DataSource.ParentInFrontForRows; }
         }
 
-        /// <summary>Gets or sets whether an expanded column member comes before its children (the data source's setting).</summary>
+        /// <summary>Gets whether an expanded column member comes before its children (the data source's setting).</summary>
         public bool ParentInFrontForColumns
         {
-            get { return DataSource != null ? DataSource.ParentInFrontForColumns : _parentInFrontForColumns; }
-            set { SetParentInFront(value, false); }
+            get { return DataSource != null && DataSource.ParentInFrontForColumns; }
         }
 
         public PivotHiddenAxisSettings HiddenAxisSettings { get; set; }
@@ -247,33 +246,14 @@ namespace Infragistics.Controls.Grids
                 {
                     value.EnsureCurrentState();
                 }
-
-                OnPropertyChanged("ActiveCell");
             }
         }
 
+        /// <summary>What a press on a cell started selecting while the button is down; None otherwise.</summary>
+        internal PivotDragSelectType DragSelectType { get; set; }
+
         /// <summary>Gets or sets the style of the text box a cell is edited in.</summary>
         public Style EditorStyle { get; set; }
-
-        public ReadOnlyCollection<PivotCell> SelectedCells
-        {
-            get { return _selectedCells.AsReadOnly(); }
-        }
-
-        public ReadOnlyCollection<PivotDataRow> SelectedRows
-        {
-            get { return _selectedRows.AsReadOnly(); }
-        }
-
-        public ReadOnlyCollection<PivotDataColumn> SelectedColumns
-        {
-            get { return _selectedColumns.AsReadOnly(); }
-        }
-
-        public static PivotPartType GetPivotPartType(DependencyObject obj)
-        {
-            return (PivotPartType)obj.GetValue(PivotPartTypeProperty);
-        }
 
         public static void SetPivotPartType(DependencyObject obj, PivotPartType value)
         {
@@ -494,6 +474,7 @@ namespace Infragistics.Controls.Grids
         /// <summary>Selects the data rows or columns a header cell spans.</summary>
         public void SelectHeaderCell(PivotHeaderCell cell, PivotInvokeAction action)
         {
+
             var rowCell = cell as PivotRowHeaderCell;
             if (rowCell != null)
             {
@@ -553,21 +534,9 @@ namespace Infragistics.Controls.Grids
             e.Handled = true;
         }
 
-        protected override void OnMouseWheel(MouseWheelEventArgs e)
-        {
-            base.OnMouseWheel(e);
-            var scrollBar = VerticalScrollBar;
-            if (!e.Handled && scrollBar != null && scrollBar.Visibility == Visibility.Visible)
-            {
-                scrollBar.Value = Math.Max(scrollBar.Minimum, Math.Min(scrollBar.Maximum, scrollBar.Value - Math.Sign(e.Delta) * 3));
-                e.Handled = true;
-            }
-        }
-
         bool ICommandTarget.SupportsCommand(ICommand command)
         {
-            return command is PivotGridCommand || command is RefreshGridCommand || command is RefreshGridImmediatelyCommand ||
-                command is LoadCubesCommand || command is PivotChangedCommand || command is RequestMembersCommand;
+            return command is PivotGridCommand;
         }
 
         object ICommandTarget.GetParameter(CommandSource source)
@@ -615,7 +584,16 @@ namespace Infragistics.Controls.Grids
                 return;
             }
 
-            SelectHeaderCell(cell, PivotInvokeAction.Click);
+            OnHeaderCellClickSelect(cell);
+        }
+
+        /// <summary>A click on a header selects what it spans, unless its template selects through its own select command.</summary>
+        internal void OnHeaderCellClickSelect(PivotHeaderCell cell)
+        {
+            if (cell.Control == null || !PivotHeaderCell.IsObjectAttachedSelectCommand(cell.Control))
+            {
+                SelectHeaderCell(cell, PivotInvokeAction.Click);
+            }
         }
 
         internal void OnCellClicked(PivotCell cell)
@@ -657,12 +635,12 @@ namespace Infragistics.Controls.Grids
 
         internal bool OnColumnVisibilityChanging(PivotDataColumn column)
         {
-            return RaiseCancel(ColumnVisibilityChanging, new PivotColumnCancelEventArgs { Column = column, NewSortDirection = column.IsSorted });
+            return RaiseCancel(ColumnVisibilityChanging, new PivotColumnCancelEventArgs { Column = column });
         }
 
         internal void OnColumnVisibilityChanged(PivotDataColumn column)
         {
-            Raise(ColumnVisibilityChanged, new PivotColumnEventArgs { Column = column, PreviousSortDirection = column.IsSorted });
+            Raise(ColumnVisibilityChanged, new PivotColumnEventArgs { Column = column });
         }
 
         internal bool OnRowVisibilityChanging(PivotDataRow row)
@@ -692,16 +670,13 @@ namespace Infragistics.Controls.Grids
             if (oldSource != null)
             {
                 oldSource.ResultChanged -= grid.DataSource_ResultChanged;
-                oldSource.PropertyChanged -= grid.DataSource_PropertyChanged;
             }
 
             if (newSource != null)
             {
                 newSource.ResultChanged += grid.DataSource_ResultChanged;
-                newSource.PropertyChanged += grid.DataSource_PropertyChanged;
             }
 
-            grid.OnPropertyChanged("DataSource");
             grid.OnPropertyChanged("ParentInFrontForRows");
             grid.OnPropertyChanged("ParentInFrontForColumns");
             grid.UpdateAreaSources();
@@ -711,14 +686,13 @@ namespace Infragistics.Controls.Grids
         private static void AllowCompactLayoutChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
         {
             var grid = (XamPivotGrid)obj;
-            grid.OnPropertyChanged("AllowCompactLayout");
             grid.UpdateLayoutFromResult();
         }
 
         private static bool IsAdding(PivotSelectionType type, PivotInvokeAction action)
         {
             return type == PivotSelectionType.Multiple &&
-                (action == PivotInvokeAction.Code || (Keyboard.Modifiers & (ModifierKeys.Control | ModifierKeys.Shift)) != 0);
+                (action == PivotInvokeAction.Code || action == PivotInvokeAction.MouseMove || (Keyboard.Modifiers & (ModifierKeys.Control | ModifierKeys.Shift)) != 0);
         }
 
         private static T FindAncestor<T>(object source) where T : DependencyObject
@@ -772,49 +746,12 @@ namespace Infragistics.Controls.Grids
             return args.Cancel;
         }
 
-        private void SetParentInFront(bool value, bool forRows)
-        {
-            if (forRows)
-            {
-                _parentInFrontForRows = value;
-            }
-            else
-            {
-                _parentInFrontForColumns = value;
-            }
-
-            var dataSource = DataSource;
-            if (dataSource != null)
-            {
-                if (forRows)
-                {
-                    dataSource.ParentInFrontForRows = value;
-                }
-                else
-                {
-                    dataSource.ParentInFrontForColumns = value;
-                }
-
-                dataSource.RefreshGrid();
-            }
-
-            OnPropertyChanged(forRows ? "ParentInFrontForRows" : "ParentInFrontForColumns");
-        }
-
         private void DataSource_ResultChanged(object sender, AsyncCompletedEventArgs e)
         {
             // After a swap of rows and columns the parent-in-front settings swap too.
             OnPropertyChanged("ParentInFrontForRows");
             OnPropertyChanged("ParentInFrontForColumns");
             UpdateLayoutFromResult();
-        }
-
-        private void DataSource_PropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            if (e.PropertyName == "ParentInFrontForRows" || e.PropertyName == "ParentInFrontForColumns")
-            {
-                OnPropertyChanged(e.PropertyName);
-            }
         }
 
         private void UpdateAreaSources()
