@@ -5,7 +5,7 @@ cd "$(dirname "$0")"
 . ./db.sh
 pkgs=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 runner="$pkgs/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
-mono "$runner" bin/Release/net48/Tests.dll -xml results.xml -noappdomain
+mono "$runner" bin/Release/net48/Tests.dll -xml results.xml -noappdomain -parallel none
 rc=$?
 total=$(grep -o 'total="[0-9]*"' results.xml | head -1 | grep -o '[0-9]*')
 failed=$(grep -o 'failed="[0-9]*"' results.xml | head -1 | grep -o '[0-9]*')
