@@ -1,7 +1,8 @@
 // Stand-in for WCF RIA Services (client): Entity, the base of the generated client entities.
 // Tracks its state in its EntitySet, captures the original values of [RoundtripOriginal] members
 // on the first change, validates property values (Editable rule, then the member's validation
-// attributes: a failure throws) and is filled from the service's rows without tracking.
+// attributes: a failure throws), is filled from the service's rows without tracking, and as an
+// IEditableObject undoes a grid's cancelled row edit.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -13,10 +14,12 @@ using System.Runtime.Serialization;
 
 namespace System.ServiceModel.DomainServices.Client
 {
-    public abstract class Entity : INotifyPropertyChanged
+    public abstract class Entity : INotifyPropertyChanged, IEditableObject
     {
         private bool materializing;
         internal Dictionary<string, object> originalValues;
+        // The member values, state and originals when an edit began; null outside an edit.
+        private Tuple<Dictionary<string, object>, EntityState, Dictionary<string, object>> editStart;
 
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -60,6 +63,39 @@ namespace System.ServiceModel.DomainServices.Client
                 !(editable.AllowInitialValue && (EntityState == EntityState.Detached || EntityState == EntityState.New)))
                 throw new InvalidOperationException($"The property '{propertyName}' is read-only.");
             Validator.ValidateProperty(value, new ValidationContext(this, null, null) { MemberName = propertyName });
+        }
+
+        // A grid and its row's bindings both begin and end the one edit: only the first begin counts.
+        void IEditableObject.BeginEdit()
+        {
+            if (editStart == null)
+                editStart = Tuple.Create(DataMembers(GetType()).ToDictionary(p => p.Name, p => p.GetValue(this, null)), EntityState, originalValues);
+        }
+
+        void IEditableObject.EndEdit() => editStart = null;
+
+        /// <summary>Puts back the values of the edit's start; a change tracked by the edit alone is dropped.</summary>
+        void IEditableObject.CancelEdit()
+        {
+            var start = editStart;
+            editStart = null;
+            if (start == null)
+                return;
+            materializing = true;
+            try
+            {
+                foreach (PropertyInfo property in DataMembers(GetType()))
+                    property.SetValue(this, start.Item1[property.Name], null);
+            }
+            finally
+            {
+                materializing = false;
+            }
+            if (EntityState == EntityState.Modified)
+            {
+                EntityState = start.Item2;
+                originalValues = start.Item3;
+            }
         }
 
         /// <summary>An instance of the same type holding the original values of the [RoundtripOriginal] members.</summary>
