@@ -99,9 +99,9 @@ namespace ElbeTra
                 // Ensure that if we are exporting the pivot grid, we don't do so unless the data has loaded
                 if (activeGrid is XamPivotGrid)
                 {
-                    // The pivot layout stays null until invoiceDomainDataSource has loaded and the
+                    // The pivot has no result until invoiceDomainDataSource has loaded and the
                     // data source is assigned.
-                    if ((pivotGrid.GridLayout == null) || (pivotGrid.GridLayout.Rows == null) ||
+                    if ((pivotGrid.DataSource?.Result == null) || (pivotGrid.GridLayout.Rows == null) ||
                         (pivotGrid.GridLayout.Columns == null))
                     {
                         MessageBox.Show("Loading Pivot Grid data. Unable to export Pivot Grid at this time.");
