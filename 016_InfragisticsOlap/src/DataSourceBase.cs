@@ -655,14 +655,14 @@ namespace Infragistics.Olap
                 int column = IndexOfTuple(data.ColumnAxis, sortDescriptor.Key);
                 if (column >= 0)
                 {
-                    rowOrder = OrderByCells(rowOrder, i => data.Cells[i, column], sortDescriptor.Value);
+                    rowOrder = OrderByCells(data.RowAxis, rowOrder, i => data.Cells[i, column], sortDescriptor.Value, this.ParentInFrontForRows);
                     continue;
                 }
 
                 int row = IndexOfTuple(data.RowAxis, sortDescriptor.Key);
                 if (row >= 0)
                 {
-                    columnOrder = OrderByCells(columnOrder, i => data.Cells[row, i], sortDescriptor.Value);
+                    columnOrder = OrderByCells(data.ColumnAxis, columnOrder, i => data.Cells[row, i], sortDescriptor.Value, this.ParentInFrontForColumns);
                 }
             }
 
@@ -1074,7 +1074,15 @@ namespace Infragistics.Olap
             return x.Length == y.Length ? 0 : (x.Length < y.Length) == parentInFront ? -1 : 1;
         }
 
-        private static List<int> OrderByCells(List<int> order, Func<int, ICell> cellOf, SortDirection direction)
+        /// <summary>
+        /// Orders an axis by the cells of a tuple of the other axis. BASC and BDESC break the
+        /// hierarchy: every tuple goes by its cell. Ascending and Descending keep it: position by
+        /// position from the last, tuples stay in their groups of the members before it, and
+        /// siblings there move with their descendants, each by the cell of its own tuple (the
+        /// first in order where it has several, or its block's first where it has none), a parent
+        /// staying in front of (or after) its children; ties keep their order.
+        /// </summary>
+        private static List<int> OrderByCells(IResultAxis axis, List<int> order, Func<int, ICell> cellOf, SortDirection direction, bool parentInFront)
         {
             Func<int, double> key = i =>
             {
@@ -1083,9 +1091,58 @@ namespace Infragistics.Olap
                 return cell != null && cell.Value != null && double.TryParse(Convert.ToString(cell.Value, System.Globalization.CultureInfo.InvariantCulture), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out value) ? value : double.MinValue;
             };
 
-            return direction == SortDirection.Descending || direction == SortDirection.BDESC
-                ? order.OrderByDescending(key).ToList()
-                : order.OrderBy(key).ToList();
+            if (direction == SortDirection.BASC || direction == SortDirection.BDESC || axis.Tuples.Count == 0)
+            {
+                return direction == SortDirection.BDESC ? order.OrderByDescending(key).ToList() : order.OrderBy(key).ToList();
+            }
+
+            int sign = direction == SortDirection.Descending ? -1 : 1;
+            for (int position = axis.Tuples[0].Members.Count - 1; position >= 0; position--)
+            {
+                int p = position;
+                Func<int, int, string> blockOf = (i, depth) => string.Join("|", axis.Tuples[i].Members.Take(p).Select(m => m.UniqueName).ToArray())
+                    + "|" + string.Join("]&[", MemberPath(axis.Tuples[i].Members[p]).Take(depth).ToArray());
+                var first = new Dictionary<string, int>();
+                var value = new Dictionary<string, double>();
+                var own = new HashSet<string>();
+                for (int n = 0; n < order.Count; n++)
+                {
+                    int length = MemberPath(axis.Tuples[order[n]].Members[p]).Length;
+                    for (int depth = 0; depth <= length; depth++)
+                    {
+                        var block = blockOf(order[n], depth);
+                        if (!first.ContainsKey(block))
+                        {
+                            first[block] = n;
+                            value[block] = key(order[n]);
+                        }
+
+                        if (depth == length && own.Add(block))
+                        {
+                            value[block] = key(order[n]);
+                        }
+                    }
+                }
+
+                Comparison<int> compare = (x, y) =>
+                {
+                    int lengthX = MemberPath(axis.Tuples[x].Members[p]).Length, lengthY = MemberPath(axis.Tuples[y].Members[p]).Length;
+                    for (int depth = 0; depth <= Math.Min(lengthX, lengthY); depth++)
+                    {
+                        string blockX = blockOf(x, depth), blockY = blockOf(y, depth);
+                        if (blockX != blockY)
+                        {
+                            int byValue = depth == 0 ? 0 : sign * value[blockX].CompareTo(value[blockY]);
+                            return byValue != 0 ? byValue : first[blockX].CompareTo(first[blockY]);
+                        }
+                    }
+
+                    return lengthX == lengthY ? 0 : (lengthX < lengthY) == parentInFront ? -1 : 1;
+                };
+                order = order.Select((i, n) => new { i, n }).OrderBy(x => x.i, Comparer<int>.Create(compare)).ThenBy(x => x.n).Select(x => x.i).ToList();
+            }
+
+            return order;
         }
 
         private static int IndexOfTuple(IResultAxis axis, ITuple tuple)

@@ -161,9 +161,13 @@ namespace Tests.Olap
         {
             var dataSource = Olap.ElbeTraSource(Invoice.Make());
 
+            // Descending keeps the hierarchy: a product's rows stay together, ordered within it;
+            // BDESC breaks it and orders every row by its cell.
             var result = Olap.Wait(dataSource, () => dataSource.Sort(dataSource.Result.ColumnAxis.Tuples[0], SortDirection.Descending, true));
+            Assert.Equal(new[] { "Chai/Germany", "Chai/France", "Tofu/Germany", "Ikura/France" }, Olap.Captions(result.RowAxis));
+            Assert.Equal(new decimal?[] { 100.5m, 20.25m, 80m, 70m }, Enumerable.Range(0, 4).Select(r => Olap.Values(result)[r, 0]));
+            result = Olap.Wait(dataSource, () => dataSource.Sort(dataSource.Result.ColumnAxis.Tuples[0], SortDirection.BDESC, true));
             Assert.Equal(new[] { "Chai/Germany", "Tofu/Germany", "Ikura/France", "Chai/France" }, Olap.Captions(result.RowAxis));
-            Assert.Equal(new decimal?[] { 100.5m, 80m, 70m, 20.25m }, Enumerable.Range(0, 4).Select(r => Olap.Values(result)[r, 0]));
             Assert.Single(dataSource.SortDescriptors);
 
             result = Olap.Wait(dataSource, () => dataSource.Sort(dataSource.Result.ColumnAxis.Tuples[0], SortDirection.None, true));
@@ -188,6 +192,10 @@ namespace Tests.Olap
                 dataSource.ParentInFrontForRows = false;
                 dataSource.RefreshGrid();
             });
+            Assert.Equal(new[] { "Semester 2 CY 1996", "1996", "1997", "All Periods" }, Olap.Captions(result.RowAxis));
+
+            // Descending by cells keeps each parent after its children, though All Periods holds the largest value.
+            result = Olap.Wait(dataSource, () => dataSource.Sort(dataSource.Result.ColumnAxis.Tuples[0], SortDirection.Descending, true));
             Assert.Equal(new[] { "Semester 2 CY 1996", "1996", "1997", "All Periods" }, Olap.Captions(result.RowAxis));
         }
 
