@@ -747,7 +747,7 @@ namespace Infragistics.Olap
 
         /// <summary>
         /// Takes the loaded cubes; a placeholder cube is replaced by the loaded cube of its name,
-        /// and a name no cube has is reported as WrongCube. A cube already set (the schema of a
+        /// and a name that the loaded cubes lack is reported as WrongCube. A cube already set (the schema of a
         /// new data provider, the source was replaced) is replaced the same way, its layout laid
         /// out again through the new provider.
         /// </summary>
@@ -777,13 +777,18 @@ namespace Infragistics.Olap
                 if (placeholder != null)
                 {
                     var cube = this._cubes[placeholder.Name];
-                    if (cube == null)
+                    if (cube != null)
+                    {
+                        this._cube = null;
+                        this.Cube = cube;
+                    }
+                    else if (this._cubes.Count > 0)
                     {
                         throw new ArgumentException(OlapResources.GetString(OlapResources.WrongCubeStringConstant));
                     }
 
-                    this._cube = null;
-                    this.Cube = cube;
+                    // An empty source registers no cube (FlatDataModelProvider.InitializeCubeMetadata):
+                    // the placeholder stays and there is no result until records come.
                 }
             }
 

@@ -338,6 +338,11 @@ namespace Tests.Olap
                 wrong.ItemsSource = Invoice.Make();
             });
             Assert.Equal("The data source has no cube of the given name.", error.Message);
+
+            // A failed or empty load still sets the source up, as MainPage does: no cube, no rows.
+            var empty = new FlatDataSource { Cube = DataSourceBase.GenerateInitialCube("Invoice"), ConnectionSettings = new FlatDataConnectionSettings() };
+            empty.ItemsSource = new List<Invoice>();
+            Assert.Null(empty.Result);
         }
     }
 }
