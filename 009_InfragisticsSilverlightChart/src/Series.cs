@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Windows;
-using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 
@@ -39,10 +38,6 @@ namespace Infragistics.Silverlight.Chart
 
         public Series()
         {
-            // The chart keeps its series in a panel of its template, where names of the page
-            // (ElementName bindings such as a DataSource bound to a data source control) are out of
-            // reach; the series looks names up in its chart's scope instead.
-            NameScope.SetNameScope(this, new ChartNameScope(this));
             this.Data = new Dictionary<Type, object>();
             this.DataPoints = new DataPointCollection();
             this.ChartParameters = new ChartParameterCollection();
@@ -278,30 +273,6 @@ namespace Infragistics.Silverlight.Chart
         #endregion
 
         #region Data Binding
-
-        /// <summary>Finds names in the scope of the series' chart.</summary>
-        private class ChartNameScope : INameScope
-        {
-            private readonly Series _series;
-
-            internal ChartNameScope(Series series)
-            {
-                _series = series;
-            }
-
-            public object FindName(string name)
-            {
-                return _series.ChartControl != null ? _series.ChartControl.FindName(name) : null;
-            }
-
-            public void RegisterName(string name, object scopedElement)
-            {
-            }
-
-            public void UnregisterName(string name)
-            {
-            }
-        }
 
         private INotifyCollectionChanged _boundSource;
 
