@@ -19,13 +19,11 @@ namespace Infragistics.Controls
         public double Minimum
         {
             get { return _minimum; }
-            set { _minimum = value; OnPropertyChanged("Minimum"); }
         }
 
         public double Maximum
         {
             get { return _maximum; }
-            set { _maximum = value; OnPropertyChanged("Maximum"); }
         }
 
         public double Scale
@@ -75,20 +73,18 @@ namespace Infragistics.Controls
     /// <summary>Carries the range a zoom bar is changing to.</summary>
     public class ZoomChangeEventArgs : EventArgs
     {
-        public ZoomChangeEventArgs(Range oldRange, Range newRange)
+        public ZoomChangeEventArgs(Range newRange)
         {
-            OldRange = oldRange;
             NewRange = newRange;
         }
 
-        public Range OldRange { get; private set; }
         public Range NewRange { get; private set; }
     }
 
     /// <summary>
     /// A zoom bar: a thumb over a track (and an optional preview, PlotAreaContent) that is dragged
     /// to scroll and resized at its ends to zoom. Changes are reported by ZoomChanging while the
-    /// thumb moves (NewRange is the zoom bar's own, live Range) and ZoomChanged when it is let go.
+    /// thumb moves (NewRange is the zoom bar's own, live Range).
     /// </summary>
     [TemplatePart(Name = TrackName, Type = typeof(Canvas))]
     [TemplatePart(Name = ThumbName, Type = typeof(FrameworkElement))]
@@ -122,7 +118,6 @@ namespace Infragistics.Controls
         public object PlotAreaContent { get { return GetValue(PlotAreaContentProperty); } set { SetValue(PlotAreaContentProperty, value); } }
 
         public event EventHandler<ZoomChangeEventArgs> ZoomChanging;
-        public event EventHandler<ZoomChangeEventArgs> ZoomChanged;
 
         /// <summary>Takes the zoom bar off its parent panel so it can be placed elsewhere.</summary>
         public void Detach()
@@ -216,10 +211,9 @@ namespace Infragistics.Controls
             else
                 max = Math.Min(1, Math.Max(min + smallest, max + delta));
             // The range changes in place, so a listener that keeps NewRange sees the latest values.
-            Range oldRange = Range.Clone();
             Range.Set(min, max);
             if (ZoomChanging != null)
-                ZoomChanging(this, new ZoomChangeEventArgs(oldRange, Range));
+                ZoomChanging(this, new ZoomChangeEventArgs(Range));
         }
 
         private void Thumb_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
@@ -228,8 +222,6 @@ namespace Infragistics.Controls
                 return;
             _dragMode = 0;
             _thumb.ReleaseMouseCapture();
-            if (ZoomChanged != null)
-                ZoomChanged(this, new ZoomChangeEventArgs(_dragRange, Range));
             e.Handled = true;
         }
 
