@@ -20,15 +20,5 @@ namespace Infragistics.Silverlight.Chart
             }
             base.InsertItem(index, item);
         }
-
-        protected override void SetItem(int index, DataPoint item)
-        {
-            if (Series != null)
-            {
-                item.Series = Series;
-                item.ChartControl = Series.ChartControl;
-            }
-            base.SetItem(index, item);
-        }
     }
 }

@@ -10,15 +10,5 @@ namespace Infragistics.Silverlight.Chart.AutomationPeers
         public XamWebChartAutomationPeer(XamWebChart owner) : base(owner)
         {
         }
-
-        protected override AutomationControlType GetAutomationControlTypeCore()
-        {
-            return AutomationControlType.Custom;
-        }
-
-        protected override string GetClassNameCore()
-        {
-            return "XamWebChart";
-        }
     }
 }
