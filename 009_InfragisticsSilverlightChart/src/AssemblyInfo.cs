@@ -1,6 +1,5 @@
 // Platform (text measuring) is used by name in files that import only Infragistics.Controls.
 global using Infragistics.Silverlight.Utilities;
-using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Markup;
 
@@ -8,4 +7,3 @@ using System.Windows.Markup;
 [assembly: ThemeInfo(ResourceDictionaryLocation.None, ResourceDictionaryLocation.SourceAssembly)]
 // The zoom bar, which 005 names in XAML with this namespace.
 [assembly: XmlnsDefinition("http://schemas.infragistics.com/xaml", "Infragistics.Controls")]
-[assembly: InternalsVisibleTo("Tests")]
