@@ -133,15 +133,7 @@ namespace Infragistics.Silverlight.Chart
             }
             if (!string.IsNullOrEmpty(marker.Format))
             {
-                TextBlock text = new TextBlock();
-                text.Text = CreateMarkerText(ChartControl, point);
-                text.FontFamily = marker.FontFamily;
-                text.FontSize = marker.FontSize;
-                text.FontStretch = marker.FontStretch;
-                text.FontStyle = marker.FontStyle;
-                text.FontWeight = marker.FontWeight;
-                text.Foreground = marker.Foreground;
-                text.IsHitTestVisible = marker.IsHitTestVisible;
+                TextBlock text = CreateMarkerTextBlock(marker, point, ChartControl);
                 Size textSize = Platform.GetStringSizePixels(text.Text, text.FontFamily, text.FontSize, text.FontStretch, text.FontStyle, text.FontWeight);
                 Canvas.SetLeft(text, center.X - textSize.Width / 2);
                 Canvas.SetTop(text, center.Y - radius - textSize.Height);
@@ -165,6 +157,21 @@ namespace Infragistics.Silverlight.Chart
                 points[i] = new Point(center.X + radius * Math.Cos(angle), center.Y + radius * Math.Sin(angle));
             }
             return points;
+        }
+
+        /// <summary>The marker text of a point in its marker's font and colour.</summary>
+        internal static TextBlock CreateMarkerTextBlock(Marker marker, DataPoint point, XamWebChart chart)
+        {
+            TextBlock text = new TextBlock();
+            text.Text = CreateMarkerText(chart, point);
+            text.FontFamily = marker.FontFamily;
+            text.FontSize = marker.FontSize;
+            text.FontStretch = marker.FontStretch;
+            text.FontStyle = marker.FontStyle;
+            text.FontWeight = marker.FontWeight;
+            text.Foreground = marker.Foreground;
+            text.IsHitTestVisible = marker.IsHitTestVisible;
+            return text;
         }
 
         /// <summary>

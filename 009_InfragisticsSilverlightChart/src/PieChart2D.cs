@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -127,15 +126,7 @@ namespace Infragistics.Silverlight.Chart
             Marker marker = point.GetMarker();
             if (marker == null)
                 return;
-            TextBlock text = new TextBlock();
-            text.Text = MarkerSeries.CreateMarkerText(ChartControl, point);
-            text.FontFamily = marker.FontFamily;
-            text.FontSize = marker.FontSize;
-            text.FontStretch = marker.FontStretch;
-            text.FontStyle = marker.FontStyle;
-            text.FontWeight = marker.FontWeight;
-            text.Foreground = marker.Foreground;
-            text.IsHitTestVisible = marker.IsHitTestVisible;
+            TextBlock text = MarkerSeries.CreateMarkerTextBlock(marker, point, ChartControl);
             Size size = Platform.GetStringSizePixels(text.Text, text.FontFamily, text.FontSize, text.FontStretch, text.FontStyle, text.FontWeight);
             Canvas.SetLeft(text, center.X + distance * Math.Cos(angle) - size.Width / 2);
             Canvas.SetTop(text, center.Y + distance * Math.Sin(angle) - size.Height / 2);
