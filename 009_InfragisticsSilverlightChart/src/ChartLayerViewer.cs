@@ -209,8 +209,6 @@ namespace Infragistics.Silverlight.Chart
                 Line line = new Line();
                 line.Stroke = gridline.Stroke;
                 line.StrokeThickness = gridline.StrokeThickness;
-                if (gridline.StrokeDashArray != null)
-                    line.StrokeDashArray = gridline.StrokeDashArray;
                 line.IsHitTestVisible = false;
                 if (horizontal)
                 {
@@ -254,7 +252,6 @@ namespace Infragistics.Silverlight.Chart
                     if (group.Fill != null) stripe.Fill = group.Fill;
                     if (group.Stroke != null) stripe.Stroke = group.Stroke;
                     stripe.StrokeThickness = group.StrokeThickness;
-                    XamWebChart.SetStyle(stripe, group.StripeStyle);
                     if (horizontal)
                     {
                         Canvas.SetLeft(stripe, Math.Min(p1, p2));

@@ -29,7 +29,6 @@ namespace Infragistics.Silverlight.Chart
         public static readonly DependencyProperty FillProperty = DependencyProperty.Register("Fill", typeof(Brush), typeof(StripeGroupBase), new PropertyMetadata(null, OnPropertyChanged));
         public static readonly DependencyProperty StrokeProperty = DependencyProperty.Register("Stroke", typeof(Brush), typeof(StripeGroupBase), new PropertyMetadata(null, OnPropertyChanged));
         public static readonly DependencyProperty StrokeThicknessProperty = DependencyProperty.Register("StrokeThickness", typeof(double), typeof(StripeGroupBase), new PropertyMetadata(0.0, OnPropertyChanged));
-        public static readonly DependencyProperty StripeStyleProperty = DependencyProperty.Register("StripeStyle", typeof(Style), typeof(StripeGroupBase), new PropertyMetadata(null, OnPropertyChanged));
 
         /// <summary>Gets or sets the distance from one stripe to the next; 0 uses two axis intervals.</summary>
         public double Unit { get { return (double)GetValue(UnitProperty); } set { SetValue(UnitProperty, value); } }
@@ -38,7 +37,6 @@ namespace Infragistics.Silverlight.Chart
         public Brush Fill { get { return (Brush)GetValue(FillProperty); } set { SetValue(FillProperty, value); } }
         public Brush Stroke { get { return (Brush)GetValue(StrokeProperty); } set { SetValue(StrokeProperty, value); } }
         public double StrokeThickness { get { return (double)GetValue(StrokeThicknessProperty); } set { SetValue(StrokeThicknessProperty, value); } }
-        public Style StripeStyle { get { return (Style)GetValue(StripeStyleProperty); } set { SetValue(StripeStyleProperty, value); } }
 
         /// <summary>
         /// Metadata callback of the group's properties; the redraw itself is done by the

@@ -45,14 +45,12 @@ namespace Infragistics.Silverlight.Chart
         public static readonly DependencyProperty UnitProperty = DependencyProperty.Register("Unit", typeof(double), typeof(Gridline), new PropertyMetadata(0.0, OnPropertyChanged));
         public static readonly DependencyProperty StrokeProperty = DependencyProperty.Register("Stroke", typeof(Brush), typeof(Gridline), new PropertyMetadata(new SolidColorBrush(Color.FromArgb(255, 204, 204, 204)), OnPropertyChanged));
         public static readonly DependencyProperty StrokeThicknessProperty = DependencyProperty.Register("StrokeThickness", typeof(double), typeof(Gridline), new PropertyMetadata(1.0, OnPropertyChanged));
-        public static readonly DependencyProperty StrokeDashArrayProperty = DependencyProperty.Register("StrokeDashArray", typeof(DoubleCollection), typeof(Gridline), new PropertyMetadata(null, OnPropertyChanged));
         public static readonly DependencyProperty VisibilityProperty = DependencyProperty.Register("Visibility", typeof(Visibility), typeof(Gridline), new PropertyMetadata(Visibility.Visible, OnPropertyChanged));
 
         /// <summary>Gets or sets the interval between gridlines; 0 uses the axis interval (half of it for minor gridlines).</summary>
         public double Unit { get { return (double)GetValue(UnitProperty); } set { SetValue(UnitProperty, value); } }
         public Brush Stroke { get { return (Brush)GetValue(StrokeProperty); } set { SetValue(StrokeProperty, value); } }
         public double StrokeThickness { get { return (double)GetValue(StrokeThicknessProperty); } set { SetValue(StrokeThicknessProperty, value); } }
-        public DoubleCollection StrokeDashArray { get { return (DoubleCollection)GetValue(StrokeDashArrayProperty); } set { SetValue(StrokeDashArrayProperty, value); } }
         public Visibility Visibility { get { return (Visibility)GetValue(VisibilityProperty); } set { SetValue(VisibilityProperty, value); } }
 
         internal Axis Axis { get; set; }
