@@ -14,7 +14,6 @@ namespace Infragistics.Silverlight.Chart
         #region Dependency Properties
 
         public static readonly DependencyProperty AxisTypeProperty = DependencyProperty.Register("AxisType", typeof(AxisType), typeof(Axis), new PropertyMetadata(AxisType.PrimaryX, OnPropertyChanged));
-        public static readonly DependencyProperty AutoRangeProperty = DependencyProperty.Register("AutoRange", typeof(bool), typeof(Axis), new PropertyMetadata(true, OnPropertyChanged));
         public static readonly DependencyProperty MinimumProperty = DependencyProperty.Register("Minimum", typeof(double), typeof(Axis), new PropertyMetadata(0.0, OnPropertyChanged));
         public static readonly DependencyProperty MaximumProperty = DependencyProperty.Register("Maximum", typeof(double), typeof(Axis), new PropertyMetadata(0.0, OnPropertyChanged));
         public static readonly DependencyProperty UnitProperty = DependencyProperty.Register("Unit", typeof(double), typeof(Axis), new PropertyMetadata(0.0, OnPropertyChanged));
@@ -48,8 +47,6 @@ namespace Infragistics.Silverlight.Chart
         #region Public Properties
 
         public AxisType AxisType { get { return (AxisType)GetValue(AxisTypeProperty); } set { SetValue(AxisTypeProperty, value); } }
-        /// <summary>Gets or sets whether the range is computed from the data; when false Minimum, Maximum and Unit are used.</summary>
-        public bool AutoRange { get { return (bool)GetValue(AutoRangeProperty); } set { SetValue(AutoRangeProperty, value); } }
         public double Minimum { get { return (double)GetValue(MinimumProperty); } set { SetValue(MinimumProperty, value); } }
         public double Maximum { get { return (double)GetValue(MaximumProperty); } set { SetValue(MaximumProperty, value); } }
         /// <summary>Gets or sets the interval between labels, ticks and gridlines; 0 lets the axis choose.</summary>
@@ -119,7 +116,7 @@ namespace Infragistics.Silverlight.Chart
 
         /// <summary>
         /// Works out the internal minimum, maximum, interval and crossing from the data of the
-        /// series on this axis (or from Minimum, Maximum and Unit when AutoRange is off).
+        /// series on this axis (or from Minimum and Maximum when Maximum is set above Minimum).
         /// </summary>
         internal void Calculate()
         {
@@ -170,13 +167,13 @@ namespace Infragistics.Silverlight.Chart
                 {
                     max = min + 1;
                 }
-                if (!AutoRange && Maximum > Minimum)
+                if (Maximum > Minimum)
                 {
                     min = Logarithmic ? Math.Log(Minimum, LogarithmicBase) : Minimum;
                     max = Logarithmic ? Math.Log(Maximum, LogarithmicBase) : Maximum;
                 }
                 double interval = Unit > 0 ? Unit : (Logarithmic ? 1 : NiceInterval((max - min) / 8));
-                if (AutoRange || Maximum <= Minimum)
+                if (Maximum <= Minimum)
                 {
                     min = Math.Floor(min / interval) * interval;
                     max = Math.Ceiling(max / interval) * interval;
