@@ -60,17 +60,23 @@ namespace Infragistics.Silverlight.Chart
             }
             double value = point.Value;
             if (kind.IsStacked)
-                value = GetStackedTop(kind, seriesIndex, pointIndex);
+                value = GetStackedTop(seriesIndex, pointIndex);
+            double category = (kind.IsBar ? AxisY : AxisX).GetPosition(pointIndex + 1);
+            // A clustered column or bar sits in its series' slot of the category: the marker takes
+            // the middle of the shape the series' renderer drew for the point.
+            FrameworkElement shape;
+            if (kind.IsClustered && series.ChartSeries.RenderedPoints.TryGetValue(point, out shape))
+                category = kind.IsBar ? Canvas.GetTop(shape) + shape.Height / 2 : Canvas.GetLeft(shape) + shape.Width / 2;
             if (kind.IsBar)
-                return new Point(AxisX.GetLineValue(value), AxisY.GetPosition(pointIndex + 1));
-            return new Point(AxisX.GetPosition(pointIndex + 1), AxisY.GetLineValue(value));
+                return new Point(AxisX.GetLineValue(value), category);
+            return new Point(category, AxisY.GetLineValue(value));
         }
 
-        /// <summary>Running sum (or percentage of the total for 100% types) up to this series.</summary>
-        private double GetStackedTop(ChartSeries kind, int seriesIndex, int pointIndex)
+        /// <summary>Running sum of the values on this point's side of zero up to this series.</summary>
+        private double GetStackedTop(int seriesIndex, int pointIndex)
         {
             double own = Series[seriesIndex].DataPoints[pointIndex].Value;
-            double sum = 0, total = 0;
+            double sum = 0;
             for (int i = 0; i < Series.Count; i++)
             {
                 if (Series[i].DataPoints.Count <= pointIndex)
@@ -78,12 +84,9 @@ namespace Infragistics.Silverlight.Chart
                 double value = Series[i].DataPoints[pointIndex].Value;
                 if ((value > 0) != (own > 0))
                     continue;
-                total += Math.Abs(value);
                 if (i <= seriesIndex)
                     sum += value;
             }
-            if (kind.IsStacked100)
-                return total == 0 ? 0 : sum / total * 100;
             return sum;
         }
 
