@@ -13,7 +13,7 @@ namespace Infragistics.Silverlight.Chart
 
         internal static string GetString(string name)
         {
-            return Resources.GetString(name, CultureInfo.CurrentUICulture) ?? name;
+            return Resources.GetString(name, CultureInfo.CurrentUICulture);
         }
     }
 }

@@ -106,7 +106,6 @@ namespace Infragistics.Silverlight.Chart
                 if (s != null) start = s.Color;
                 if (e != null) end = e.Color;
             }
-            if (count < 1) count = 1;
             double f = count == 1 ? 0 : (double)(index % count) / (count - 1);
             return new SolidColorBrush(Color.FromArgb(
                 (byte)(start.A + (end.A - start.A) * f),

@@ -56,10 +56,7 @@ namespace Infragistics.Silverlight.Chart
                     StockChartDataPointTemplate shape;
                     bool addShape = RefreshRequired || !RenderedPoints.ContainsKey(dataPoint);
                     if (addShape)
-                    {
-                        RenderedPoints.Remove(dataPoint);
                         shape = new StockChartDataPointTemplate();
-                    }
                     else
                     {
                         shape = RenderedPoints[dataPoint] as StockChartDataPointTemplate;
@@ -86,7 +83,7 @@ namespace Infragistics.Silverlight.Chart
 
                     if (addShape)
                     {
-                        PlottingPane.Children.Insert(Math.Min(GetShapeIndex(i, j), PlottingPane.Children.Count), shape);
+                        PlottingPane.Children.Insert(GetShapeIndex(i, j), shape);
                         RenderedPoints.Add(dataPoint, shape);
                     }
                 }
