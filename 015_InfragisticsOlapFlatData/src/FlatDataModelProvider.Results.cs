@@ -33,23 +33,27 @@ namespace Infragistics.Olap.FlatData
         }
 
         /// <summary>
-        /// Builds the axes and cells of the layout over all records. The provider's algorithm puts
-        /// parents in front of their children on both axes or on neither: the first hierarchy of
-        /// the rows (or else the columns) decides.
+        /// Builds the axes and cells of the layout over all records; an emptied source gives no
+        /// result, as an empty one does. On each axis its first hierarchy tells whether parents
+        /// go in front of their children.
         /// </summary>
         public IResult BuildResult(AreaItemsCollection columns, AreaItemsCollection rows, AreaItemsCollection filters, AreaItemsCollection measures,
             ResultBuildInfo resultBuildInfo, IResult rawResult, VisualMember columnAxis, VisualMember rowAxis, DataProviderSourceChangedInfo changeInfo)
         {
             var cube = this.CurrentCube;
-            if (cube == null)
+            if (cube == null || _dataManager == null || _dataManager.TotalRecordCount == 0)
             {
                 return null;
             }
 
             _cellItems.Clear();
-            var firstHierarchy = rows.Concat(columns).OfType<IFilterViewModel>().FirstOrDefault();
-            bool parentInFront = firstHierarchy == null || firstHierarchy.ParentInFront;
-            return GenerateResult(measures, rows, columns, filters, cube, this.MeasureAggregations, parentInFront);
+            return GenerateResult(measures, rows, columns, filters, cube, this.MeasureAggregations, ParentInFront(rows), ParentInFront(columns));
+        }
+
+        private static bool ParentInFront(AreaItemsCollection area)
+        {
+            var firstHierarchy = area.OfType<IFilterViewModel>().FirstOrDefault();
+            return firstHierarchy == null || firstHierarchy.ParentInFront;
         }
 
         /// <summary>

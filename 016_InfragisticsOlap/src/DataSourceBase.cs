@@ -558,10 +558,12 @@ namespace Infragistics.Olap
             root.ContainingContext = this.CurrentExecutionContext;
             if (this.CurrentExecutionContext == ExecutionContext.Columns)
             {
+                ReleaseVisualMembers(this._columnVisualRoot);
                 this._columnVisualRoot = root;
             }
             else
             {
+                ReleaseVisualMembers(this._rowVisualRoot);
                 this._rowVisualRoot = root;
             }
 
@@ -954,8 +956,19 @@ namespace Infragistics.Olap
             }
         }
 
+        /// <summary>
+        /// While layout updates are deferred, the build drops the change and the next one runs in
+        /// full, over the members loaded then: the areas' members are reloaded from the changed
+        /// source here, keeping their states.
+        /// </summary>
         private void ProviderSourceChanged(object sender, DataProviderSourceChangedEventArgs e)
         {
+            if (this.DeferredLayoutUpdate)
+            {
+                this.SyncronizeVisualMembers(ExecutionContext.Columns);
+                this.SyncronizeVisualMembers(ExecutionContext.Rows);
+            }
+
             this.OnChangeableDataProviderSourceChanged(e);
         }
 
@@ -1191,6 +1204,23 @@ namespace Infragistics.Olap
             }
 
             return visualMember;
+        }
+
+        /// <summary>
+        /// Takes the visual members of a replaced tree off their filter members' PropertyChanged.
+        /// </summary>
+        private static void ReleaseVisualMembers(VisualMember visualMember)
+        {
+            if (visualMember == null)
+            {
+                return;
+            }
+
+            visualMember.RegisterKey = null;
+            foreach (var child in visualMember.VisualMembers)
+            {
+                ReleaseVisualMembers(child);
+            }
         }
 
         private static VisualMember FindVisualMember(VisualMember visualMember, string uniqueName)

@@ -84,8 +84,8 @@ namespace Tests.Olap
             var dataSource = Olap.ElbeTraSource(Invoice.Make());
 
             var result = Olap.Wait(dataSource, () => dataSource.SwitchAxisMember(Olap.Member(dataSource.Result.ColumnAxis, "All Periods")));
-            // The expanded parent stays as the total, in front of its years.
-            Assert.Equal(new[] { "All Periods", "1997", "1996" }, Olap.Captions(result.ColumnAxis));
+            // The expanded parent stays as the total, in front of its years, which keep the data's order.
+            Assert.Equal(new[] { "All Periods", "1996", "1997" }, Olap.Captions(result.ColumnAxis));
             Assert.True(result.ColumnAxis.Tuples[0].Members[0].IsTotal);
             Assert.Equal(new Dictionary<string, decimal?> { { "All Periods", 80m }, { "1997", 30m }, { "1996", 50m } }, Row(result, "Tofu/Germany"));
             Assert.Equal(new Dictionary<string, decimal?> { { "All Periods", 70m }, { "1997", 70m }, { "1996", null } }, Row(result, "Ikura/France"));
@@ -96,10 +96,10 @@ namespace Tests.Olap
                 result = Olap.Wait(dataSource, () => dataSource.SwitchAxisMember(Olap.Member(dataSource.Result.ColumnAxis, caption)));
             }
 
-            var date = result.ColumnAxis.Tuples.Last().Members[0];
-            Assert.Equal(new[] { "All Periods", "1997", "1996", "Semester 2 CY 1996", "Q3 CY 1996", "July 1996", new DateTime(1996, 7, 4).ToShortDateString() },
+            var date = result.ColumnAxis.Tuples[5].Members[0];
+            Assert.Equal(new[] { "All Periods", "1996", "Semester 2 CY 1996", "Q3 CY 1996", "July 1996", new DateTime(1996, 7, 4).ToShortDateString(), "1997" },
                 Olap.Captions(result.ColumnAxis));
-            Assert.Equal(new[] { 0, 1, 1, 2, 3, 4, 5 }, result.ColumnAxis.Tuples.Select(t => t.Members[0].LevelDepth));
+            Assert.Equal(new[] { 0, 1, 2, 3, 4, 5, 1 }, result.ColumnAxis.Tuples.Select(t => t.Members[0].LevelDepth));
             Assert.Equal("Dates", date.LevelName);
             Assert.Equal(50m, Row(result, "Tofu/Germany")[date.Caption]);
             Assert.Equal(100.5m, Row(result, "Chai/Germany")[date.Caption]);
@@ -108,6 +108,22 @@ namespace Tests.Olap
             result = Olap.Wait(dataSource, () => dataSource.SwitchAxisMember(Olap.Member(dataSource.Result.ColumnAxis, "All Periods")));
             Assert.Equal(new[] { "All Periods" }, Olap.Captions(result.ColumnAxis));
             Assert.False(result.ColumnAxis.Tuples[0].Members[0].IsTotal);
+        }
+
+        [Fact]
+        public void EachAxisPutsParentsAsItsOwnSettingSays()
+        {
+            var dataSource = Olap.ElbeTraSource(Invoice.Make());
+            Olap.Wait(dataSource, () => dataSource.SwitchAxisMember(Olap.Member(dataSource.Result.ColumnAxis, "All Periods")));
+
+            // The rows keep their parents in front; the columns put theirs after the children.
+            var result = Olap.Wait(dataSource, () =>
+            {
+                dataSource.ParentInFrontForColumns = false;
+                dataSource.RefreshGrid();
+            });
+            Assert.Equal(new[] { "1996", "1997", "All Periods" }, Olap.Captions(result.ColumnAxis));
+            Assert.Equal(new Dictionary<string, decimal?> { { "1996", 50m }, { "1997", 30m }, { "All Periods", 80m } }, Row(result, "Tofu/Germany"));
         }
 
         [Fact]
@@ -294,16 +310,22 @@ namespace Tests.Olap
             Assert.Throws<ArgumentOutOfRangeException>(() => dataSource.GetCellItemsIndexes(new Infragistics.Olap.Data.Base.Cell(1, "1")));
         }
 
-        [Fact]
-        public void ChangesOfTheSourceCollectionUpdateTheResult()
+        private static FlatDataSource WatchedSource(ObservableCollection<Invoice> items)
         {
-            var items = new ObservableCollection<Invoice>(Invoice.Make());
             var dataSource = Olap.ElbeTraSource(items);
             // Mono's WindowsBase does not call a dependency property's changed callback on
             // SetValue as WPF does; call it as WPF would, so the settings watch the collection.
             var settings = (FlatDataConnectionSettings)dataSource.ConnectionSettings;
             var property = FlatDataConnectionSettings.ItemsSourceProperty;
             Olap.Wait(dataSource, () => property.GetMetadata(settings).PropertyChangedCallback(settings, new System.Windows.DependencyPropertyChangedEventArgs(property, null, items)));
+            return dataSource;
+        }
+
+        [Fact]
+        public void ChangesOfTheSourceCollectionUpdateTheResult()
+        {
+            var items = new ObservableCollection<Invoice>(Invoice.Make());
+            var dataSource = WatchedSource(items);
             Olap.Wait(dataSource, () => dataSource.SwitchAxisMember(Olap.Member(dataSource.Result.ColumnAxis, "All Periods")));
 
             var result = Olap.Wait(dataSource, () => items.Add(new Invoice { ProductName = "Tofu", Country = "Spain", OrderDate = new DateTime(1998, 1, 5), ExtendedPrice = 12m }));
@@ -317,11 +339,36 @@ namespace Tests.Olap
         }
 
         [Fact]
+        public void EmptyingTheSourceCollectionEmptiesTheResult()
+        {
+            var items = new ObservableCollection<Invoice>(Invoice.Make());
+            var dataSource = WatchedSource(items);
+
+            // As an empty load gives no result, so does an emptied source: no old cells stay.
+            Assert.Null(Olap.Wait(dataSource, () => items.Clear()));
+        }
+
+        [Fact]
+        public void AChangeWhileLayoutUpdatesAreDeferredIsBuiltWhenTheyResume()
+        {
+            var items = new ObservableCollection<Invoice>(Invoice.Make());
+            var dataSource = WatchedSource(items);
+            dataSource.DeferredLayoutUpdate = true;
+
+            var result = Olap.Wait(dataSource, () => items.Add(new Invoice { ProductName = "Tofu", Country = "Spain", OrderDate = new DateTime(1998, 1, 5), ExtendedPrice = 12m }));
+            Assert.DoesNotContain("Tofu/Spain", Olap.Captions(result.RowAxis));
+
+            result = Olap.Wait(dataSource, () => dataSource.DeferredLayoutUpdate = false);
+            Assert.Equal(12m, Row(result, "Tofu/Spain")["All Periods"]);
+            Assert.Equal(80m, Row(result, "Tofu/Germany")["All Periods"]);
+        }
+
+        [Fact]
         public void BadLayoutsAndUnknownMembersAreReportedAsTheCodeReportsThem()
         {
             // A layout string naming no field is skipped; the known fields still lay out.
             var dataSource = Olap.ElbeTraSource(Invoice.Make(), rows: "[NoSuchField],[Country]");
-            Assert.Equal(new[] { "France", "Germany" }, Olap.Captions(dataSource.Result.RowAxis));
+            Assert.Equal(new[] { "Germany", "France" }, Olap.Captions(dataSource.Result.RowAxis));
 
             // A member on no axis switches nothing.
             var unknown = new Infragistics.Olap.Data.Base.Member("X", "[X].&[X]", "X", "", "", 0, null, 0, false, false, false);

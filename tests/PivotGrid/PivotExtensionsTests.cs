@@ -25,7 +25,7 @@ namespace Tests.PivotGrid
             Assert.DoesNotContain(country, source.Rows);
             Assert.Contains(measure, source.Measures);
             Assert.Equal(new[] { 1 }, result.RowAxis.MaxDepthAxis);
-            Assert.Equal(new[] { "Ikura", "Tofu", "Chai" }, Fixture.Captions(result.RowAxis));
+            Assert.Equal(new[] { "Chai", "Tofu", "Ikura" }, Fixture.Captions(result.RowAxis));
             // A move (not a plain delete) is flagged to the areas while the item leaves.
             Assert.True(source.IsSwitchingAreaItemLocation);
         }

@@ -442,7 +442,7 @@ namespace Infragistics.Olap.FlatData
             filterMember.IsExpanded = !filterMember.IsExpanded;
         }
 
-        internal Result GenerateResult(AreaItemsCollection measures, AreaItemsCollection rows, AreaItemsCollection columns, AreaItemsCollection filters, ICube cube, IDictionary<IMeasureViewModel, MeasureAggregator> measureOperations, bool parentInFront)
+        internal Result GenerateResult(AreaItemsCollection measures, AreaItemsCollection rows, AreaItemsCollection columns, AreaItemsCollection filters, ICube cube, IDictionary<IMeasureViewModel, MeasureAggregator> measureOperations, bool parentInFront, bool columnsParentInFront)
         {
             // Exclusion state is rebuilt on every result, so earlier filter choices do not carry
             // over.
@@ -484,7 +484,7 @@ namespace Infragistics.Olap.FlatData
 
             // Both axes read the exclusion map, so they must be generated after the two passes
             // above.
-            _columnAxis = GenerateAxis(columns, allAreaItems, parentInFront);
+            _columnAxis = GenerateAxis(columns, allAreaItems, columnsParentInFront);
             _rowAxis = GenerateAxis(rows, allAreaItems, parentInFront);
 
             // A grid with no tuples on an axis still gets one row or column, so the cell array is
@@ -575,9 +575,24 @@ namespace Infragistics.Olap.FlatData
 
                 if (parenInFront)
                 {
-                    // FillMembers adds children before their parent. Reversing the list puts each
-                    // parent in front of its children.
-                    tupleMembers = tupleMembers.Reverse().ToList();
+                    // FillMembers adds children before their parent. Each parent is moved in front
+                    // of its children's subtrees (the deeper ones just before it, whose starts the
+                    // stack keeps); siblings keep their order.
+                    var ordered = new List<IMember>();
+                    var subtrees = new Stack<KeyValuePair<int, int>>();
+                    foreach (var member in tupleMembers)
+                    {
+                        int start = ordered.Count;
+                        while (subtrees.Count > 0 && subtrees.Peek().Key > member.LevelDepth)
+                        {
+                            start = subtrees.Pop().Value;
+                        }
+
+                        ordered.Insert(start, member);
+                        subtrees.Push(new KeyValuePair<int, int>(member.LevelDepth, start));
+                    }
+
+                    tupleMembers = ordered;
                 }
 
                 if (resulttuples.Count > 0)
