@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
@@ -66,6 +67,87 @@ namespace Tests.ElbeTraData
             Assert.Equal("Frankfurt Feinkost", stored["FRANK"].CompanyName);
             Assert.Equal("Germany", stored["FRANK"].Country);
             Assert.False(stored.ContainsKey("EASTC"));
+        }
+
+        // A UI thread: what a finished service call posts back waits until the test runs it, as
+        // a dispatcher runs its queue.
+        private sealed class UiThread : SynchronizationContext
+        {
+            private readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
+
+            public override void Post(SendOrPostCallback d, object state) => queue.Add(() => d(state));
+
+            public void RunNext()
+            {
+                Assert.True(queue.TryTake(out Action next, TimeSpan.FromSeconds(30)));
+                next();
+            }
+        }
+
+        [Fact]
+        public void RowsEditedWhileASubmitIsUnderWayReachTheDatabaseWithTheNextSubmit()
+        {
+            NorthwindDomainContext context = LoadCustomers();
+            Customer chops = context.Customers.Single(c => c.CustomerID == "CHOPS");
+            Customer alfki = context.Customers.Single(c => c.CustomerID == "ALFKI");
+            var ui = new UiThread();
+            SynchronizationContext.SetSynchronizationContext(ui);
+            try
+            {
+                // As MainPage submits each row when its edit ends: the next rows are edited before
+                // the first row's submit completes.
+                chops.ContactName = "Rosa Ruiz";
+                context.SubmitChanges();
+                alfki.ContactTitle = "Owner";
+                chops.ContactTitle = "Manager";
+                ui.RunNext();
+                Assert.Equal(EntityState.Modified, alfki.EntityState);
+                Assert.Equal(EntityState.Modified, chops.EntityState);
+
+                context.SubmitChanges();
+                ui.RunNext();
+                Assert.Equal(EntityState.Unmodified, alfki.EntityState);
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(null);
+            }
+
+            var stored = LoadCustomers().Customers.ToDictionary(c => c.CustomerID);
+            Assert.Equal(("Rosa Ruiz", "Manager"), (stored["CHOPS"].ContactName, stored["CHOPS"].ContactTitle));
+            Assert.Equal("Owner", stored["ALFKI"].ContactTitle);
+        }
+
+        [Fact]
+        public void ASecondSubmitWhileOneIsUnderWaySendsNoInsertAgain()
+        {
+            NorthwindDomainContext context = NewContext();
+            var ui = new UiThread();
+            SynchronizationContext.SetSynchronizationContext(ui);
+            var done = new List<SubmitOperation>();
+            Action<SubmitOperation> completed = op =>
+            {
+                if (op.HasError)
+                    op.MarkErrorAsHandled();
+                done.Add(op);
+            };
+            try
+            {
+                var gallo = new Customer { CustomerID = "GALLO", CompanyName = "Gallo Alimentari", Country = "Italy" };
+                context.Customers.Add(gallo);
+                context.SubmitChanges(completed, null);
+                context.SubmitChanges(completed, null);
+                while (done.Count < 2)
+                    ui.RunNext();
+                Assert.Equal(EntityState.Unmodified, gallo.EntityState);
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(null);
+            }
+
+            Assert.All(done, op => Assert.Null(op.Error));
+            Assert.Equal("Gallo Alimentari", LoadCustomers().Customers.Single(c => c.CustomerID == "GALLO").CompanyName);
         }
 
         [Fact]

@@ -1,9 +1,10 @@
 // Stand-in for WCF RIA Services (client): DomainContext, the base of the generated
 // NorthwindDomainContext. Loads run the query through the DomainClient and merge the entities
-// into the container's sets; SubmitChanges validates the pending entities, sends inserts, updates
-// and deletes and accepts them when the service answers. With a SynchronizationContext (a UI
-// thread) the service is called on a worker thread and the result applied back on that thread;
-// without one the operation completes before Load/SubmitChanges return.
+// into the container's sets; SubmitChanges validates the pending entities that no submit under way
+// has sent, sends their inserts, updates and deletes and, when the service answers, accepts those
+// not changed meanwhile (the others stay pending for the next submit). With a SynchronizationContext
+// (a UI thread) the service is called on a worker thread and the result applied back on that
+// thread; without one the operation completes before Load/SubmitChanges return.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
@@ -68,7 +69,7 @@ namespace System.ServiceModel.DomainServices.Client
 
         public SubmitOperation SubmitChanges(Action<SubmitOperation> callback, object userState)
         {
-            EntityChangeSet changes = EntityContainer.GetChanges();
+            EntityChangeSet changes = EntityContainer.GetUnsentChanges();
             var operation = new SubmitOperation(callback);
             if (changes.AddedEntities.Concat(changes.ModifiedEntities)
                 .Any(e => !Validator.TryValidateObject(e, new ValidationContext(e, null, null), new List<ValidationResult>(), true)))
@@ -78,15 +79,22 @@ namespace System.ServiceModel.DomainServices.Client
             else if (changes.IsEmpty)
                 operation.Complete(null);
             else
-                Run(operation, () => DomainClient.Submit(changes), result => EntityContainer.AcceptChanges(),
-                    ex => $"Submit operation failed. {ex.Message}");
+            {
+                // The entities sent, with their change counts: under way until the service answers.
+                Dictionary<Entity, int> sent = changes.AddedEntities.Concat(changes.ModifiedEntities).Concat(changes.RemovedEntities)
+                    .ToDictionary(e => e, e => e.changeCount);
+                EntityContainer.submitting.UnionWith(sent.Keys);
+                Run(operation, () => DomainClient.Submit(changes), result => EntityContainer.AcceptChanges(sent),
+                    ex => $"Submit operation failed. {ex.Message}", () => EntityContainer.submitting.ExceptWith(sent.Keys));
+            }
             return operation;
         }
 
-        private static void Run(OperationBase operation, Func<object> call, Action<object> apply, Func<Exception, string> describe)
+        private static void Run(OperationBase operation, Func<object> call, Action<object> apply, Func<Exception, string> describe, Action ended = null)
         {
             Action<object, Exception> finish = (result, error) =>
             {
+                ended?.Invoke();
                 if (error == null)
                 {
                     try { apply(result); }

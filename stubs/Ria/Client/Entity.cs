@@ -18,6 +18,8 @@ namespace System.ServiceModel.DomainServices.Client
     {
         private bool materializing;
         internal Dictionary<string, object> originalValues;
+        // Counts the changes made to the entity, so a submit accepts only what it sent unchanged.
+        internal int changeCount;
         // The member values, state and originals when an edit began; null outside an edit.
         private Tuple<Dictionary<string, object>, EntityState, Dictionary<string, object>> editStart;
 
@@ -48,8 +50,12 @@ namespace System.ServiceModel.DomainServices.Client
 
         protected void RaiseDataMemberChanged(string propertyName)
         {
-            if (!materializing && EntityState == EntityState.Unmodified)
-                EntityState = EntityState.Modified;
+            if (!materializing)
+            {
+                changeCount++;
+                if (EntityState == EntityState.Unmodified)
+                    EntityState = EntityState.Modified;
+            }
             RaisePropertyChanged(propertyName);
         }
 

@@ -1,5 +1,6 @@
 // Stand-in for WCF RIA Services (client): EntityContainer (the entity sets of a DomainContext) and
-// EntityChangeSet (its pending inserts, updates and deletes).
+// EntityChangeSet (its pending inserts, updates and deletes). The entities that a submit under way
+// has sent are left out of the next submit's changes.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -10,6 +11,8 @@ namespace System.ServiceModel.DomainServices.Client
     public abstract class EntityContainer
     {
         private readonly Dictionary<Type, EntitySet> sets = new Dictionary<Type, EntitySet>();
+        // The entities sent by the submits under way.
+        internal readonly HashSet<Entity> submitting = new HashSet<Entity>();
 
         protected void CreateEntitySet<TEntity>(EntitySetOperations supportedOperations) where TEntity : Entity
         {
@@ -29,15 +32,21 @@ namespace System.ServiceModel.DomainServices.Client
         internal EntitySet TryGetEntitySet(Type entityType) =>
             sets.TryGetValue(entityType, out EntitySet set) ? set : null;
 
-        public EntityChangeSet GetChanges() => new EntityChangeSet(
-            sets.Values.SelectMany(s => s.list).Where(e => e.EntityState == EntityState.New).ToList(),
-            sets.Values.SelectMany(s => s.list).Where(e => e.EntityState == EntityState.Modified).ToList(),
-            sets.Values.SelectMany(s => s.removed).ToList());
+        public EntityChangeSet GetChanges() => GetChanges(e => true);
 
-        internal void AcceptChanges()
+        /// <summary>The pending changes that no submit under way has sent.</summary>
+        internal EntityChangeSet GetUnsentChanges() => GetChanges(e => !submitting.Contains(e));
+
+        private EntityChangeSet GetChanges(Func<Entity, bool> include) => new EntityChangeSet(
+            sets.Values.SelectMany(s => s.list).Where(e => e.EntityState == EntityState.New && include(e)).ToList(),
+            sets.Values.SelectMany(s => s.list).Where(e => e.EntityState == EntityState.Modified && include(e)).ToList(),
+            sets.Values.SelectMany(s => s.removed).Where(include).ToList());
+
+        /// <summary>Accepts the changes a submit sent: the entities with their change counts when sent.</summary>
+        internal void AcceptChanges(Dictionary<Entity, int> sent)
         {
-            foreach (EntitySet set in sets.Values)
-                set.AcceptChanges();
+            foreach (KeyValuePair<Entity, int> entry in sent)
+                entry.Key.EntitySet.AcceptChanges(entry.Key, entry.Key.changeCount != entry.Value);
         }
     }
 

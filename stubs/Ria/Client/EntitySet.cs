@@ -1,6 +1,7 @@
 // Stand-in for WCF RIA Services (client): EntitySet and EntitySet<T>, the entities of one type
 // held by a DomainContext's container. Loads merge into it by identity (entities already held are
-// kept as they are), Add/Remove are tracked as inserts/deletes, and accepted changes reset states.
+// kept as they are), Add/Remove are tracked as inserts/deletes, and a submit's accepted changes
+// reset the states of the entities it sent.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -53,7 +54,9 @@ namespace System.ServiceModel.DomainServices.Client
                 throw new InvalidOperationException("The entity is not contained in this EntitySet.");
             int index = list.IndexOf(entity);
             list.RemoveAt(index);
-            if (entity.EntityState == EntityState.New)
+            entity.changeCount++;
+            // An entity whose insert is under way is deleted by the next submit.
+            if (entity.EntityState == EntityState.New && !EntityContainer.submitting.Contains(entity))
             {
                 entity.EntitySet = null;
                 entity.EntityState = EntityState.Detached;
@@ -80,22 +83,35 @@ namespace System.ServiceModel.DomainServices.Client
             return entity;
         }
 
-        internal void AcceptChanges()
+        /// <summary>
+        /// Accepts the change a submit sent for the entity. One changed since it was sent keeps its
+        /// pending change for the next submit (an inserted one is then modified).
+        /// </summary>
+        internal void AcceptChanges(Entity entity, bool changed)
         {
-            foreach (Entity entity in removed)
+            if (changed)
             {
+                if (entity.EntityState == EntityState.New)
+                    entity.EntityState = EntityState.Modified;
+            }
+            else if (entity.EntityState == EntityState.Deleted)
+            {
+                removed.Remove(entity);
                 entity.EntitySet = null;
                 entity.EntityState = EntityState.Detached;
             }
-            removed.Clear();
-            identities.Clear();
-            foreach (Entity entity in list)
+            else
             {
                 entity.EntityState = EntityState.Unmodified;
                 entity.originalValues = null;
-                if (entity.GetIdentity() != null)
-                    identities[entity.GetIdentity()] = entity;
             }
+            object identity = entity.GetIdentity();
+            if (identity == null)
+                return;
+            if (entity.EntitySet == this)
+                identities[identity] = entity;
+            else if (identities.TryGetValue(identity, out Entity held) && held == entity)
+                identities.Remove(identity);
         }
 
         private void Insert(Entity entity)
