@@ -1,8 +1,6 @@
 // Stands in for Silverlight's System.Windows.Browser.HtmlPage (HtmlPage.Window.Eval). A WPF
-// program has no browser page or script engine: Eval writes the script it was given to the trace
-// output (where a WPF program's errors are reported) and returns null.
-using System.Diagnostics;
-
+// program has no browser page or script engine: Eval shows the script it was given to the user in
+// a message box (where the browser would show the script's error) and returns null.
 namespace System.Windows.Browser
 {
     public static class HtmlPage
@@ -28,11 +26,11 @@ namespace System.Windows.Browser
         }
 
         /// <summary>
-        /// Writes the script to the trace output; there is no page to run it in.
+        /// Shows the script in a message box; there is no page to run it in.
         /// </summary>
         public object Eval(string code)
         {
-            Trace.TraceError(code);
+            MessageBox.Show(code);
             return null;
         }
     }
