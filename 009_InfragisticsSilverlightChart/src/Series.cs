@@ -181,12 +181,15 @@ namespace Infragistics.Silverlight.Chart
 
         #region Updates
 
-        /// <summary>Redraws the series after its points or parameters changed.</summary>
+        /// <summary>
+        /// Redraws the series after its points or parameters changed; while the chart shows an
+        /// error (such as a scatter series with no data yet), the whole chart is drawn again.
+        /// </summary>
         internal void UpdateSeries()
         {
-            if (ChartControl == null || !ChartControl.RefreshEnabled || ChartControl.ExceptionOccurred)
+            if (ChartControl == null || !ChartControl.RefreshEnabled)
                 return;
-            ChartLayerViewer layer = ChartControl.GetChartLayer(this);
+            ChartLayerViewer layer = ChartControl.ExceptionOccurred ? null : ChartControl.GetChartLayer(this);
             if (layer == null)
             {
                 ChartControl.Refresh();
