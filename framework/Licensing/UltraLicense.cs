@@ -1,41 +1,20 @@
+// Stands in for the maker's licensing of its licensed controls (its licence provider and the licence
+// keys a licensed build carries), which can't be had here. The stand-in always refuses: no key, saved
+// in the licence context or not, gets a licence, so ValidateLicense throws LicenseException.
 using System;
 using System.ComponentModel;
 
 namespace Infragistics.Windows.Licensing
 {
     /// <summary>
-    /// The licence provider of the licensed controls. It grants a licence only for a licence key
-    /// saved in the licence context (the keys a licensed build embeds); with no key it grants none,
-    /// so <see cref="LicenseManager.Validate(Type, object)"/> refuses the control.
+    /// The licence provider of the licensed controls. It grants no licence, so
+    /// <see cref="LicenseManager.Validate(Type, object)"/> refuses the control.
     /// </summary>
     public class UltraLicenseProvider : LicenseProvider
     {
         public override License GetLicense(LicenseContext context, Type type, object instance, bool allowExceptions)
         {
-            string key = context != null ? context.GetSavedLicenseKey(type, null) : null;
-            if (string.IsNullOrEmpty(key))
-                return null;
-
-            return new UltraLicense(key);
-        }
-
-        private sealed class UltraLicense : License
-        {
-            private readonly string _key;
-
-            internal UltraLicense(string key)
-            {
-                _key = key;
-            }
-
-            public override string LicenseKey
-            {
-                get { return _key; }
-            }
-
-            public override void Dispose()
-            {
-            }
+            return null;
         }
     }
 
