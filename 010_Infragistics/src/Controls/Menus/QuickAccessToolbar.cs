@@ -691,7 +691,9 @@ namespace Infragistics.Controls.Menus
                 {
                     // Registered with handledEventsToo set to true so that a release anywhere,
                     // even on a control that marks the event handled, still closes the overflow.
-                    Application.Current.RootVisual.AddHandler(UIElement.MouseLeftButtonUpEvent, new MouseButtonEventHandler(qat.RootVisual_MouseLeftButtonUp), true);
+                    // It is added once the click that opened the overflow is done: WPF raises that
+                    // release again on each ancestor of the button, the root too, closing it at once.
+                    qat.Dispatcher.InvokeAsync(() => Application.Current.RootVisual.AddHandler(UIElement.MouseLeftButtonUpEvent, new MouseButtonEventHandler(qat.RootVisual_MouseLeftButtonUp), true));
                 }
             }
             else
