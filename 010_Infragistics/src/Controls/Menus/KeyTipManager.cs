@@ -98,6 +98,23 @@ namespace Infragistics.Controls.Menus
         }
 
         /// <summary>
+        /// Shows the root container's key tips at once (F10 skips the delay of
+        /// <see cref="ShowKeyTipsAfterDelay"/>) and, as the key tip key does, clears the typed keys and
+        /// focuses the ribbon's key navigation box, so the keys typed next reach the key tips.
+        /// </summary>
+        public void ShowKeyTips()
+        {
+            _ribbon.ClearKeyInput();
+            _ribbon.KeyNavTextBox.Focus();
+            this.StopTimer();
+
+            if (!this.IsActive)
+                _activeContainers.Add(_rootContainer);
+
+            this.DisplayKeyTips();
+        }
+
+        /// <summary>
         /// Whether a key typed while the tips are still pending starts one of the root container's key tips.
         /// </summary>
         public bool EvaluateKeyDuringPendingShow(char key)

@@ -1502,7 +1502,7 @@ namespace Infragistics.Controls.Menus
 
 			if (!IsEnabled) return;
 
-			if ( e.Key == Key.F10 )
+			if ( e.SystemKey == Key.F10 )
 			{
 				_f10KeyDownTime = DateTime.MaxValue;
 			}
@@ -1556,7 +1556,7 @@ namespace Infragistics.Controls.Menus
 
 			switch (e.Key)
 			{
-				case Key.F10:
+				case Key.System when e.SystemKey == Key.F10:
 
 					// F10 skips the delay and shows key tips at once, but only from Normal or
 					// Pending. If key tips are already active or navigation is under way, F10
@@ -1564,6 +1564,7 @@ namespace Infragistics.Controls.Menus
 					if (_ribbonMode == RibbonMode.KeyTipsPending || _ribbonMode == RibbonMode.Normal)
 					{
 						SetMode(RibbonMode.KeyTipsActive);
+						this.KeyTipManager.ShowKeyTips();
 						e.Handled = true;
 					}
 					break;
