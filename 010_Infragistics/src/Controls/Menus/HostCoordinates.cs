@@ -25,5 +25,16 @@ namespace Infragistics.Controls.Menus
             Point offset = root.PointFromScreen(element.PointToScreen(new Point()));
             return new TranslateTransform(offset.X, offset.Y);
         }
+
+        /// <summary>
+        /// The transform from an element to another visual, both measured from the root visual as
+        /// above, so it also holds when one of them sits in a popup.
+        /// </summary>
+        internal static GeneralTransform TransformToHost(this UIElement element, UIElement visual)
+        {
+            Point offset = element.TransformToHost().Transform(new Point());
+            Point origin = visual.TransformToHost().Transform(new Point());
+            return new TranslateTransform(offset.X - origin.X, offset.Y - origin.Y);
+        }
     }
 }

@@ -253,7 +253,7 @@ namespace Infragistics.Controls.Menus
 
 								    double hostWidth = content.ActualWidth;
 
-								    GeneralTransform transform2 = this.TransformToVisual(this.Tool.Ribbon);
+								    GeneralTransform transform2 = this.TransformToHost(this.Tool.Ribbon);
 
 								    Point relativeLocation2 = transform2.Transform(new Point(0, 0));
 

@@ -315,7 +315,7 @@ namespace Infragistics.Controls.Menus.Primitives
 						_toolPanelCollapsed.Measure(new Size(Double.PositiveInfinity, Double.PositiveInfinity));
 						
 						double desiredPopupWidth = _toolPanelCollapsed.DesiredSize.Width;
-						GeneralTransform gt = this.TransformToVisual(Application.Current.RootVisual);
+						GeneralTransform gt = this.TransformToHost();
 						Point rootPoint = gt.Transform(new Point(0, 0));
 						double controlXPosition = rootPoint.X;
 
