@@ -9,6 +9,8 @@ namespace Infragistics.Controls.Menus.Primitives
     /// Lays out the <see cref="RibbonGroupControl"/>s of the selected tab side by side. When they
     /// do not fit, the groups' variants are applied one step at a time until they do: by Priority,
     /// then in each group's variant order, and among equal steps from the last group to the first.
+    /// Before the first group collapses (or when no step is left) the captions wider than their
+    /// tools shrink.
     /// </summary>
     public class RibbonGroupPanel : Panel
     {
@@ -33,6 +35,7 @@ namespace Infragistics.Controls.Menus.Primitives
                     group.SizingMode = RibbonToolSizingMode.ImageAndTextLarge;
                     group.HorizontalRowSize = 1;
                     group.SetIsCollapsed(false);
+                    group.ShrinkText = false;
                     if (group.Group != null)
                         group.ResetGallerySize();
                     group.MeasureGroup(height);
@@ -48,8 +51,16 @@ namespace Infragistics.Controls.Menus.Primitives
             {
                 List<KeyValuePair<RibbonGroupControl, GroupVariant>> steps = ResolveSteps(groups);
                 int next = 0;
-                while (this.TotalWidth() > availableSize.Width && next < steps.Count)
+                bool captionsShrunk = false;
+                while (this.TotalWidth() > availableSize.Width && (next < steps.Count || !captionsShrunk))
                 {
+                    if (!captionsShrunk && (next == steps.Count || steps[next].Value.ResizeAction == GroupVariantResizeAction.CollapseRibbonGroup))
+                    {
+                        captionsShrunk = true;
+                        this.ShrinkCaptions(groups, steps, height, availableSize.Width);
+                        continue;
+                    }
+
                     RibbonGroupControl group = steps[next].Key;
                     double width = group.DesiredSize.Width;
 
@@ -94,6 +105,39 @@ namespace Infragistics.Controls.Menus.Primitives
             foreach (UIElement child in this.Children)
                 width += child.DesiredSize.Width;
             return width;
+        }
+
+        /// <summary>
+        /// Shrinks the captions group by group in SortOrder (the order of the groups' last steps, so
+        /// the group that would collapse first shrinks first) until the groups fit. A group's caption
+        /// narrows a pixel each measure while ShrinkText is on, until TextShrunkenAsSmallAsPossible or
+        /// until a measure leaves the group no narrower than its PreviousWidth.
+        /// </summary>
+        private void ShrinkCaptions(List<RibbonGroupControl> groups, List<KeyValuePair<RibbonGroupControl, GroupVariant>> steps, double height, double width)
+        {
+            List<RibbonGroupControl> order = new List<RibbonGroupControl>(groups);
+            foreach (RibbonGroupControl group in order)
+                group.SortOrder = steps.FindLastIndex(delegate(KeyValuePair<RibbonGroupControl, GroupVariant> step) { return step.Key == group; });
+            order.Sort(delegate(RibbonGroupControl a, RibbonGroupControl b) { return a.SortOrder.CompareTo(b.SortOrder); });
+
+            foreach (RibbonGroupControl group in order)
+            {
+                if (this.TotalWidth() <= width)
+                    return;
+
+                group.ShrinkText = true;
+                group.TextShrunkenAsSmallAsPossible = false;
+                // The first measure only starts the caption's narrowing: a pixel less does not yet
+                // count as narrower, so it keeps its full width.
+                group.MeasureGroup(height);
+                while (!group.TextShrunkenAsSmallAsPossible && this.TotalWidth() > width)
+                {
+                    group.PreviousWidth = group.DesiredSize.Width;
+                    group.MeasureGroup(height);
+                    if (group.DesiredSize.Width >= group.PreviousWidth)
+                        break;
+                }
+            }
         }
 
         /// <summary>
