@@ -213,7 +213,7 @@ namespace Infragistics.Controls.Grids
         protected override Size ArrangeOverride(Size finalSize)
         {
             base.ArrangeOverride(finalSize);
-            if (Grid == null)
+            if (Grid == null || GridLayout.Result == null)
             {
                 return finalSize;
             }
