@@ -3,6 +3,7 @@ namespace Infragistics.Controls.Grids
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
+    using System.Linq;
     using Infragistics.Olap.Data;
 
     /// <summary>
@@ -35,7 +36,11 @@ namespace Infragistics.Controls.Grids
         protected abstract int ChildDirection { get; }
 
         /// <summary>
-        /// Gets the tuples from startIndex on (at most count of them) and the index of each in the axis.
+        /// Gets the tuples from startIndex on (at most count of them) and the index of each in the
+        /// axis. The tuples of the expanded members over the slice that lie outside it (scrolled out)
+        /// are taken too, so their fake cells over the children in the slice are made: before the
+        /// slice when parents are in front, startIndex moving back by as many (a slice tuple's
+        /// position plus startIndex stays its index); after it otherwise.
         /// </summary>
         internal Collection<ITuple> PrepareTupleSequence(ref int startIndex, int count, out List<int> realTupleIndexes)
         {
@@ -46,13 +51,38 @@ namespace Infragistics.Controls.Grids
                 startIndex = 0;
             }
 
-            if (AxisTuples != null)
+            int end = AxisTuples == null ? startIndex : Math.Min(AxisTuples.Count, startIndex + count);
+            for (int i = startIndex; i < end; i++)
             {
-                int end = Math.Min(AxisTuples.Count, startIndex + count);
-                for (int i = startIndex; i < end; i++)
+                tuples.Add(AxisTuples[i]);
+                realTupleIndexes.Add(i);
+            }
+
+            if (tuples.Count > 0)
+            {
+                // The parents of the slice's first tuple (of its last when parents follow their
+                // children), in axis order.
+                int edge = ChildDirection > 0 ? startIndex : end - 1;
+                var parents = new SortedSet<int>();
+                for (int memberIndex = 0; memberIndex < tuples[0].Members.Count; memberIndex++)
                 {
-                    tuples.Add(AxisTuples[i]);
-                    realTupleIndexes.Add(i);
+                    int index;
+                    for (var parent = GetParentMember(AxisTuples[edge].Members[memberIndex], edge, memberIndex, out index); parent != null; parent = GetParentMember(parent, index, memberIndex, out index))
+                    {
+                        parents.Add(index);
+                    }
+                }
+
+                int at = ChildDirection > 0 ? 0 : tuples.Count;
+                foreach (int index in parents)
+                {
+                    tuples.Insert(at, AxisTuples[index]);
+                    realTupleIndexes.Insert(at++, index);
+                }
+
+                if (ChildDirection > 0)
+                {
+                    startIndex -= parents.Count;
                 }
             }
 
@@ -264,17 +294,18 @@ namespace Infragistics.Controls.Grids
             start = ChildDirection > 0 ? edge + 1 : edge - span;
         }
 
-        /// <summary>The part of a fake cell's range that lies in the tuples last prepared.</summary>
+        /// <summary>
+        /// The part of a fake cell's range that lies in the tuples last prepared: the first of them
+        /// in the range and how many are. A scrolled-out parent taken before the slice counts, as
+        /// the panel shows its row or column at no size.
+        /// </summary>
         private void VisibleFakeRange(int index, int memberIndex, out int start, out int span)
         {
-            FakeRange(index, memberIndex, out start, out span);
-            if (_realTupleIndexes != null && _realTupleIndexes.Count > 0)
-            {
-                int first = _realTupleIndexes[0];
-                int end = Math.Min(start + span, _realTupleIndexes[_realTupleIndexes.Count - 1] + 1);
-                start = Math.Max(start, first);
-                span = Math.Max(0, end - start);
-            }
+            int first, count;
+            FakeRange(index, memberIndex, out first, out count);
+            var shown = _realTupleIndexes.Where(i => i >= first && i < first + count).ToList();
+            start = shown.Count > 0 ? shown[0] : Math.Max(first, _realTupleIndexes[0]);
+            span = shown.Count;
         }
 
         private PivotHeaderCell GetFakeCell(IMember member, int memberIndex, Func<PivotHeaderCell> create)

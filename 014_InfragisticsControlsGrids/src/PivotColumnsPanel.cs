@@ -218,7 +218,14 @@ namespace Infragistics.Controls.Grids
                     var index = PrivateColumns.IndexOf(column);
                     if (!ColumnOffset.ContainsKey(column))
                     {
-                        column.ColumnWidthInternal = 0;
+                        // A column is as wide as its widest header or data cell: both measured
+                        // widths go (a user's width stays, as a row's height does).
+                        if (!column.IsColumnWidthSetFrom)
+                        {
+                            column.ColumnWidthInternal = 0;
+                            column.MaxColumnWidthFromDataCell = 0;
+                        }
+
                         ColumnOffset[column] = 0;
                         for (var i = 0; i < VisibleColumns.Count; i++)
                         {
