@@ -904,6 +904,15 @@ namespace Infragistics.Controls.Grids
                 ChangeAction = NeedChangeAction.Add,
                 Index = DropIndex(area, item, e),
             };
+            int shown = area.DropTargetType == PivotPartType.Measures ? DataSource.Measures.IndexOf(item) : -1;
+            if (shown > -1)
+            {
+                // A shown measure moves, as the other areas' fields do. Swap puts it before the item
+                // at an index of the whole list; DropIndex counts the others (-1: the end).
+                info.ChangeAction = NeedChangeAction.Swap;
+                info.Index = info.Index < 0 ? DataSource.Measures.Count : info.Index + (info.Index >= shown ? 1 : 0);
+            }
+
             info.Items.Add(item);
             DataSource.ModifyCollections(info);
         }
