@@ -536,12 +536,15 @@ namespace Infragistics.Controls.Grids
 
         bool ICommandTarget.SupportsCommand(ICommand command)
         {
-            return command is PivotGridCommand;
+            return command is PivotGridCommand || command is RequestMembersCommand || command is RefreshGridCommand;
         }
 
         object ICommandTarget.GetParameter(CommandSource source)
         {
-            return DataSource;
+            // A field's members drop-down hands RefreshGrid its tree (its button's CommandParameter),
+            // so no refresh runs while none of the members is checked.
+            var button = source.SourceElement as ICommandSource;
+            return source.Command is RefreshGridCommand && button != null ? button.CommandParameter : DataSource;
         }
 
         internal bool OnAxisExpansionChanging(PivotHeaderCell cell)

@@ -67,7 +67,7 @@ namespace Infragistics.Controls.Menus
                 {
                     XamTreeItem child = item.ItemContainerGenerator.ContainerFromIndex(i) as XamTreeItem;
                     if (child != null)
-                        child.IsChecked = value;
+                        child.SetCurrentValue(IsCheckedProperty, value);
                 }
             }
 
@@ -82,9 +82,11 @@ namespace Infragistics.Controls.Menus
             bool first = true;
             for (int i = 0; i < this.Items.Count; i++)
             {
+                // An item keeps its state while its children are still being generated: the first
+                // ones alone need not agree with it (and a bound item would hand theirs to its data).
                 XamTreeItem child = this.ItemContainerGenerator.ContainerFromIndex(i) as XamTreeItem;
                 if (child == null)
-                    continue;
+                    return;
 
                 if (first)
                 {
@@ -104,7 +106,7 @@ namespace Infragistics.Controls.Menus
             _updating = true;
             try
             {
-                this.IsChecked = state;
+                this.SetCurrentValue(IsCheckedProperty, state);
             }
             finally
             {
