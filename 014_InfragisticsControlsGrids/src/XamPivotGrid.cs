@@ -536,12 +536,15 @@ namespace Infragistics.Controls.Grids
 
         bool ICommandTarget.SupportsCommand(ICommand command)
         {
-            return command is PivotGridCommand;
+            return command is PivotGridCommand || command is RequestMembersCommand || command is RefreshGridCommand;
         }
 
         object ICommandTarget.GetParameter(CommandSource source)
         {
-            return DataSource;
+            // A field's members drop-down hands RefreshGrid its tree (its button's CommandParameter),
+            // so no refresh runs while none of the members is checked.
+            var button = source.SourceElement as ICommandSource;
+            return source.Command is RefreshGridCommand && button != null ? button.CommandParameter : DataSource;
         }
 
         internal bool OnAxisExpansionChanging(PivotHeaderCell cell)
@@ -904,6 +907,15 @@ namespace Infragistics.Controls.Grids
                 ChangeAction = NeedChangeAction.Add,
                 Index = DropIndex(area, item, e),
             };
+            int shown = area.DropTargetType == PivotPartType.Measures ? DataSource.Measures.IndexOf(item) : -1;
+            if (shown > -1)
+            {
+                // A shown measure moves, as the other areas' fields do. Swap puts it before the item
+                // at an index of the whole list; DropIndex counts the others (-1: the end).
+                info.ChangeAction = NeedChangeAction.Swap;
+                info.Index = info.Index < 0 ? DataSource.Measures.Count : info.Index + (info.Index >= shown ? 1 : 0);
+            }
+
             info.Items.Add(item);
             DataSource.ModifyCollections(info);
         }
