@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Threading;
@@ -148,6 +149,61 @@ namespace Tests.ElbeTraData
 
             Assert.All(done, op => Assert.Null(op.Error));
             Assert.Equal("Gallo Alimentari", LoadCustomers().Customers.Single(c => c.CustomerID == "GALLO").CompanyName);
+        }
+
+        [Fact]
+        public void AFailedInsertOfARowDeletedMeanwhileLeavesTheStoredRow()
+        {
+            NorthwindDomainContext context = NewContext();
+            var ui = new UiThread();
+            SynchronizationContext.SetSynchronizationContext(ui);
+            var copy = new Customer { CustomerID = "CHOPS", CompanyName = "Second Chop House" };
+            try
+            {
+                // As MainPage: the added row is submitted when its edit ends and deleted before the answer.
+                context.Customers.Add(copy);
+                SubmitOperation insert = context.SubmitChanges(op => op.MarkErrorAsHandled(), null);
+                context.Customers.Remove(copy);
+                context.SubmitChanges();
+                ui.RunNext();
+                Assert.Contains("duplicate key", insert.Error.Message);
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(null);
+            }
+
+            context.SubmitChanges();
+            Assert.Equal("Chop House Deli", LoadCustomers().Customers.Single(c => c.CustomerID == "CHOPS").CompanyName);
+            Assert.Equal(EntityState.Detached, copy.EntityState);
+        }
+
+        [Fact]
+        public void ARowWhoseInsertIsUnderWayKeepsItsKeyAndACancelledEditLeavesItStored()
+        {
+            NorthwindDomainContext context = NewContext();
+            var ui = new UiThread();
+            SynchronizationContext.SetSynchronizationContext(ui);
+            var added = new Customer { CustomerID = "NEW03", CompanyName = "Nordic Pantry" };
+            try
+            {
+                context.Customers.Add(added);
+                context.SubmitChanges();
+                // The grid edits the row again before the answer and cancels that edit after it.
+                IEditableObject row = added;
+                row.BeginEdit();
+                Assert.Throws<InvalidOperationException>(() => added.CustomerID = "NEW3X");
+                added.CompanyName = "Nordic Larder";
+                ui.RunNext();
+                row.CancelEdit();
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(null);
+            }
+
+            Assert.Equal(("NEW03", "Nordic Pantry", EntityState.Unmodified), (added.CustomerID, added.CompanyName, added.EntityState));
+            Assert.Equal("Nordic Pantry", LoadCustomers().Customers.Single(c => c.CustomerID == "NEW03").CompanyName);
         }
 
         [Fact]

@@ -2,9 +2,10 @@
 // NorthwindDomainContext. Loads run the query through the DomainClient and merge the entities
 // into the container's sets; SubmitChanges validates the pending entities that no submit under way
 // has sent, sends their inserts, updates and deletes and, when the service answers, accepts those
-// not changed meanwhile (the others stay pending for the next submit). With a SynchronizationContext
-// (a UI thread) the service is called on a worker thread and the result applied back on that
-// thread; without one the operation completes before Load/SubmitChanges return.
+// not changed meanwhile (the others stay pending for the next submit; a removed one whose insert
+// failed is detached). With a SynchronizationContext (a UI thread) the service is called on a
+// worker thread and the result applied back on that thread; without one the operation completes
+// before Load/SubmitChanges return.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
@@ -85,16 +86,22 @@ namespace System.ServiceModel.DomainServices.Client
                     .ToDictionary(e => e, e => e.changeCount);
                 EntityContainer.submitting.UnionWith(sent.Keys);
                 Run(operation, () => DomainClient.Submit(changes), result => EntityContainer.AcceptChanges(sent),
-                    ex => $"Submit operation failed. {ex.Message}", () => EntityContainer.submitting.ExceptWith(sent.Keys));
+                    ex => $"Submit operation failed. {ex.Message}", error =>
+                    {
+                        EntityContainer.submitting.ExceptWith(sent.Keys);
+                        // A failed insert leaves nothing to delete of an entity removed meanwhile.
+                        foreach (Entity entity in changes.AddedEntities.Where(e => error != null && e.EntityState == EntityState.Deleted))
+                            entity.EntitySet.AcceptChanges(entity, false);
+                    });
             }
             return operation;
         }
 
-        private static void Run(OperationBase operation, Func<object> call, Action<object> apply, Func<Exception, string> describe, Action ended = null)
+        private static void Run(OperationBase operation, Func<object> call, Action<object> apply, Func<Exception, string> describe, Action<Exception> ended = null)
         {
             Action<object, Exception> finish = (result, error) =>
             {
-                ended?.Invoke();
+                ended?.Invoke(error);
                 if (error == null)
                 {
                     try { apply(result); }

@@ -1,8 +1,8 @@
 // Stand-in for WCF RIA Services (client): Entity, the base of the generated client entities.
 // Tracks its state in its EntitySet, captures the original values of [RoundtripOriginal] members
-// on the first change, validates property values (Editable rule, then the member's validation
-// attributes: a failure throws), is filled from the service's rows without tracking, and as an
-// IEditableObject undoes a grid's cancelled row edit.
+// on the first change, validates property values (Editable rule, an initial value only until its
+// insert is sent; then the member's validation attributes: a failure throws), is filled from the
+// service's rows without tracking, and as an IEditableObject undoes a grid's cancelled row edit.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -66,7 +66,8 @@ namespace System.ServiceModel.DomainServices.Client
             PropertyInfo property = GetType().GetProperty(propertyName);
             var editable = (EditableAttribute)Attribute.GetCustomAttribute(property, typeof(EditableAttribute));
             if (editable != null && !editable.AllowEdit &&
-                !(editable.AllowInitialValue && (EntityState == EntityState.Detached || EntityState == EntityState.New)))
+                !(editable.AllowInitialValue && (EntityState == EntityState.Detached ||
+                    EntityState == EntityState.New && !EntitySet.EntityContainer.submitting.Contains(this))))
                 throw new InvalidOperationException($"The property '{propertyName}' is read-only.");
             Validator.ValidateProperty(value, new ValidationContext(this, null, null) { MemberName = propertyName });
         }
@@ -99,7 +100,8 @@ namespace System.ServiceModel.DomainServices.Client
             }
             if (EntityState == EntityState.Modified)
             {
-                EntityState = start.Item2;
+                // An insert that landed during the edit leaves the entity unmodified.
+                EntityState = start.Item2 == EntityState.New ? EntityState.Unmodified : start.Item2;
                 originalValues = start.Item3;
             }
         }
