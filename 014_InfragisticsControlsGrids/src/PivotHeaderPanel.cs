@@ -213,7 +213,9 @@ namespace Infragistics.Controls.Grids
         protected override Size ArrangeOverride(Size finalSize)
         {
             base.ArrangeOverride(finalSize);
-            if (Grid == null || GridLayout.Result == null)
+            // The rows panel has no header column (and no cell) while its axis has no member: its
+            // CorrectFirstAxis widens the first one.
+            if (Grid == null || GridLayout.Result == null || PrivateColumns.Count == 0)
             {
                 return finalSize;
             }

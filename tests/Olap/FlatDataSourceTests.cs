@@ -172,6 +172,40 @@ namespace Tests.Olap
             Assert.Equal(new[] { 3 }, dataSource.GetCellItemsIndexes(result.Cells[Array.IndexOf(Olap.Captions(result.RowAxis), "Germany"), 0]));
         }
 
+        public class Sale
+        {
+            public string Category { get; set; }
+            public string Product { get; set; }
+            public decimal Amount { get; set; }
+        }
+
+        [Fact]
+        public void AFilterThatLeavesTheRowsNoMemberGivesAnEmptyResult()
+        {
+            var items = new List<Sale>
+            {
+                new Sale { Category = "Bev", Product = "Tea", Amount = 3m },
+                new Sale { Category = "Bev", Product = "Coffee", Amount = 4m },
+                new Sale { Category = "Food", Product = "Bread", Amount = 2m },
+            };
+            var dataSource = Olap.ElbeTraSource(items, columns: "", rows: "[Product]", measures: "Amount", configure: ds =>
+            {
+                ds.Cube = DataSourceBase.GenerateInitialCube("Sale");
+                ds.Filters = DataSourceBase.GenerateInitialItems("[Category]");
+            });
+
+            // Bev's products are checked on the rows, but Bev is not: no row is left.
+            var result = Olap.Wait(dataSource, () =>
+            {
+                Olap.FilterMember(Olap.Hierarchy(dataSource.Filters, "Category"), "Bev").IsSelected = false;
+                Olap.FilterMember(Olap.Hierarchy(dataSource.Rows, "Product"), "Bread").IsSelected = false;
+                dataSource.RefreshGrid();
+            });
+
+            Assert.Equal(new[] { "" }, Olap.Captions(result.RowAxis));
+            Assert.Equal(new decimal?[1, 1], Olap.Values(result));
+        }
+
         [Fact]
         public void SortingOrdersRowsByCellsAndMembersByName()
         {

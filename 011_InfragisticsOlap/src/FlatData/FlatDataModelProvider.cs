@@ -655,7 +655,7 @@ namespace Infragistics.Olap.FlatData
 
             for (var currentDimensionIndex = 0; currentDimensionIndex < generatedAxisAreaItems.Count; currentDimensionIndex++)
             {
-                foreach (var tuple in resulttuples)
+                foreach (var tuple in resulttuples.Where(t => t.Members.Count > 0))
                 {
                     // A dimension's width is its deepest level depth plus one. Members at depths 0
                     // and 2 give a width of 3.
