@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using Infragistics.Controls.Menus;
 using Infragistics.Olap;
@@ -74,6 +75,7 @@ namespace Infragistics.Controls.Grids
         {
             // The parameter may be the view model itself or any element inside the pivot UI.
             var dataSource = parameter as IOlapViewModel;
+            Popup dropDown = null;
             if (dataSource == null)
             {
                 var actionSource = parameter as DependencyObject;
@@ -94,6 +96,7 @@ namespace Infragistics.Controls.Grids
                             d = dependencyObject.Parent;
                     }
                     actionSource = d;
+                    dropDown = dropDown ?? d as Popup;
                     pivotViewModel = d as IPivotViewModel;
                 }
                 if (pivotViewModel != null)
@@ -106,6 +109,10 @@ namespace Infragistics.Controls.Grids
             {
                 dataSource.RefreshGrid();
                 this.CommandSource.Handled = true;
+                // A field's members drop-down (the popup holding the tree) closes once the refresh
+                // has run, as a click outside closes it (its toggle unchecks).
+                if (dropDown != null)
+                    dropDown.SetCurrentValue(Popup.IsOpenProperty, false);
             }
 
             base.Execute(parameter);
