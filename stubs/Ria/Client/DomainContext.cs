@@ -90,8 +90,9 @@ namespace System.ServiceModel.DomainServices.Client
                     {
                         EntityContainer.submitting.ExceptWith(sent.Keys);
                         // A failed insert leaves nothing to delete of an entity removed meanwhile.
-                        foreach (Entity entity in changes.AddedEntities.Where(e => error != null && e.EntityState == EntityState.Deleted))
-                            entity.EntitySet.AcceptChanges(entity, false);
+                        if (error != null)
+                            foreach (Entity entity in changes.AddedEntities.Where(e => e.EntityState == EntityState.Deleted))
+                                entity.EntitySet.AcceptChanges(entity, false);
                     });
             }
             return operation;
