@@ -177,6 +177,7 @@ namespace Tests.Olap
             public string Category { get; set; }
             public string Product { get; set; }
             public decimal Amount { get; set; }
+            public int Qty { get; set; }
         }
 
         [Fact]
@@ -184,17 +185,19 @@ namespace Tests.Olap
         {
             var items = new List<Sale>
             {
-                new Sale { Category = "Bev", Product = "Tea", Amount = 3m },
-                new Sale { Category = "Bev", Product = "Coffee", Amount = 4m },
-                new Sale { Category = "Food", Product = "Bread", Amount = 2m },
+                new Sale { Category = "Bev", Product = "Tea", Amount = 3m, Qty = 1 },
+                new Sale { Category = "Bev", Product = "Coffee", Amount = 4m, Qty = 2 },
+                new Sale { Category = "Food", Product = "Bread", Amount = 2m, Qty = 3 },
             };
-            var dataSource = Olap.ElbeTraSource(items, columns: "", rows: "[Product]", measures: "Amount", configure: ds =>
+            var dataSource = Olap.ElbeTraSource(items, columns: "", rows: "[Product]", measures: "Amount,Qty", configure: ds =>
             {
                 ds.Cube = DataSourceBase.GenerateInitialCube("Sale");
                 ds.Filters = DataSourceBase.GenerateInitialItems("[Category]");
+                ds.MeasureListLocation = MeasureListLocation.OnRows;
             });
 
-            // Bev's products are checked on the rows, but Bev is not: no row is left.
+            // Bev's products are checked on the rows, but Bev is not: no row is left, though the
+            // rows also hold the measures list after Product.
             var result = Olap.Wait(dataSource, () =>
             {
                 Olap.FilterMember(Olap.Hierarchy(dataSource.Filters, "Category"), "Bev").IsSelected = false;

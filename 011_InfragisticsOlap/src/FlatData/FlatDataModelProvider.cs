@@ -595,7 +595,7 @@ namespace Infragistics.Olap.FlatData
                     tupleMembers = ordered;
                 }
 
-                if (resulttuples.Count > 0)
+                if (areaItemViewModel != generatedAxisAreaItems[0])
                 {
                     // The first item seeds one-member tuples. Each later item multiplies them
                     // through UpdateAxis.
