@@ -110,6 +110,9 @@ namespace System.ServiceModel.DomainServices.Client
         internal Entity GetOriginal() =>
             originalValues == null ? null : Materialize(GetType(), originalValues);
 
+        /// <summary>A detached instance of the same type holding this entity's current member values.</summary>
+        internal Entity Copy() => Materialize(GetType(), DataMembers(GetType()).ToDictionary(p => p.Name, p => p.GetValue(this, null)));
+
         internal static IEnumerable<PropertyInfo> DataMembers(Type type) =>
             type.GetProperties().Where(p => p.IsDefined(typeof(DataMemberAttribute), true) && p.CanWrite);
 

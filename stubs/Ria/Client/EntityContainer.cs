@@ -1,6 +1,7 @@
 // Stand-in for WCF RIA Services (client): EntityContainer (the entity sets of a DomainContext) and
 // EntityChangeSet (its pending inserts, updates and deletes). The entities that a submit under way
-// has sent are left out of the next submit's changes.
+// has sent are left out of the next submit's changes; a change set holds its entries as copies of
+// its entities made with it, so a submit sends the values of its call.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -57,23 +58,21 @@ namespace System.ServiceModel.DomainServices.Client
             AddedEntities = new ReadOnlyCollection<Entity>(added);
             ModifiedEntities = new ReadOnlyCollection<Entity>(modified);
             RemovedEntities = new ReadOnlyCollection<Entity>(removed);
+            int id = 0;
+            entries = added.Select(e => new ChangeSetEntry(id++, e.Copy(), null, EntityOperationType.Insert))
+                .Concat(modified.Select(e => new ChangeSetEntry(id++, e.Copy(), e.GetOriginal(), EntityOperationType.Update)))
+                .Concat(removed.Select(e => new ChangeSetEntry(id++, e.Copy(), e.GetOriginal(), EntityOperationType.Delete))).ToList();
         }
+
+        private readonly List<ChangeSetEntry> entries;
 
         public ReadOnlyCollection<Entity> AddedEntities { get; }
         public ReadOnlyCollection<Entity> ModifiedEntities { get; }
         public ReadOnlyCollection<Entity> RemovedEntities { get; }
         public bool IsEmpty => AddedEntities.Count + ModifiedEntities.Count + RemovedEntities.Count == 0;
 
-        /// <summary>The entries sent to the service: inserts, updates (with originals), deletes.</summary>
-        public IEnumerable<ChangeSetEntry> GetChangeSetEntries()
-        {
-            int id = 0;
-            foreach (Entity e in AddedEntities)
-                yield return new ChangeSetEntry(id++, e, null, EntityOperationType.Insert);
-            foreach (Entity e in ModifiedEntities)
-                yield return new ChangeSetEntry(id++, e, e.GetOriginal(), EntityOperationType.Update);
-            foreach (Entity e in RemovedEntities)
-                yield return new ChangeSetEntry(id++, e, e.GetOriginal(), EntityOperationType.Delete);
-        }
+        /// <summary>The entries sent to the service: inserts, updates (with originals), deletes, each a copy
+        /// of its entity as it was when the change set was made.</summary>
+        public IEnumerable<ChangeSetEntry> GetChangeSetEntries() => entries;
     }
 }
