@@ -76,7 +76,7 @@ namespace System.ServiceModel.DomainServices.Client
         void IEditableObject.BeginEdit()
         {
             if (editStart == null)
-                editStart = Tuple.Create(DataMembers(GetType()).ToDictionary(p => p.Name, p => p.GetValue(this, null)), EntityState, originalValues);
+                editStart = Tuple.Create(MemberValues(), EntityState, originalValues);
         }
 
         void IEditableObject.EndEdit() => editStart = null;
@@ -111,7 +111,9 @@ namespace System.ServiceModel.DomainServices.Client
             originalValues == null ? null : Materialize(GetType(), originalValues);
 
         /// <summary>A detached instance of the same type holding this entity's current member values.</summary>
-        internal Entity Copy() => Materialize(GetType(), DataMembers(GetType()).ToDictionary(p => p.Name, p => p.GetValue(this, null)));
+        internal Entity Copy() => Materialize(GetType(), MemberValues());
+
+        private Dictionary<string, object> MemberValues() => DataMembers(GetType()).ToDictionary(p => p.Name, p => p.GetValue(this, null));
 
         internal static IEnumerable<PropertyInfo> DataMembers(Type type) =>
             type.GetProperties().Where(p => p.IsDefined(typeof(DataMemberAttribute), true) && p.CanWrite);
