@@ -32,7 +32,7 @@ namespace XamDataGridTickingPerformance
 
             MessageBox.Show("Sorting through the ListCollectionView is updated only when INotifyCollectionChanged events are raised.");
             
-            // The buffer starts with 1000 orders and grows by one on each tick.
+            // The buffer holds 1000 orders; each tick adds one and drops the oldest.
             tickerBuffer = new TickerBuffer(largeDatasetCount);
             tickerBuffer.WindowSize = largeDatasetCount;
             // The grid reads through a ListCollectionView, so sorting happens in the view. The

@@ -45,7 +45,7 @@ namespace XamDataGridTickingPerformance
         int _windowSize;
         /// <summary>
         /// The list is filled before the timer starts, so the first tick already updates windowSize
-        /// orders plus the one it adds.
+        /// orders.
         /// </summary>
         public TickerBuffer( int windowSize )
         {
@@ -76,10 +76,12 @@ namespace XamDataGridTickingPerformance
 
         void timer_Tick(object sender, EventArgs e)
         {
-            // Each tick adds one order, so the work per tick keeps growing. After 500 ticks at 500
-            // ms (about four minutes), every tick updates 1500 orders. In the property modes no
-            // collection event follows, so the view is not told about the added orders.
+            // Each tick adds one order and drops the oldest beyond windowSize, so every tick
+            // updates windowSize orders. In the property modes no collection event follows, so
+            // the view is not told about the added or removed orders.
             _dataSource.Add(Order.Initialize());
+            while (_dataSource.Count > _windowSize)
+                _dataSource.RemoveAt(0);
 
 
 
