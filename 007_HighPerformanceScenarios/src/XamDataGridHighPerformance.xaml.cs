@@ -92,6 +92,7 @@ namespace HighPerformanceScenarios
 				// Static count, reset on each start so the Added figure covers only the current
 				// run.
 				addedRowsCount = 0;
+				totalModifiedRowCount = 0;
 				ordersList.Clear();
 
 				areTimersRunning = true;
