@@ -127,7 +127,7 @@ namespace Infragistics.Silverlight.Chart
 			bool isLargeArcVal;
 			// IsLargeArc must follow the sweep; above 180 degrees the short-way arc would be the
 			// wrong one.
-			if (this.EndAngle - this.StartAngle > 180)
+			if (Math.Abs(this.EndAngle - this.StartAngle) > 180)
 			{
 				isLargeArcVal = true;
 			}
@@ -186,7 +186,7 @@ namespace Infragistics.Silverlight.Chart
 			double extentIncrement = extentDifference / numberOfParts;
 			for (int index = 1; index < numberOfParts - 1; index++)
 			{
-				double angle = endAngle - (Math.PI / 180) * index;
+				double angle = endAngle + Math.Sign(startAngle - endAngle) * (Math.PI / 180) * index;
 				double thisExtent = InnerExtentEnd - extentIncrement * index;
 				points.Add(EllipsePointAlternate(angle, eccentricity, center, halfHeight, thisExtent));
 			}
