@@ -330,6 +330,12 @@ namespace Infragistics.Silverlight.Chart
 					}
 				}
 
+				for (int i = 0; i < seriesIndex; i++)
+				{
+					if (Series[i].ChartType == this.ChartType && pointIndex < Series[i].DataPoints.Count - 1)
+						pivot++;
+				}
+
 				return pivot;
 			}
 		}
