@@ -37,8 +37,8 @@ namespace Infragistics.Silverlight.Chart
 		private int _scrollScaleChange;
 		private System.Windows.Threading.DispatcherTimer _timer;
 		/// <summary>
-		/// Range captured from the first ZoomChanging event of a burst. Later events in the same
-		/// burst do not overwrite it.
+		/// Range captured from the latest ZoomChanging event of a burst. Later events in the same
+		/// burst overwrite it.
 		/// </summary>
 		private Infragistics.Controls.Range _newRange;
 		#endregion //Fields
@@ -215,17 +215,17 @@ namespace Infragistics.Silverlight.Chart
 		}
 
 		/// <summary>
-		/// Stores only the first range of a burst and starts the timer. The counter keeps later
-		/// events in the burst from restarting it or replacing NewRange.
+		/// Stores the latest range of a burst and starts the timer. The counter keeps later
+		/// events in the burst from restarting it.
 		/// </summary>
 		private void Scrollbar_ZoomChanging(object sender, ZoomChangeEventArgs e)
 		{
 			if (this.Axis == null)
 				return;
 
+			this.NewRange = e.NewRange;
 			if (this.ScrollScaleChange == 0)
 			{
-				this.NewRange = e.NewRange;
 				this.Timer.Start();
 			}
 
@@ -466,6 +466,10 @@ namespace Infragistics.Silverlight.Chart
             double labelHeight;
             if (this.Axis.Label == null || this.Axis.Label.AutoResize)
                 this.AutoResizeLabels(labels, visibleLabels, out labelHeight, out longestLabelWidth);
+            else
+                foreach (Label curLabel in labels)
+                    if (curLabel.Text != null)
+                        longestLabelWidth = Math.Max(longestLabelWidth, Platform.GetStringSizePixels(curLabel.Text, curLabel.FontFamily, curLabel.FontSize, curLabel.FontStretch, curLabel.FontStyle, curLabel.FontWeight).Width);
 
 			// We've figured out how big the label panel needs to be so set it
 			this.LabelPanel.Height = labelPanelHeight;
