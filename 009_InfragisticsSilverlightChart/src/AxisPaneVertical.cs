@@ -254,17 +254,17 @@ namespace Infragistics.Silverlight.Chart
 		}
 
         /// <summary>
-        /// Records only the first range of a burst and starts the timer. Later events in the same
-        /// 100 ms only bump the counter, so the tick applies the range captured by the first event.
+        /// Records the latest range of a burst and starts the timer on the first event. Later events in
+        /// the same 100 ms replace the range and bump the counter, so the tick applies the most recent range.
         /// </summary>
         private void Scrollbar_ZoomChanging(object sender, ZoomChangeEventArgs e)
         {
             if (this.Axis == null)
                 return;
 
+            this.NewRange = e.NewRange;
             if (this.ScrollScaleChange == 0)
             {
-                this.NewRange = e.NewRange;
                 this.Timer.Start();
             }
             this.ScrollScaleChange += 1;
@@ -540,6 +540,11 @@ namespace Infragistics.Silverlight.Chart
 
             if (this.Axis.Label != null && !this.Axis.Label.AutoResize)
             {
+                foreach (Label l in allLabels)
+                {
+                    fixedHeight = Math.Max(fixedHeight, Platform.GetStringBounds(l.Text, angle, l.FontFamily, l.FontSize, l.FontStretch, l.FontStyle, l.FontWeight).Width);
+                }
+                labelPanelWidth = fixedHeight;
             }
             else
             {
@@ -547,7 +552,7 @@ namespace Infragistics.Silverlight.Chart
                 AutoResizeLabels(allLabels, visibleLabels, out fixedHeight, out labelPanelWidth);
 
             }
-			// When AutoResize is off, fixedHeight stays 0, so the panel width is set to 0.
+			// When AutoResize is off, fixedHeight is the widest label bounds at the label angle.
 			this.LabelPanel.Width = fixedHeight;
 
 			this.LabelPanel.Children.Clear();
@@ -588,8 +593,9 @@ namespace Infragistics.Silverlight.Chart
 					if (angle / 360 == Math.Floor(angle / 360))
 					{
 						label.Width = fixedHeight;
-						label.TextAlignment = this.Axis.Label.TextAlignment;
-							textTransforms.Children.Add(new RotateTransform() { Angle = angle, CenterX = labelPanelWidth / 2, CenterY = labelSize.Height / 2 }); //rotate around center so that label stays in its place
+						if (this.Axis.Label != null)
+							label.TextAlignment = this.Axis.Label.TextAlignment;
+						textTransforms.Children.Add(new RotateTransform() { Angle = angle, CenterX = labelPanelWidth / 2, CenterY = labelSize.Height / 2 }); //rotate around center so that label stays in its place
 						textTransforms.Children.Add(new TranslateTransform() { X = -distanceFromAxis, Y = (double)translateY - labelSize.Height / 2 });
 					}
 					else
@@ -606,8 +612,9 @@ namespace Infragistics.Silverlight.Chart
 					if (angle / 360 == Math.Floor(angle / 360))
 					{
 						label.Width = fixedHeight;
-						label.TextAlignment = this.Axis.Label.TextAlignment;
-							textTransforms.Children.Add(new RotateTransform() { Angle = angle, CenterX = labelPanelWidth / 2, CenterY = labelSize.Height / 2 }); //rotate around center so that label stays in its place
+						if (this.Axis.Label != null)
+							label.TextAlignment = this.Axis.Label.TextAlignment;
+						textTransforms.Children.Add(new RotateTransform() { Angle = angle, CenterX = labelPanelWidth / 2, CenterY = labelSize.Height / 2 }); //rotate around center so that label stays in its place
 						// Mirrors the label so it reads correctly after the whole pane is mirrored
 						// for the secondary axis.
 						textTransforms.Children.Add(new ScaleTransform() { ScaleX = -1, ScaleY = 1, CenterX = labelPanelWidth / 2, CenterY = labelSize.Height / 2 });
