@@ -413,7 +413,7 @@ namespace Infragistics.Silverlight.Chart
 					{
 						// Each value's share of the negative total is still negative, so the
 						// bottom of the negative stack reaches -100.
-						if (isPercent) dataPointValue = dataPointValue / negativeTotal * 100;
+						if (isPercent && negativeTotal != 0) dataPointValue = dataPointValue / negativeTotal * 100;
 						negativeSum += dataPointValue;
 						_stackedData[j][i] = negativeSum;
 					}
@@ -849,6 +849,12 @@ namespace Infragistics.Silverlight.Chart
 							i < series.DataPoints.Count)
 							index++;
 					}
+				}
+				for (int j = 0; j < seriesIndex; j++)
+				{
+					if (Series[j].ChartType == ChartType &&
+						pointIndex < Series[j].DataPoints.Count)
+						index++;
 				}
 				return index;
 			}
