@@ -90,9 +90,17 @@ namespace Infragistics.Silverlight.Chart
                     {
                         break;
                     }
-                    // Adds up the series of every layer before this one to get where this layer's
-                    // first slot begins in the cluster.
-                    clusteredCountBefore += chartLayerViewer.Series.Count;
+                    // Adds up the column series on the same x axis of every layer before this one
+                    // to get where this layer's first slot begins in the cluster.
+                    foreach (Series prevSeries in chartLayerViewer.Series)
+                    {
+                        if (prevSeries.ChartType == ChartType.Column
+                            && prevSeries.ChartSeries != null
+                            && prevSeries.ChartSeries.AxisX == this.AxisX)
+                        {
+                            clusteredCountBefore++;
+                        }
+                    }
                 }
 
                 for (int i = 0; i < this.ChartControl.Series.Count; i++)
