@@ -180,12 +180,12 @@ namespace Infragistics.Silverlight.Chart {
 				else if(svalue != null) {
 					double parsed;
 					// A number is tried first, so a numeric string is never read as a date.
-					bool success = double.TryParse(svalue, out parsed);
+					bool success = double.TryParse(svalue, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentUICulture, out parsed);
 					if (success) {
 						ret = double.Parse(svalue, CultureInfo.CurrentUICulture);
 					} else {
 						DateTime parsedDate;
-						bool success2 = DateTime.TryParse(svalue, out parsedDate);
+						bool success2 = DateTime.TryParse(svalue, CultureInfo.CurrentUICulture, DateTimeStyles.None, out parsedDate);
 						if (success2) {
 							DateTime dt = DateTime.Parse(svalue, CultureInfo.CurrentUICulture);
 							ret = dt.ToOADate();

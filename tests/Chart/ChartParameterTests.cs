@@ -27,6 +27,25 @@ namespace Tests.Chart
         }
 
         [Fact]
+        public void NumberTextIsCheckedAndParsedInTheSameCulture()
+        {
+            // "2.5" is no number under fr-FR but is under the en-US UI culture the parse uses.
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("fr-FR");
+            Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
+            try
+            {
+                bool isDate;
+                Assert.Equal(2.5, new ChartParameter(ChartParameterType.ValueY, "2.5").GetDefaultDouble(out isDate));
+                Assert.False(isDate);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+                Thread.CurrentThread.CurrentUICulture = CultureInfo.InvariantCulture;
+            }
+        }
+
+        [Fact]
         public void DateValueBecomesOADateAndIsMarkedAsDate()
         {
             DateTime day = new DateTime(1997, 3, 1, 12, 0, 0);
