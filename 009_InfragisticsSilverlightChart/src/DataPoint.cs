@@ -512,7 +512,7 @@ namespace Infragistics.Silverlight.Chart
                 else
                 {
                     object v = value;
-                    string strValue = v.ToString();
+                    string strValue = v is IFormattable ? ((IFormattable)v).ToString(null, CultureInfo.InvariantCulture) : v.ToString();
                     // Other types go through ToString and are parsed with the invariant culture. A
                     // null value fails at ToString, and the catch turns that into 0.
                     val = double.Parse(strValue, CultureInfo.InvariantCulture);
