@@ -116,6 +116,10 @@ namespace Infragistics.Silverlight.Chart
             else{
                 // Rebuild path: a new ChartSeries is created, so every series must be pointed at
                 // it before ChartSeries.Refresh runs.
+                if (ChartSeries != null && ChartSeries.PlottingPane != null && PlottingPane != null)
+                {
+                    PlottingPane.Children.Remove(ChartSeries.PlottingPane);
+                }
                 ChartSeries = ChartSeries.CreateChartSeries(ChartType, false);
                 ChartSeries.ChartControl = ChartControl;
                 ChartSeries.AxisX = AxisX;
