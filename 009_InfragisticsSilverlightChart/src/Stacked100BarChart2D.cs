@@ -127,7 +127,7 @@ namespace Infragistics.Silverlight.Chart
                     }
                     else
                     {
-                        double stackValue = (point.Value / negVal) * 100;
+                        double stackValue = negVal == 0 ? 0 : (point.Value / negVal) * 100;
                         // Unlike the positive branch, the offset moves before X is taken, so X is
                         // the bar's outer end. Values -20 and -20 give offsets -50, then -100.
                         negOffset += stackValue;
