@@ -156,8 +156,8 @@ namespace Infragistics.Silverlight.Chart
                     }
                     else
                     {
-                        points[0].Y = AxisY.GetLineValue((negStackSum1) + point1.Value / negSum1 * 100);
-                        points[1].Y = AxisY.GetLineValue((negStackSum2) + point2.Value / negSum2 * 100);
+                        points[0].Y = AxisY.GetLineValue((negStackSum1) + Percent(point1.Value, negSum1));
+                        points[1].Y = AxisY.GetLineValue((negStackSum2) + Percent(point2.Value, negSum2));
                     }
 
                     // Starts at the previous span's end so the segments join. A stored end with X
@@ -188,11 +188,16 @@ namespace Infragistics.Silverlight.Chart
                     }
                     else
                     {
-                        negStackSum1 += point1.Value / negSum1 * 100;
-                        negStackSum2 += point2.Value / negSum2 * 100;
+                        negStackSum1 += Percent(point1.Value, negSum1);
+                        negStackSum2 += Percent(point2.Value, negSum2);
                     }
                 }
             }
+        }
+
+        private static double Percent(double value, double total)
+        {
+            return total == 0 ? 0 : value / total * 100;
         }
     }
 }
