@@ -38,14 +38,14 @@ namespace Infragistics.Silverlight.Chart
 				double lineTopValue = AxisY.InternalCrossing;
 				double lineBottomValue = AxisY.InternalCrossing;
 
-				// Both sums are taken over every series at this x, whatever its chart type, so
-				// other series take part in the 100 percent scale.
+				// Both sums are taken over the stacked 100 spline series at this x, so only
+				// those series take part in the 100 percent scale.
 				double sumOfAbsPositiveValues = 0;
 				double sumOfAbsNegativeValues = 0;
 				for (int seriesIndex = 0; seriesIndex < seriesNum; seriesIndex++)
 				{
 					Series series = seriesList[seriesIndex];
-					if (xIndex < series.DataPoints.Count)
+					if (series.ChartType == ChartType.Stacked100Spline && xIndex < series.DataPoints.Count)
 					{
 						DataPoint dataPoint = series.DataPoints[xIndex];
 						if (dataPoint.Value > 0)
