@@ -361,6 +361,14 @@ namespace Infragistics.Silverlight.Chart
         {
             if (Scene != null && Scene.GridArea != null)
             {
+                if (newValue == null)
+                {
+                    if (oldValue != null)
+                    {
+                        oldValue.Hide();
+                    }
+                    return;
+                }
                 newValue.GridArea = Scene.GridArea;
                 newValue.SetupCrosshairSizes();
                 if (oldValue != null)
