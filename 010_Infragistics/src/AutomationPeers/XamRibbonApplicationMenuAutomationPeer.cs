@@ -78,8 +78,7 @@ namespace Infragistics.AutomationPeers
         /// <seealso cref="IExpandCollapseProvider"/>
         public override object GetPattern(PatternInterface patternInterface)
         {
-            if (patternInterface == PatternInterface.ExpandCollapse
-                || patternInterface == PatternInterface.Selection)
+            if (patternInterface == PatternInterface.ExpandCollapse)
             {
                 return this;
             }
