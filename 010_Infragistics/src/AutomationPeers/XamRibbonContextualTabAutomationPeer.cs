@@ -95,12 +95,12 @@ namespace Infragistics.AutomationPeers
         /// <summary>
         /// Gets the control pattern for <see cref="XamRibbonContextualTabAutomationPeer"/>.
         /// </summary>
-        /// <param name="patternInterface">The SelectionItem or ExpandCollapse control pattern.</param>
+        /// <param name="patternInterface">The Selection or ExpandCollapse control pattern.</param>
         /// <returns>The control pattern.</returns>
         /// <seealso cref="IExpandCollapseProvider"/>
         public override object GetPattern(PatternInterface patternInterface)
         {
-            if (patternInterface == PatternInterface.SelectionItem
+            if (patternInterface == PatternInterface.Selection
                 || patternInterface == PatternInterface.ExpandCollapse)
             {
                 return this;
@@ -154,8 +154,8 @@ namespace Infragistics.AutomationPeers
         /// <returns>An array of type <see cref="T:System.Windows.Automation.Provider.IRawElementProviderSimple"/> that contains the selected child elements.</returns>
         public IRawElementProviderSimple[] GetSelection()
         {
-            // Always returns a one-element array. That element is null when no tab in this set is
-            // selected or the selected tab has no peer.
+            // Returns an empty array when no tab in this set is selected or the selected tab has
+            // no peer.
             IRawElementProviderSimple[] returnValue = new IRawElementProviderSimple[1];
             foreach (XamRibbonTabItem tabItem in this.OwningContextualTab.Tabs)
             {
@@ -176,7 +176,7 @@ namespace Infragistics.AutomationPeers
                 }
             }
 
-            return returnValue;
+            return returnValue[0] == null ? new IRawElementProviderSimple[0] : returnValue;
         }
 
         /// <summary>
