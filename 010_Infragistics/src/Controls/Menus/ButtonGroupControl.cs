@@ -36,6 +36,11 @@ namespace Infragistics.Controls.Menus
         /// </summary>
         public override void OnApplyTemplate()
         {
+            if (null != _toolContainer)
+            {
+                _toolContainer.Children.Clear();
+            }
+
             _toolContainer = this.GetTemplateChild("ToolContainer") as ButtonGroupPanel;
             // The panel is looked up by name, so a template without a ButtonGroupPanel named
             // ToolContainer shows no tools at all.
@@ -138,14 +143,18 @@ namespace Infragistics.Controls.Menus
             get { return this._tool; }
             internal set
             {
-                // The handler is attached to the tool being replaced, not to the new value, and it
-                // is never detached.
+                // The handler is detached from the tool being replaced and attached to the new value.
+                if (null != _tool)
+                {
+                    _tool.PropertyChanged -= new PropertyChangedEventHandler(Tool_PropertyChanged);
+                }
+
+                _tool = value;
+
                 if (null != _tool)
                 {
                     _tool.PropertyChanged += new PropertyChangedEventHandler(Tool_PropertyChanged);
                 }
-
-                _tool = value;
             }
         }
 
@@ -153,12 +162,24 @@ namespace Infragistics.Controls.Menus
         {
             switch (e.PropertyName)
             {
-                // Only a change to the tool list rebuilds the children; this assumes the template
-                // has already been applied, since _toolContainer is used without a null check.
+                // Only a change to the tool list rebuilds the children.
                 case "Tools":
+                    // Before the template is applied, the first load builds the controls from the
+                    // new list.
+                    if (null == _toolContainer)
+                    {
+                        _toolControls = null;
+                        break;
+                    }
+
                     // Let's unload our 'tools' and reload.
                     _toolContainer.Children.Clear();
                     LoadToolControls();
+
+                    foreach (UIElement element in _toolControls)
+                    {
+                        _toolContainer.Children.Add(element);
+                    }
 
                     _toolContainer.InvalidateMeasure();
 					_toolContainer.InvalidateArrange();
@@ -218,9 +239,12 @@ namespace Infragistics.Controls.Menus
                     _ribbon = value;
 
                     // Register the associated tools.
-                    foreach (RibbonToolBase t in this.Tool.Tools)
+                    if (null != _ribbon)
                     {
-                        _ribbon.RegisterTool(t);
+                        foreach (RibbonToolBase t in this.Tool.Tools)
+                        {
+                            _ribbon.RegisterTool(t);
+                        }
                     }
                 }
             }
