@@ -300,10 +300,13 @@ namespace Infragistics.Controls.Menus
 				{
 					foreach (GalleryItemGroup group in e.NewItems)
 					{
+						group.GalleryToolControl = this;
+						group.GalleryTool = (GalleryTool)this.Tool;
 						GalleryItemGroupControl ctrl = group.ResolveToolControl();
                         ctrl.GalleryItemGroup = group;
                         ctrl.GalleryToolControl = this;
                         ctrl.GalleryTool = (GalleryTool)this.Tool;
+						group.GalleryTool.RegisterGalleryItemGroupControl(group, ctrl);
 						_galleryToolPanel.Children.Add(ctrl);
 					}
 				}
