@@ -280,14 +280,16 @@ namespace Infragistics.Controls.Menus
             }
 
 
-            // check to see if the last row had any items, in certain cases, this could result in an empty row
-            if (this._rows.Count > 0)
+            // check to see if the trailing rows had any items, in certain cases, this could result in empty rows
+            while (this._rows.Count > 0)
             {
                 Row last = this._rows[this._rows.Count - 1];
                 if (last.Items.Count == 0)
                 {
                     this._rows.Remove(last);
                 }
+                else
+                    break;
             }
 
 
