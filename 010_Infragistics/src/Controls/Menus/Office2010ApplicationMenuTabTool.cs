@@ -199,6 +199,11 @@ namespace Infragistics.Controls.Menus
                     _applicationMenu = value;
                 }
 
+                if (_applicationMenu == null)
+                {
+                    return;
+                }
+
                 // A tool that was marked selected before it was attached becomes the menu's
                 // selected and initial tab, but only if the menu has no selected tab yet.
                 if (this.IsSelected && _applicationMenu.SelectedTab == null)
