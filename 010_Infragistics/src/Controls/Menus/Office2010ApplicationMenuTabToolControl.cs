@@ -302,8 +302,8 @@ namespace Infragistics.Controls.Menus
 
         protected virtual IKeyTipContainer GetContainer()
         {
-            // The backstage content area is the container that key tips return to for this tab.
-            return this.Tool.ApplicationMenu.BackStageContentArea;
+            // This control is the container that key tips return to for this tab.
+            return this;
         }
 
         protected virtual KeyTipAlignment Alignment
