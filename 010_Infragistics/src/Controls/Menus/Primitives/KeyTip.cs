@@ -108,12 +108,12 @@ namespace Infragistics.Controls.Menus.Primitives
                     return false;
                 }
 
-                if (String.IsNullOrEmpty(this._value))
+                if (String.IsNullOrEmpty(this.Value))
                     return false;
 
                 // If this is the first character keypressed, show keytips that match that first keypress..
                 // OR already show the keytip if we have partially been spelled..
-                return this._value.StartsWith(_keyTipManager.CurrentKeyTipValue);
+                return this.Value.StartsWith(_keyTipManager.CurrentKeyTipValue);
 			}
 		}
 
