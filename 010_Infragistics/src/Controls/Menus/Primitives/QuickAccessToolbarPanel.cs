@@ -27,6 +27,11 @@ namespace Infragistics.Controls.Menus.Primitives
             double desiredHeight = 0;
             double allowedWidth = 0;
 
+            if (null == this.QuickAccessToolbar)
+            {
+                return new Size(totalWidth, desiredHeight);
+            }
+
             //Bug 55820 - we need to cache the desired size of the
             //QAT menu because if we request it later there is a chance
             //that the Menu will not be in the visual tree and its desired
