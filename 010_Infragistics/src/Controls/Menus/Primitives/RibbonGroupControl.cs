@@ -728,7 +728,7 @@ namespace Infragistics.Controls.Menus.Primitives
 							_captionWidth = _caption.DesiredSize.Width - captionOverflowDesiredSize;
 						}
 
-						_captionWidth--;
+						_captionWidth = Math.Max(_captionWidth - 1, newDesiredSize);
 					}
 
 					if (_captionWidth < 0)
@@ -935,13 +935,15 @@ namespace Infragistics.Controls.Menus.Primitives
 				control.Tool.Ribbon = Group.Ribbon;
 				control.GroupControl = this;
 				control.Location = ToolLocation.RibbonGroupDialog;
-				_collapsedDialogButtonPlaceholder.Content = control;
+				if (_collapsedDialogButtonPlaceholder != null)
+					_collapsedDialogButtonPlaceholder.Content = control;
 
 				control = (ButtonToolControl)Group.DialogButton.GetToolControl();
 				control.Tool.Ribbon = Group.Ribbon;
 				control.GroupControl = this;
 				control.Location = ToolLocation.RibbonGroupDialog;
-				_dialogButtonPlaceholder.Content = control;
+				if (_dialogButtonPlaceholder != null)
+					_dialogButtonPlaceholder.Content = control;
 			}
 		}
 
