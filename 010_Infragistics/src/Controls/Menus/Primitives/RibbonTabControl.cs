@@ -569,14 +569,14 @@ namespace Infragistics.Controls.Menus.Primitives
                     if (tab == this.SelectedTab)
                     {
                         // this part of the template may have been collapsed, if so then don't worry about it
-                        if (this._groupAreaPanel != null)
+                        if (this._groupsPanel != null)
                         {
                             this._groupsPanel.Children.Clear();
                             this._groupsPanel.InvalidateMeasure();
-                            if (this.Ribbon.Tabs.Count > 0)
-                            {
-                                this.SelectedTab = this.Ribbon.Tabs.Count == e.OldStartingIndex ? this.Ribbon.Tabs[e.OldStartingIndex - 1] : this.Ribbon.Tabs[e.OldStartingIndex];
-                            }
+                        }
+                        if (this.Ribbon.Tabs.Count > 0)
+                        {
+                            this.SelectedTab = this.Ribbon.Tabs.Count == e.OldStartingIndex ? this.Ribbon.Tabs[e.OldStartingIndex - 1] : this.Ribbon.Tabs[e.OldStartingIndex];
                         }
                         break;
                     }
@@ -584,7 +584,7 @@ namespace Infragistics.Controls.Menus.Primitives
             }
             if (e.Action == NotifyCollectionChangedAction.Reset)
             {
-                if (this._groupAreaPanel != null)
+                if (this._groupsPanel != null)
                 {
                     this._groupsPanel.Children.Clear();
                     this._groupsPanel.InvalidateMeasure();
