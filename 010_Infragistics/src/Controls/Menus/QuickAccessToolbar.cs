@@ -674,7 +674,7 @@ namespace Infragistics.Controls.Menus
                     if (allowedWidth < buttonLeftEdge + desiredDropDownWidth)
                     {
                         // Add extra space (for nicer UI).
-                        moveLeft = allowedWidth - (buttonLeftEdge + desiredDropDownWidth);
+                        moveLeft = buttonLeftEdge + (allowedWidth - (buttonLeftEdge + desiredDropDownWidth));
                         moveLeft -= 5;
                     }
 
