@@ -348,7 +348,7 @@ namespace Infragistics.Controls.Menus
 		{
             // Every tool control, nested panel and direct child is detached from its tool or group
             // before the collections are cleared.
-            foreach (RibbonToolBaseControl control in this.Tools)
+            foreach (RibbonToolBaseControl control in this.Tools.OfType<RibbonToolBaseControl>())
                 control.Tool = null;
 
             foreach (RibbonToolPanelBase control in this.Panels)
