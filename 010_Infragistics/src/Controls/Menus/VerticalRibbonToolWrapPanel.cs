@@ -138,8 +138,10 @@ namespace Infragistics.Controls.Menus
 
       this._columns.Clear();
       Column currentColumn = null;
-      foreach (List<UIElement> elements in this.ElementGroups)
+      // Element groups are walked last to first as well, since every column is inserted at the front.
+      for (int k = this.ElementGroups.Count - 1; k >= 0; k--)
       {
+        List<UIElement> elements = this.ElementGroups[k];
         int count = elements.Count;
         if (count > 0)
         {
@@ -383,9 +385,9 @@ namespace Infragistics.Controls.Menus
               };
 
               column.Elements.Add(panel);
-              // Nested panels are appended at the end, not inserted at the front like tools, even
-              // though this loop also runs backwards.
-              _columns.Add(column);
+              // Nested panels are inserted at the front like tools, since this loop also runs
+              // backwards.
+              _columns.Insert(0, column);
 
               // A nested panel always closes any open column of small tools.
               currentColumn = null;
