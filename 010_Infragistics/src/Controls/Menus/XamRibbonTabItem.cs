@@ -609,21 +609,6 @@ namespace Infragistics.Controls.Menus
                 }
                 else
                 {
-                    // Each added group is registered with the ribbon, together with its tools, and
-                    // gets its own group control. Dictionary.Add throws if the same group is added
-                    // twice.
-                    if (e.NewItems != null)
-                    {
-                        foreach (XamRibbonGroup group in e.NewItems)
-                        {
-                            Ribbon.RegisterGroup(group);
-                            XamRibbon.RegisterTools(group.Tools, Ribbon, group);
-
-                            RibbonGroupControl control = group.CreateGroupControl();
-                            _groupControlsDictionary.Add(group, control);
-                        }
-                    }
-
                     if (e.OldItems != null)
                     {
                         foreach (XamRibbonGroup group in e.OldItems)
@@ -640,10 +625,27 @@ namespace Infragistics.Controls.Menus
                             }
                         }
                     }
+
+                    // Each added group is registered with the ribbon, together with its tools, and
+                    // gets its own group control. Dictionary.Add throws if the same group is added
+                    // twice.
+                    if (e.NewItems != null)
+                    {
+                        foreach (XamRibbonGroup group in e.NewItems)
+                        {
+                            Ribbon.RegisterGroup(group);
+                            XamRibbon.RegisterTools(group.Tools, Ribbon, group);
+
+                            RibbonGroupControl control = group.CreateGroupControl();
+                            _groupControlsDictionary.Add(group, control);
+                        }
+                    }
                 }
             }
 
             this._backupGroups.Clear();
+            foreach (XamRibbonGroup group in _groups)
+                this._backupGroups.Add(group);
 
             // The selected tab is re-announced so the tab control can pick up the changed set of
             // groups.
