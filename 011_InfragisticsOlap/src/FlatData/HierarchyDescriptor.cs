@@ -97,6 +97,7 @@ namespace Infragistics.Olap.FlatData
             // Only the property name is stored, so anything beyond the first member access in the
             // lambda is not kept.
             SourcePropertyName = memberExpression.Member.Name;
+            AppliesToPropertiesOfType = typeof(T);
         }
 
         public Type OriginDataType
