@@ -279,9 +279,13 @@ namespace Infragistics.Olap
                 }
             }
 
-            // Detached for every completion, cancelled or not, to balance the attach made for the
-            // request.
-            this.DetachFromProvider();
+            // Detached for every completion of this hierarchy, cancelled or not, to balance the
+            // attach made for the request.
+            if ((level != null && this.Hierarchy.Levels[0] == level)
+                || (filterMember != null && filterMember.Member.ParentLevel.ParentHierarchy == this.Hierarchy))
+            {
+                this.DetachFromProvider();
+            }
 
             if (this.LoadFilterMembersCompleted != null)
             {
