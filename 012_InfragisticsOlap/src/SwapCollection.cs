@@ -65,7 +65,9 @@ namespace Infragistics.Olap
 
         protected override void InsertItem(int index, T item)
         {
-            this.InsertItemInternal(index, item, false);
+            bool suppressMessages = _suppressMessages;
+            this.InsertItemInternal(index, item, suppressMessages);
+            _suppressMessages = suppressMessages;
         }
 
         protected override void RemoveItem(int index)
@@ -217,7 +219,7 @@ namespace Infragistics.Olap
         {
             _suppressMessages = suppressMessages;
             List<T> removedItems = new List<T>();
-            foreach (T item in collection)
+            foreach (T item in collection.ToList())
             {
                 if (this.Contains(item))
                 {
@@ -231,24 +233,31 @@ namespace Infragistics.Olap
 
         protected internal void SwapItemsInternal(IEnumerable<T> items, int index, bool suppressMessages)
         {
+            items = items.ToList();
             // Stays long.MaxValue when none of the items are in the list, which makes the later
             // index > minIndexFromItems test false.
             long minIndexFromItems = long.MaxValue;
             // Counts items that will be shifted into the space before index; items already at or
             // after index do not shift the target.
-            int countOfItems = items.Count();
+            int countOfItems = 0;
+            List<T> remaining = this.ToList();
+            List<int> positions = Enumerable.Range(0, this.Count).ToList();
 
             foreach (T item in items)
             {
-                if (this.Contains(item))
+                // Mirrors RemoveRangeInternal, which removes the first remaining equal item, so
+                // each removal is matched to its original position.
+                int pos = remaining.IndexOf(item);
+                if (pos > -1)
                 {
-                    int currentIndex = this.IndexOf(item);
                     // Items at or after the target do not move the insertion point when removed,
-                    // so they are taken out of the count.
-                    if (currentIndex >= index)
-                        countOfItems--;
+                    // so only those before it are counted.
+                    if (positions[pos] < index)
+                        countOfItems++;
 
-                    minIndexFromItems = Math.Min(minIndexFromItems, currentIndex);
+                    minIndexFromItems = Math.Min(minIndexFromItems, positions[pos]);
+                    remaining.RemoveAt(pos);
+                    positions.RemoveAt(pos);
                 }
             }
 
