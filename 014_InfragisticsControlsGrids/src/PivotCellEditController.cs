@@ -179,21 +179,20 @@ namespace Infragistics.Controls.Grids
 
                 if (dataSource.Measures.Count == 1)
                 {
-                    // With a single measure, only the first editable measure is compared.
+                    // With a single measure, it is compared against every editable measure.
                     return (pivotCell.Grid.EditSettings.EditableMeasures.Count > 0) &&
-                        (pivotCell.Grid.EditSettings.EditableMeasures[0].UniqueName == ((IMeasureViewModel)dataSource.Measures[0]).Measure.UniqueName);
+                        pivotCell.Grid.EditSettings.EditableMeasures.Any(m => m.UniqueName == ((IMeasureViewModel)dataSource.Measures[0]).Measure.UniqueName);
                 }
                 else
                 {
                     int measureListIndex = dataSource.MeasureListViewModel.Index;
                     int columnIndex = pivotCell.DataColumn.Index;
                     int rowIndex = pivotCell.DataRow.Index;
-                    // Note the axes are the reverse of ProcessUserEdit's choice for the same
-                    // location. The measure name is read from the tuple member at the measure list
-                    // index.
+                    // The axes match ProcessUserEdit's choice for the same location. The measure
+                    // name is read from the tuple member at the measure list index.
                     return (dataSource.MeasureListViewModel.MeasureListLocation == MeasureListLocation.OnColumns) ? 
-                        IsMeasureEditable(dataSource.Result.RowAxis.Tuples[rowIndex], measureListIndex, pivotCell.Grid.EditSettings.EditableMeasures) :
-                        IsMeasureEditable(dataSource.Result.ColumnAxis.Tuples[columnIndex], measureListIndex, pivotCell.Grid.EditSettings.EditableMeasures);
+                        IsMeasureEditable(dataSource.Result.ColumnAxis.Tuples[columnIndex], measureListIndex, pivotCell.Grid.EditSettings.EditableMeasures) :
+                        IsMeasureEditable(dataSource.Result.RowAxis.Tuples[rowIndex], measureListIndex, pivotCell.Grid.EditSettings.EditableMeasures);
                 }
             }
             return false;
