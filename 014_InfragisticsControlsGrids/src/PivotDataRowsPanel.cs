@@ -143,9 +143,12 @@ namespace Infragistics.Controls.Grids
 			var rowTopOffset = -topOffset;
 			foreach (var row in _visibleRows)
 			{
-				row.Control.Arrange(new Rect(0, rowTopOffset, finalSize.Width, row.Height));
-				// Rows go to z-index -1, so other children of this panel draw over them.
-				Panel.SetZIndex(row.Control, -1);
+				if (row.Control != null)
+				{
+					row.Control.Arrange(new Rect(0, rowTopOffset, finalSize.Width, row.Height));
+					// Rows go to z-index -1, so other children of this panel draw over them.
+					Panel.SetZIndex(row.Control, -1);
+				}
 				rowTopOffset += row.Height;
 			}
 
