@@ -89,9 +89,8 @@ namespace Infragistics.Olap
 
         public override bool Equals(object obj)
         {
-            // Only a non-generic AverageValue can match. An AverageValue<T> compared with another
-            // AverageValue<T> is never equal here.
-            AverageValue avgValue = obj as AverageValue;
+            // Any AverageValue<T> with the same result is equal here.
+            AverageValue<T> avgValue = obj as AverageValue<T>;
 
             if (avgValue == null)
             {
@@ -103,7 +102,7 @@ namespace Infragistics.Olap
 
         public override int GetHashCode()
         {
-            return this._result.GetHashCode();
+            return this.Result.GetHashCode();
         }
 
         #endregion Methods
