@@ -137,7 +137,7 @@ namespace Infragistics.Olap.Data.Base
 			{
 				throw new ArgumentNullException("filterMember");  
 			}
-			lock (FilterMembers)
+			lock (InternalFilterMembers)
 			{
 				InternalFilterMembers.Add(filterMember);
 				OnPropertyChanged(FilterMembersPropertyName);
@@ -150,7 +150,7 @@ namespace Infragistics.Olap.Data.Base
 			{
 				throw new ArgumentNullException("filterMembers");
 			}
-			lock (FilterMembers)
+			lock (InternalFilterMembers)
 			{
 				foreach (IFilterMember filterMember in filterMembers)
 				{
@@ -163,7 +163,7 @@ namespace Infragistics.Olap.Data.Base
 
 		public void ClearFilterMembers()
 		{
-			lock (FilterMembers)
+			lock (InternalFilterMembers)
 			{
 				if (InternalFilterMembers != null && InternalFilterMembers.Count > 0)
 				{
