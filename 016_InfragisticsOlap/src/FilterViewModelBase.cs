@@ -153,9 +153,8 @@ namespace Infragistics.Olap
         /// </summary>
         public void WaitToLoad()
         {
-            // Reset before waiting blocks until the next load completion, even if an earlier load
-            // already signalled.
-            this._waitToLoad.Reset();
+            // The handle is reset when a load is requested, so a load that already completed
+            // does not block here.
             this._waitToLoad.WaitOne();
         }
 
@@ -166,6 +165,7 @@ namespace Infragistics.Olap
         {
             if (this.Hierarchy != null)
             {
+                this._waitToLoad.Reset();
                 this.AttachToProvider();
                 // Only the root level is requested here; deeper levels load when a member is
                 // expanded.
@@ -286,6 +286,9 @@ namespace Infragistics.Olap
             var refereeForLevelLoad = e.UserState as ILevel;
             var refereeFilterMember = e.UserState as FilterMember;
             bool isSuccessfull = false;
+            bool isOwnRequest = (refereeForLevelLoad != null && Hierarchy.Levels[0] == refereeForLevelLoad)
+                || (refereeFilterMember != null && refereeFilterMember.Member.ParentLevel.ParentHierarchy == Hierarchy)
+                || (refereeForHierarchyLoad != null && refereeForHierarchyLoad == Hierarchy);
             if (!e.Cancelled)
             {
                 // A level result is applied only if it is this hierarchy's root level, and a
@@ -303,16 +306,19 @@ namespace Infragistics.Olap
                     isSuccessfull = true;
                 }
 
-                if (refereeForHierarchyLoad != null)
+                if (refereeForHierarchyLoad != null && refereeForHierarchyLoad == Hierarchy)
                 {
                     this.FillFromHierarchyMembers(refereeForHierarchyLoad);
                     isSuccessfull = true;
                 }
             }
 
-            // Detach runs for every completion, including cancelled or foreign ones, so each one
-            // balances one earlier attach.
-            this.DetachFromProvider();
+            // Detach runs for every completion of this view model's own requests, including
+            // cancelled ones, so each one balances one earlier attach.
+            if (isOwnRequest)
+            {
+                this.DetachFromProvider();
+            }
 
             // Raise LoadFilterMembersCompleted event
             if (this.LoadFilterMembersCompleted != null)

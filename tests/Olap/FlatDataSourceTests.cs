@@ -401,6 +401,17 @@ namespace Tests.Olap
         }
 
         [Fact]
+        public void WaitingForFilterMembersThatAreLoadedReturns()
+        {
+            var dataSource = Olap.ElbeTraSource(Invoice.Make());
+            // The flat data provider has loaded the members before CreateFilterViewModel returns.
+            var country = (FilterViewModelBase)dataSource.CreateFilterViewModel(dataSource.Cube.Dimensions["[Country]"].Hierarchies[0]);
+
+            Assert.True(System.Threading.Tasks.Task.Run(() => country.WaitToLoad()).Wait(TimeSpan.FromSeconds(5)));
+            Assert.Equal(new[] { "Germany", "France" }, country.FilterMembers.Select(m => m.Caption));
+        }
+
+        [Fact]
         public void BadLayoutsAndUnknownMembersAreReportedAsTheCodeReportsThem()
         {
             // A layout string naming no field is skipped; the known fields still lay out.
