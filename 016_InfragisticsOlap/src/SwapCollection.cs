@@ -74,7 +74,9 @@ namespace Infragistics.Olap
         /// <param name="index">The zero-based index at which item should be inserted.</param>
         protected override void InsertItem(int index, T item)
         {
-            InsertItemInternal(index, item, false);
+            bool suppressMessages = this.SuppressMessages;
+            InsertItemInternal(index, item, suppressMessages);
+            this.SuppressMessages = suppressMessages;
         }
         /// <summary>
         /// Removes the element at the specified index of the collection.
@@ -92,8 +94,8 @@ namespace Infragistics.Olap
             // In that case nothing is removed and no Count, Item[] or CollectionChanged
             // notification follows.
             OnCollectionChanging(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, removedItem, index));
-            // This override does not reset CancelCollectionChanging, so once it is set, later
-            // removals keep being skipped until some insert or clear resets it.
+            // This override resets CancelCollectionChanging afterwards, so a veto applies only
+            // to this removal.
             if (!CancelCollectionChanging)
             {
                 base.RemoveItem(index);
@@ -102,6 +104,8 @@ namespace Infragistics.Olap
                 OnPropertyChanged("Item[]");
                 OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, removedItem, index));
             }
+
+            CancelCollectionChanging = false;
         }
 
         #endregion Class Overrides
@@ -242,7 +246,7 @@ namespace Infragistics.Olap
             // leaves it at its current value.
             this.SuppressMessages = suppressMessages;
 
-            this.InsertRange(this.Count, collection);
+            this.InsertRangeInternal(this.Count, collection, suppressMessages);
 
             this.SuppressMessages = false;
         }
@@ -272,9 +276,8 @@ namespace Infragistics.Olap
         }
 
         /// <summary>
-        /// Each call clears CancelCollectionChanging and SuppressMessages when it finishes. Inside
-        /// a range insert the suppress flag therefore drops back to false after the first item, so
-        /// later items raise their events.
+        /// Each call clears CancelCollectionChanging and SuppressMessages when it finishes, so
+        /// InsertItem passes the current suppress flag on and sets it again afterwards.
         /// </summary>
         protected internal void InsertItemInternal(int index, T item, bool suppressMessages)
         {
@@ -378,10 +381,15 @@ namespace Infragistics.Olap
         /// </summary>
         protected internal void SwapItemsInternal(IEnumerable<T> items, int index, bool suppressMessages)
         {
+            items = items.ToArray();
+            if (items.Any(i => !Contains(i)))
+            {
+                return;
+            }
+
             long minItemsIndex = long.MaxValue;
-            // itemsCount ends as the number of moved items that sat before the target index,
-            // including any items that are not in the collection. That number is how far the
-            // target slides left after the removal.
+            // itemsCount ends as the number of moved items that sat before the target index.
+            // That number is how far the target slides left after the removal.
             int itemsCount = items.Count();
 
             foreach (var item in items)

@@ -267,6 +267,24 @@ namespace Tests.Olap
         }
 
         [Fact]
+        public void SwappingMeasuresPickedByAQueryOverTheListKeepsThem()
+        {
+            var dataSource = Olap.ElbeTraSource(Invoice.Make(), columns: "[Country]", rows: "[ProductName]", measures: "ExtendedPrice,Quantity");
+            Func<IAreaItemViewModel, string> name = m => ((IMeasureViewModel)m).Measure.Name;
+
+            // The measures to move are a query over the same list, as a selection of it is.
+            var result = Olap.Wait(dataSource, () =>
+            {
+                dataSource.DeferredLayoutUpdate = true;
+                dataSource.Measures.SwapItems(dataSource.Measures.Where(m => name(m) == "Quantity"), 0);
+                dataSource.DeferredLayoutUpdate = false;
+            });
+
+            Assert.Equal(new[] { "Quantity", "ExtendedPrice" }, dataSource.Measures.Select(name));
+            Assert.Equal(5m, Row(result, "Chai")["Germany/Quantity"]);
+        }
+
+        [Fact]
         public void PivotGridSwapsRowsAndColumns()
         {
             var dataSource = Olap.ElbeTraSource(Invoice.Make());
