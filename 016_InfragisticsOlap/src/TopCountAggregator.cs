@@ -31,8 +31,8 @@ namespace Infragistics.Olap
 		public IAggregationResult<T, TopCountCache<T>> Evaluate(IAggregationResult<T, TopCountCache<T>> oldResult, 
 			IAggregateable aggregateable, IEnumerable items)
 		{
-			// oldResult is ignored, and the counts cover only these items.
-			IAggregationResult<T, TopCountCache<T>> result = new TopCountResult<T>();
+			// The counts from oldResult, when given, are carried on with these items.
+			IAggregationResult<T, TopCountCache<T>> result = oldResult ?? new TopCountResult<T>();
 			TopCountCache<T> cache = result.Cache;
 
             T itemsIndex;
@@ -48,8 +48,8 @@ namespace Infragistics.Olap
 
         public IAggregationResult Evaluate(IAggregationResult oldResult, IAggregateable aggregateable, System.Collections.IEnumerable items)
         {
-            // A result of another type becomes null, which does not matter because oldResult is
-            // unused.
+            // A result of another type becomes null, and the evaluation then starts with no
+            // prior counts.
             return this.Evaluate(oldResult as TopCountResult<T>, aggregateable, items);
         }
 
