@@ -18,9 +18,13 @@ namespace Infragistics.Olap
 		{
 			get
 			{
-				// Enumerable.Max throws InvalidOperationException on an empty dictionary. On ties,
+				// An empty dictionary yields the default value of T. On ties,
 				// the key the dictionary enumerates first wins, which is not necessarily the first
 				// one added.
+				if (_itemsCache.Count == 0)
+				{
+					return default(T);
+				}
 				int maxValue = _itemsCache.Max(kvp => kvp.Value);
 				return _itemsCache.Where(kvp => kvp.Value == maxValue).First().Key;
 			}

@@ -19,7 +19,7 @@ namespace Infragistics.Olap
 
         public T Value
 		{
-			// Computed on every read from the counts. It throws when no item was counted.
+			// Computed on every read from the counts. With no item counted it is the default of T.
 			get { return Cache.TopItem; }
             set { throw new NotImplementedException(); }
 		}
