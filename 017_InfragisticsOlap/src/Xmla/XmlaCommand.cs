@@ -238,6 +238,7 @@ namespace Infragistics.Olap.Xmla
 			// completion event is raised.
 			if (this.CancelPending)
 			{
+				this.CancelPending = false;
 				return;
 			}
 
@@ -601,18 +602,20 @@ namespace Infragistics.Olap.Xmla
 						{
 							ExecuteCommandCompleted(this, new ExecuteCommandCompletedEventArgs(xmlaResult, ex, e.Cancelled, e.UserState));
 						}
+						return;
 					}
 				}
 			}
 
 			// Raised for every completed request that carries an IQuery, including errors and
 			// cancellations. CancelPending is folded into the Cancelled flag. CancelPending is
-			// only ever set to true in this class, so after a cancel, later results from this
-			// instance are also reported as cancelled.
+			// cleared after the event is raised, so later executions of this instance run
+			// normally.
 			if (this.ExecuteCommandCompleted != null)
 			{
 				ExecuteCommandCompleted(this, new ExecuteCommandCompletedEventArgs(xmlaResult, e.Error, e.Cancelled || this.CancelPending, e.UserState));
 			}
+			this.CancelPending = false;
 		}
 
 		#endregion
@@ -1081,12 +1084,20 @@ namespace Infragistics.Olap.Xmla
 					commandText.Append(ExceptStringConstant);
 					commandText.Append(OpenBracketStringConstant);
 				}
+				bool addTupleComma = false;
+				commandText.Append(OpenCurlyBracketStringConstant);
 				foreach (ITuple tuple in set.Tuples)
 				{
+					if (addTupleComma)
+					{
+						commandText.Append(CommaStringConstant);
+					}
 					commandText.Append(AddCalculatedMembersStringConstant).Append(OpenBracketStringConstant);
 					this.RenderTuple(commandText, tuple);
 					commandText.Append(CloseBracketStringConstant);
+					addTupleComma = true;
 				}
+				commandText.Append(CloseCurlyBracketStringConstant);
 				if (set.ExceptMembers.Count > 0)
 				{
 					commandText.Append(CommaStringConstant);
@@ -1169,7 +1180,7 @@ namespace Infragistics.Olap.Xmla
 			ResultAxis rows = GenerateAxis(rowAxis);
 
 			// Set the cells.
-			ICell[,] cells = new ICell[rows.Tuples.Count, columns.Tuples.Count];
+			ICell[,] cells = new ICell[Math.Max(1, rows.Tuples.Count), Math.Max(1, columns.Tuples.Count)];
 			FillCellData(cells, cellData);
 
 			// Set the axis and the cells.
