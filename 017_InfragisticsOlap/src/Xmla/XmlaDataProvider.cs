@@ -436,7 +436,9 @@ namespace Infragistics.Olap.Xmla
                 IFilterViewModel fvm = args.UserState as IFilterViewModel;
 
                 // Only select the unique names.  Leave out the filtered out or error output elements.
-                var members = args.Result.Return.Elements(XName.Get(RowStringConstant, "urn:schemas-microsoft-com:xml-analysis:rowset"))
+                IEnumerable<string> members = (args.Error != null || args.Cancelled || args.Result == null)
+                    ? Enumerable.Empty<string>()
+                    : args.Result.Return.Elements(XName.Get(RowStringConstant, "urn:schemas-microsoft-com:xml-analysis:rowset"))
                     .Select(c => StringOrNull(c.Element(XName.Get(MemberUniqueNameStringConstant, "urn:schemas-microsoft-com:xml-analysis:rowset"))));
 
                 // The root member with the full Unique Name path is the start of our linked list
