@@ -23,6 +23,7 @@ namespace Infragistics.Olap.Xmla
 		private bool _buildDataWorking;
 		private DoWorkEventArgs _buildDataEventArgs;
 		private Exception _buildDataException;
+		private XmlaCommand _buildDataCommand;
 
 		private IDatabase _database;
 		private OlapElementCollection<IDatabase> _databases;
@@ -423,9 +424,11 @@ namespace Infragistics.Olap.Xmla
 				// _buildDataEventArgs and _buildDataException, so they must refer to this run.
 				_buildDataException = null;
 				_buildDataEventArgs = e;
+				_buildDataCommand = null;
 				_buildDataWorking = true;
 
 				var xmlaCommand = GetXmlaCommand();
+				_buildDataCommand = xmlaCommand;
 
 				xmlaCommand.InitXmlaMethod += this.InitXmlaSoapMethod;
 				xmlaCommand.ExecuteCommandCompleted += XmlaCommandExecuteCommandCompleted;
@@ -552,6 +555,10 @@ namespace Infragistics.Olap.Xmla
 
 			xmlaCommand.InitXmlaMethod -= InitXmlaSoapMethod;
 			xmlaCommand.ExecuteCommandCompleted -= XmlaCommandExecuteCommandCompleted;
+
+			// Ignore completions of commands that are no longer the running build.
+			if (xmlaCommand != _buildDataCommand || !_buildDataWorking)
+				return;
 
 			// Error while extracting data ?
 			if (e.Error != null)
@@ -846,7 +853,7 @@ namespace Infragistics.Olap.Xmla
 					{
 						if (filterViewModel.FilterMembers != null)
 						{
-							FillMembers(noSelectedMembers, members, filterViewModel.FilterMembers, 0);
+							FillMembers(noSelectedMembers, members, filterViewModel.FilterMembers, index);
 						}
 
 						if (members.Count > 0)
@@ -883,7 +890,7 @@ namespace Infragistics.Olap.Xmla
 		{
 			foreach (IFilterMember filterMember in filterMembers)
 			{
-				// The slicer takes every selected member at any depth. Partially selected members
+				// The slicer takes the topmost selected member of each branch. Partially selected members
 				// (null) contribute only through their descendants.
 				if (filterMember.IsSelected == true)
 				{
@@ -892,8 +899,7 @@ namespace Infragistics.Olap.Xmla
 					Member newMember = ((Member)filterMember.Member).Clone();
 					members.Add(newMember);
 				}
-
-				if (filterMember.FilterMembers != null)
+				else if (filterMember.FilterMembers != null)
 				{
 					FillMembersSelected(members, filterMember.FilterMembers);
 				}
