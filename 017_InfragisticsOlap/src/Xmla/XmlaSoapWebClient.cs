@@ -161,15 +161,25 @@ namespace Infragistics.Olap.Xmla
 
                 // Created on the calling thread so completion is posted to that thread's
                 // synchronization context and not to the worker thread.
-                _asyncOperation = AsyncOperationManager.CreateOperation(this);
+                AsyncOperation asyncOperation = AsyncOperationManager.CreateOperation(userData);
+                _asyncOperation = asyncOperation;
                 _webClient.Headers["Content-Type"] = "text/xml";
                 ThreadStart request = delegate()
                 {
-                    _webClient.UploadStringAsync(this.ServerUri, null, xmlaRequest, userData);
+                    try
+                    {
+                        _webClient.UploadStringAsync(this.ServerUri, null, xmlaRequest, asyncOperation);
+                    }
+                    catch (Exception ex)
+                    {
+                        asyncOperation.Post(delegate(object state)
+                        {
+                            this.OnRequestCompleted(new RequestCompletedEventArgs<T>(null, ex, false, userData));
+                        }, null);
+                    }
                 };
                 // The upload starts on a new thread; RequestAsync returns before the request is
-                // sent, and an exception from UploadStringAsync surfaces on that thread, not to
-                // the caller.
+                // sent, and an exception from UploadStringAsync is reported through RequestCompleted.
                 new Thread(request).Start();
             }
         }
@@ -208,9 +218,9 @@ namespace Infragistics.Olap.Xmla
         /// <param name="e">Event args, the xml stream previously loaded.</param>
         private void RequestAsyncCompleted(object sender, UploadStringCompletedEventArgs e)
         {
-             // Relies on _asyncOperation set by RequestAsync; a completion without a pending
-             // operation would throw a NullReferenceException here.
-             _asyncOperation.Post(_asyncOpCompletedHandler, e);
+             // The operation created by RequestAsync for this request travels as the user state.
+             AsyncOperation asyncOperation = (AsyncOperation)e.UserState;
+             asyncOperation.Post(_asyncOpCompletedHandler, e);
         }
 
         /// <summary>
@@ -263,13 +273,19 @@ namespace Infragistics.Olap.Xmla
                     XElement rowsetElement = FindRowsetElement(e.Result);
                     // Deserialize the Rowset element.
                     XmlSerializer serializerResult = new XmlSerializer(typeof(T));
-                    // Throws NullReferenceException if the reply has no element named like T's
-                    // XmlRoot; deserialization errors here also escape the handler instead of
-                    // reaching the event args.
-                    result = (T)serializerResult.Deserialize(new StringReader(rowsetElement.ToString()));
+                    // A reply with no element named like T's XmlRoot, or a deserialization error,
+                    // is reported through the event args.
+                    try
+                    {
+                        result = (T)serializerResult.Deserialize(new StringReader(rowsetElement.ToString()));
+                    }
+                    catch (Exception ex)
+                    {
+                        faultException = ex;
+                    }
                     // SessionId comes from the Session element anywhere in the reply, usually the
                     // SOAP header, not from the rowset itself.
-                    if (session != null)
+                    if (session != null && result != null)
                         result.SessionId = session.SessionId;
                 }
             }
@@ -284,7 +300,7 @@ namespace Infragistics.Olap.Xmla
                 result,
                 exception,
                 e.Cancelled,
-                e.UserState
+                ((AsyncOperation)e.UserState).UserSuppliedState
                 );
 
             this.OnRequestCompleted(args);
