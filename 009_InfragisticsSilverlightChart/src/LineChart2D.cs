@@ -244,6 +244,14 @@ namespace Infragistics.Silverlight.Chart
 					}
 				}
 			}
+			for (int j = 0; j < seriesIndex; j++)
+			{
+				if (Series[j].ChartType == ChartType &&
+				    pointIndex < Series[j].DataPoints.Count - 1)
+				{
+					returnValue++;
+				}
+			}
 
 
 			return returnValue;
