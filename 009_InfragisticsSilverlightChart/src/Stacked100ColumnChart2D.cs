@@ -64,7 +64,7 @@ namespace Infragistics.Silverlight.Chart
                     }
                     else
                     {
-                        stackValue = point.Value / negTotal * 100;
+                        stackValue = negTotal == 0 ? 0 : point.Value / negTotal * 100;
                         negSum += stackValue;
                         top = negSum;
                     }
