@@ -252,7 +252,7 @@ namespace Infragistics.Silverlight.Chart
                         }
                         else
                         {
-                            double stackValue = (startPoint.Value / negTotal) * 100;
+                            double stackValue = negTotal == 0 ? 0 : (startPoint.Value / negTotal) * 100;
 
                             splineVertices[seriesIndex][i] = new Point(AxisX.GetPosition(i + 1), AxisY.GetLineValue(sum2 + stackValue));
 
