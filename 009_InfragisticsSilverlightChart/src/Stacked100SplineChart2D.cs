@@ -103,7 +103,7 @@ namespace Infragistics.Silverlight.Chart
 					}
 					else
 					{
-						newStackedValue = dataPoint.Value / sumOfAbsNegativeValues * 100;
+						newStackedValue = sumOfAbsNegativeValues == 0 ? 0 : dataPoint.Value / sumOfAbsNegativeValues * 100;
 						splineVertices[seriesIndex][xIndex] = new Point(AxisX.GetPosition(xIndex + 1), AxisY.GetLineValue(lineBottomValue + newStackedValue));
 						lineBottomValue += newStackedValue;
 					}
