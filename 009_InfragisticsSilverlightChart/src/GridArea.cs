@@ -109,7 +109,8 @@ namespace Infragistics.Silverlight.Chart
                 this._chartControl = value;
                 // Also points the chart's crosshairs at this area. Assigning null dereferences it
                 // and throws.
-                this.ChartControl.Crosshairs.GridArea = this;
+                if (this.ChartControl.Crosshairs != null)
+                    this.ChartControl.Crosshairs.GridArea = this;
             }
         }
 
@@ -269,7 +270,7 @@ namespace Infragistics.Silverlight.Chart
             this.CreateSelectionRectangle();
 
             // Crosshairs are only sized and shown for axis charts.
-            if (this.ChartControl.IsAxisChart())
+            if (this.ChartControl.IsAxisChart() && this.ChartControl.Crosshairs != null)
             {
                 this.ChartControl.Crosshairs.SetupCrosshairSizes();
 
@@ -422,7 +423,8 @@ namespace Infragistics.Silverlight.Chart
                 this.position.X - (e.PreviousSize.Width - e.NewSize.Width),
                 this.position.Y);
 
-                this.ChartControl.Crosshairs.UpdateByCursor(transformedPosition);
+                if (this.ChartControl.Crosshairs != null)
+                    this.ChartControl.Crosshairs.UpdateByCursor(transformedPosition);
                 this.DrawGridArea();
             }
             catch (InvalidOperationException error)
@@ -442,7 +444,7 @@ namespace Infragistics.Silverlight.Chart
             this.position = e.GetPosition(this);
             // Crosshairs are updated before the zoom checks, so they track the cursor even when
             // zooming is disabled.
-            if (this.ChartControl.IsAxisChart())
+            if (this.ChartControl.IsAxisChart() && this.ChartControl.Crosshairs != null)
             {
                 this.ChartControl.Crosshairs.UpdateByCursor(position);
             }
@@ -462,6 +464,8 @@ namespace Infragistics.Silverlight.Chart
 
         void GridArea_MouseEnter(object sender, MouseEventArgs e)
         {
+            if (this.ChartControl.Crosshairs == null)
+                return;
             // Visible is set for every chart type, but Show is only called for axis charts.
             this.ChartControl.Crosshairs.Visible = true;
             if (this.ChartControl.IsAxisChart())
@@ -472,6 +476,8 @@ namespace Infragistics.Silverlight.Chart
 
         void GridArea_MouseLeave(object sender, MouseEventArgs e)
         {
+            if (this.ChartControl.Crosshairs == null)
+                return;
             this.ChartControl.Crosshairs.Visible = false;
             this.ChartControl.Crosshairs.Hide();
         }
