@@ -139,8 +139,7 @@ namespace Infragistics.AutomationPeers
         /// <returns>An array of type <see cref="T:System.Windows.Automation.Provider.IRawElementProviderSimple"/> that contains the selected child elements.</returns>
         public IRawElementProviderSimple[] GetSelection()
         {
-            // Always returns a one-element array. If no tab is selected, or the selected tab has
-            // no peer yet, that element is null.
+            // Returns an empty array when no tab is selected or the selected tab has no peer yet.
             IRawElementProviderSimple[] returnValue = new IRawElementProviderSimple[1];
             foreach (XamRibbonTabItem ribbonTab in this.OwningRibbon.Tabs)
             {
@@ -161,7 +160,7 @@ namespace Infragistics.AutomationPeers
                 }
             }
 
-            return returnValue;
+            return returnValue[0] == null ? new IRawElementProviderSimple[0] : returnValue;
         }
 
         /// <summary>
