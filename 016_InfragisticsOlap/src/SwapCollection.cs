@@ -361,7 +361,7 @@ namespace Infragistics.Olap
             // in the argument. An item listed twice is removed twice if the collection holds it
             // twice.
             List<T> items = new List<T>();
-            foreach (var item in collection)
+            foreach (var item in collection.ToList())
             {
                 if (base.Contains(item))
                 {
