@@ -390,18 +390,25 @@ namespace Infragistics.Olap
             long minItemsIndex = long.MaxValue;
             // itemsCount ends as the number of moved items that sat before the target index.
             // That number is how far the target slides left after the removal.
-            int itemsCount = items.Count();
+            int itemsCount = 0;
+            // Each item is matched to the position RemoveRangeInternal takes it from, so an item
+            // listed twice is counted only as often as the collection holds it.
+            List<T> remaining = this.ToList();
+            List<int> positions = Enumerable.Range(0, this.Count).ToList();
 
             foreach (var item in items)
             {
-                if (base.Contains(item))
+                int position = remaining.IndexOf(item);
+                if (position > -1)
                 {
-                    int indexOfItem = base.IndexOf(item);
+                    int indexOfItem = positions[position];
+                    remaining.RemoveAt(position);
+                    positions.RemoveAt(position);
        
-                    // Items at or after the target do not shift it, so they are subtracted here.
-                    if (indexOfItem >= index)
+                    // Items at or after the target do not shift it, so only those before it count.
+                    if (indexOfItem < index)
                     {
-                        itemsCount--;
+                        itemsCount++;
                     }
                     
                     // minItemsIndex stays long.MaxValue when none of the items is present, and
