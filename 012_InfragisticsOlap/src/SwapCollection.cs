@@ -137,7 +137,7 @@ namespace Infragistics.Olap
             _suppressMessages = suppressMessages;
             // The insert is made at Count, so this is an append; the flag is reset to false
             // afterwards, even if it was set by a caller.
-            this.InsertRange(this.Count, collection);
+            this.InsertRangeInternal(this.Count, collection, suppressMessages);
             _suppressMessages = false;
         }
 
