@@ -153,6 +153,7 @@ namespace Infragistics.Olap.FlatData
 
 			#endregion // Argument Validation
 			this.SourcePropertyName = body.Member.Name;
+			this.AppliesToPropertiesOfType = typeof(T);
 		}
 
 		public Type OriginDataType { get { return typeof(T); } }

@@ -145,6 +145,19 @@ namespace Tests.Olap
         }
 
         [Fact]
+        public void ACustomHierarchyTakesALevelByPropertyPath()
+        {
+            var dataSource = Olap.ElbeTraSource(Invoice.Make(), columns: "", rows: "[ProductName]", configure: ds =>
+            {
+                var byCountry = new HierarchyDescriptor<Invoice>(i => i.ProductName);
+                byCountry.AddLevel<Invoice>("Country", "Country");
+                ds.AddHierarchyDescriptor(byCountry);
+            });
+
+            Assert.Equal(new Dictionary<string, decimal?> { { "France", 90.25m }, { "Germany", 180.5m } }, Column(dataSource.Result, 0));
+        }
+
+        [Fact]
         public void DeselectedMembersAreFilteredOutOfAxesAndCells()
         {
             var dataSource = Olap.ElbeTraSource(Invoice.Make());
