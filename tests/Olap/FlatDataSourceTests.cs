@@ -145,6 +145,19 @@ namespace Tests.Olap
         }
 
         [Fact]
+        public void ACustomHierarchyTakesALevelByPropertyPath()
+        {
+            var dataSource = Olap.ElbeTraSource(Invoice.Make(), columns: "", rows: "[ProductName]", configure: ds =>
+            {
+                var byCountry = new HierarchyDescriptor<Invoice>(i => i.ProductName);
+                byCountry.AddLevel<Invoice>("Country", "Country");
+                ds.AddHierarchyDescriptor(byCountry);
+            });
+
+            Assert.Equal(new Dictionary<string, decimal?> { { "France", 90.25m }, { "Germany", 180.5m } }, Column(dataSource.Result, 0));
+        }
+
+        [Fact]
         public void DeselectedMembersAreFilteredOutOfAxesAndCells()
         {
             var dataSource = Olap.ElbeTraSource(Invoice.Make());
@@ -264,6 +277,24 @@ namespace Tests.Olap
             Assert.Equal(MeasureListLocation.OnRows, dataSource.MeasureListLocation);
             Assert.Same(dataSource.MeasureListViewModel, dataSource.Rows[1]);
             Assert.Equal(5m, Row(result, "Germany/Quantity")["Chai"]);
+        }
+
+        [Fact]
+        public void SwappingMeasuresPickedByAQueryOverTheListKeepsThem()
+        {
+            var dataSource = Olap.ElbeTraSource(Invoice.Make(), columns: "[Country]", rows: "[ProductName]", measures: "ExtendedPrice,Quantity");
+            Func<IAreaItemViewModel, string> name = m => ((IMeasureViewModel)m).Measure.Name;
+
+            // The measures to move are a query over the same list, as a selection of it is.
+            var result = Olap.Wait(dataSource, () =>
+            {
+                dataSource.DeferredLayoutUpdate = true;
+                dataSource.Measures.SwapItems(dataSource.Measures.Where(m => name(m) == "Quantity"), 0);
+                dataSource.DeferredLayoutUpdate = false;
+            });
+
+            Assert.Equal(new[] { "Quantity", "ExtendedPrice" }, dataSource.Measures.Select(name));
+            Assert.Equal(5m, Row(result, "Chai")["Germany/Quantity"]);
         }
 
         [Fact]
@@ -398,6 +429,17 @@ namespace Tests.Olap
             result = Olap.Wait(dataSource, () => dataSource.DeferredLayoutUpdate = false);
             Assert.Equal(12m, Row(result, "Tofu/Spain")["All Periods"]);
             Assert.Equal(80m, Row(result, "Tofu/Germany")["All Periods"]);
+        }
+
+        [Fact]
+        public void WaitingForFilterMembersThatAreLoadedReturns()
+        {
+            var dataSource = Olap.ElbeTraSource(Invoice.Make());
+            // The flat data provider has loaded the members before CreateFilterViewModel returns.
+            var country = (FilterViewModelBase)dataSource.CreateFilterViewModel(dataSource.Cube.Dimensions["[Country]"].Hierarchies[0]);
+
+            Assert.True(System.Threading.Tasks.Task.Run(() => country.WaitToLoad()).Wait(TimeSpan.FromSeconds(5)));
+            Assert.Equal(new[] { "Germany", "France" }, country.FilterMembers.Select(m => m.Caption));
         }
 
         [Fact]
