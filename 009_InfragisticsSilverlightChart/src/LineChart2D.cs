@@ -165,35 +165,28 @@ namespace Infragistics.Silverlight.Chart
 				DoubleAnimation Y1Animation = new DoubleAnimation();
 				DoubleAnimation Y2Animation = new DoubleAnimation();
 
-				DoubleAnimation DoubleAnimationStartY =
-					X1Animation; ;
-				DoubleAnimation DoubleAnimationEndX =
-					X2Animation; ;
-				DoubleAnimation DoubleAnimationEndY =
-					Y1Animation;
-
-				DoubleAnimationEndY.Duration = Y2Animation.Duration = DoubleAnimationEndX.Duration = DoubleAnimationStartY.Duration = 
+				Y1Animation.Duration = Y2Animation.Duration = X2Animation.Duration = X1Animation.Duration = 
 					doubleAnimationStartX.Duration;
-				DoubleAnimationEndY.From = oldShape.Y1;
-				DoubleAnimationEndY.To = points[0].Y;
+				Y1Animation.From = oldShape.Y1;
+				Y1Animation.To = points[0].Y;
 				Y2Animation.From = oldShape.Y2;
 				Y2Animation.To = points[points.Length - 1].Y;
-				DoubleAnimationStartY.From = oldShape.X1;
-				DoubleAnimationStartY.To = points[0].X;
-				DoubleAnimationEndX.From = oldShape.X2;
-				DoubleAnimationEndX.To = points[points.Length - 1].X;
+				X1Animation.From = oldShape.X1;
+				X1Animation.To = points[0].X;
+				X2Animation.From = oldShape.X2;
+				X2Animation.To = points[points.Length - 1].X;
 				sb.Children.Add(X1Animation);
 				sb.Children.Add(X2Animation);
 				sb.Children.Add(Y1Animation);
 				sb.Children.Add(Y2Animation);
-				Storyboard.SetTarget(DoubleAnimationStartY, oldShape);
+				Storyboard.SetTarget(X1Animation, oldShape);
 				Storyboard.SetTarget(Y1Animation, oldShape);
 				Storyboard.SetTarget(Y2Animation, oldShape);
-				Storyboard.SetTarget(DoubleAnimationEndX, oldShape);
+				Storyboard.SetTarget(X2Animation, oldShape);
 				Storyboard.SetTargetProperty(
-					DoubleAnimationStartY, new PropertyPath("X1"));
+					X1Animation, new PropertyPath("X1"));
 				Storyboard.SetTargetProperty(
-					DoubleAnimationEndX, new PropertyPath("X2"));
+					X2Animation, new PropertyPath("X2"));
 				Storyboard.SetTargetProperty(
 					Y1Animation, new PropertyPath("Y1"));
 				Storyboard.SetTargetProperty(
