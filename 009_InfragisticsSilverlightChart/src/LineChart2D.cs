@@ -156,8 +156,8 @@ namespace Infragistics.Silverlight.Chart
 
 			// The point's animation is used only for its Duration; four fresh animations move
 			// every endpoint from the current line to the new coordinates.
-			DoubleAnimation doubleAnimationStartX = point.GetDoubleAnimation(series, pointIndex);
-			if(doubleAnimationStartX!=null)
+			DoubleAnimation pointAnimation = point.GetDoubleAnimation(series, pointIndex);
+			if(pointAnimation!=null)
 			{
 				Storyboard sb = new Storyboard();
 				DoubleAnimation X1Animation = new DoubleAnimation();
@@ -166,7 +166,7 @@ namespace Infragistics.Silverlight.Chart
 				DoubleAnimation Y2Animation = new DoubleAnimation();
 
 				Y1Animation.Duration = Y2Animation.Duration = X2Animation.Duration = X1Animation.Duration = 
-					doubleAnimationStartX.Duration;
+					pointAnimation.Duration;
 				Y1Animation.From = oldShape.Y1;
 				Y1Animation.To = points[0].Y;
 				Y2Animation.From = oldShape.Y2;
