@@ -202,10 +202,8 @@ namespace Infragistics.Silverlight.Chart
                 this.Clip = rectangle;
             }
 
-            foreach (Series var in this.GetSeries())
+            foreach (Series series in this.GetSeries())
             {
-                Series series = var;
-
                 foreach (DataPoint dataPoint in series.DataPoints)
                 {
                     dataPoint.ChartControl = this.ChartControl;
