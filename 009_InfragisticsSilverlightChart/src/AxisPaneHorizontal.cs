@@ -589,9 +589,9 @@ namespace Infragistics.Silverlight.Chart
 					curLabel.Text = this.GetLabelTextByAxisValue(value, labelIndex);
 
 				// figure out the maximum height required
-				Size captionHeight = Platform.GetStringBounds(curLabel.Text, angle, curLabel.FontFamily, curLabel.FontSize, curLabel.FontStretch,
+				Size captionSize = Platform.GetStringBounds(curLabel.Text, angle, curLabel.FontFamily, curLabel.FontSize, curLabel.FontStretch,
 												   curLabel.FontStyle, curLabel.FontWeight);
-				labelPanelHeight = Math.Max(labelPanelHeight, captionHeight.Height);
+				labelPanelHeight = Math.Max(labelPanelHeight, captionSize.Height);
 
 				labelIndex++;
 				allLabels.Add(curLabel);
