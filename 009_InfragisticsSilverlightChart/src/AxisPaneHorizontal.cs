@@ -633,7 +633,7 @@ namespace Infragistics.Silverlight.Chart
 			}
 
 			// Find the maximum font size where the longest label fits with the current interval size
-				for (double curFontSize = fontsize; curFontSize >= 8; curFontSize -= 1)
+				for (double curFontSize = fontsize; curFontSize >= MINIMUMFONTSIZE; curFontSize -= 1)
 				{
 					double labelWidth = Platform.GetStringSizePixels(longestLabel.Text, longestLabel.FontFamily,
 						curFontSize, longestLabel.FontStretch, longestLabel.FontStyle, longestLabel.FontWeight).Width;

@@ -742,7 +742,7 @@ namespace Infragistics.Silverlight.Chart
 
 			// Font size drops 1 point at a time down to 8. If nothing fits, the loop stops at the
 			// last size it tried.
-			for (double newLabelFontSize = labelFontSize; newLabelFontSize >= 8d; newLabelFontSize -= 1d)
+			for (double newLabelFontSize = labelFontSize; newLabelFontSize >= MINIMUMFONTSIZE; newLabelFontSize -= 1d)
 			{
 				double longestLabelWidthOnCurrentSize = Platform.GetStringSizePixels(longestLabel.Text, longestLabel.FontFamily, newLabelFontSize, longestLabel.FontStretch, longestLabel.FontStyle, longestLabel.FontWeight).Width;
 				labelFontSize = newLabelFontSize;
