@@ -716,11 +716,9 @@ namespace Infragistics.Silverlight.Chart
 			}
 
 			Label longestLabel = new Label() { Text = "" };
-			foreach (Label l in allLabels)
+			foreach (Label label in allLabels)
 			{
-				Label label = l as Label;
-				double label_textWidth = 0.0d;
-				label_textWidth = Platform.GetStringSizePixels(label.Text, label.FontFamily, label.FontSize, label.FontStretch, label.FontStyle, label.FontWeight).Width;
+				double label_textWidth = Platform.GetStringSizePixels(label.Text, label.FontFamily, label.FontSize, label.FontStretch, label.FontStyle, label.FontWeight).Width;
 				if (label_textWidth > longestLabelWidth)
 				{
 					longestLabelWidth = label_textWidth;
@@ -752,10 +750,8 @@ namespace Infragistics.Silverlight.Chart
 					break;
 			}
 
-			foreach (Label l in visibleLabels)
+			foreach (Label label in visibleLabels)
 			{
-				Label label = l as Label;
-
 				label.FontSize = labelFontSize;
 				double label_textWidth = Platform.GetStringSizePixels(label.Text, label.FontFamily, labelFontSize, label.FontStretch, label.FontStyle, label.FontWeight).Width;
 				if (label_textWidth > maxLabelWidth)
