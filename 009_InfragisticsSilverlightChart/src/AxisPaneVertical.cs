@@ -759,7 +759,7 @@ namespace Infragistics.Silverlight.Chart
 					// Keeps a share of the characters in proportion to the allowed width, minus 3
 					// for the ellipsis. For example, 20 chars at 200 px with a 100 px limit keeps
 					// 7.
-					int lengthDiff = (int)((((double)label.Text.Length * maxLabelWidth) / label_textWidth)) - 3;
+					int lengthDiff = (int)(((label.Text.Length * maxLabelWidth) / label_textWidth)) - 3;
 					if (lengthDiff > 0)
 					{
 						label.Text = label.Text.Substring(0, lengthDiff);

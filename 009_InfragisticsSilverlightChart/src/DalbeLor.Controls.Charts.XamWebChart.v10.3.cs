@@ -39,7 +39,7 @@ namespace Infragistics.Silverlight.Chart {
             DependencyProperty.Register("Value",
                                         typeof(object),
                                             typeof(ChartParameter),
-                                                new PropertyMetadata((object)null, OnPropertyChanged));
+                                                new PropertyMetadata(null, OnPropertyChanged));
         /// <summary>Gets or sets parameter's value.</summary>
         [TypeConverter(typeof(Infragistics.ObjectConverter))]
         public object Value {
@@ -67,7 +67,7 @@ namespace Infragistics.Silverlight.Chart {
                 return (ChartParameterType)this.GetValue(TypeProperty); 
             }
             set {
-                this.SetValue(TypeProperty, (ChartParameterType)value);
+                this.SetValue(TypeProperty, value);
             }
         }
 

@@ -64,7 +64,7 @@ namespace Infragistics.Silverlight.Chart
             "Animation",
             typeof(Animation),
             typeof(StripeGroup),
-            new PropertyMetadata((Animation)null,
+            new PropertyMetadata(null,
                 new PropertyChangedCallback(StripeGroupBase.OnPropertyChanged)));
 
         #endregion // Public Properties

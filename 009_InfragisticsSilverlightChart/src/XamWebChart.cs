@@ -614,7 +614,7 @@ namespace Infragistics.Silverlight.Chart
                 bool alreadyAdded = false;
                 foreach (ChartType chartType in list)
                 {
-                    ChartType c = (ChartType)chartType;
+                    ChartType c = chartType;
                     if (c == s.ChartType)
                     {
                         alreadyAdded = true;
@@ -629,7 +629,7 @@ namespace Infragistics.Silverlight.Chart
             int index = 0;
             foreach (ChartType chartType in list)
             {
-                ChartType c = (ChartType)chartType;
+                ChartType c = chartType;
                 result[index] = c;
                 index++;
             }
@@ -886,7 +886,7 @@ namespace Infragistics.Silverlight.Chart
                         }
                         foreach (ChartParameter param in series.ChartParameters)
                         {
-                            ChartParameter param1 = (ChartParameter)param;
+                            ChartParameter param1 = param;
                             param1.Owner = series;
                             param1.ChartControl = this;
                         }
@@ -896,7 +896,7 @@ namespace Infragistics.Silverlight.Chart
                             datapoint.Series = series;
                             foreach (ChartParameter param in datapoint.ChartParameters)
                             {
-                                ChartParameter param1 = (ChartParameter)param;
+                                ChartParameter param1 = param;
                                 param1.Owner = datapoint;
                                 param1.ChartControl = this;
                             }
