@@ -102,17 +102,15 @@ namespace Infragistics.Silverlight.Chart
             // Defaults are gathered first because removing while enumerating the same collection
             // would invalidate the enumerator.
             System.Collections.Generic.List<Axis> removedAxes = new System.Collections.Generic.List<Axis>();
-            foreach (Axis item in this.ChartControl.Axes)
+            foreach (Axis axis in this.ChartControl.Axes)
             {
-                Axis axis = item;
                 if (axis.IsDefaultAxis)
                 {
                     removedAxes.Add(axis);
                 }
             }
-            foreach (Axis item in removedAxes)
+            foreach (Axis axis in removedAxes)
             {
-                Axis axis = item;
                 this.ChartControl.Axes.Remove(axis);
             }
 

@@ -511,8 +511,7 @@ namespace Infragistics.Silverlight.Chart
                 }
                 else
                 {
-                    object v = value;
-                    string strValue = v is IFormattable ? ((IFormattable)v).ToString(null, CultureInfo.InvariantCulture) : v.ToString();
+                    string strValue = value is IFormattable ? ((IFormattable)value).ToString(null, CultureInfo.InvariantCulture) : value.ToString();
                     // Other types go through ToString and are parsed with the invariant culture. A
                     // null value fails at ToString, and the catch turns that into 0.
                     val = double.Parse(strValue, CultureInfo.InvariantCulture);

@@ -117,7 +117,7 @@ namespace Infragistics.Silverlight.Chart
 				Point[] splinePoints = SplineChart2D.CreateSplinePoints(splineVertices[idx]);
 				if (splinePoints != null && splinePoints.Length > 1)
                 {
-                    Series series = series = seriesList[idx];
+                    Series series = seriesList[idx];
                     int dataPointsNum = series.DataPoints.Count;
 					for (int index = 0; index < dataPointsNum - 1; index++)
 					{

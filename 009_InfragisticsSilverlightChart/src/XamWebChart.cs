@@ -614,8 +614,7 @@ namespace Infragistics.Silverlight.Chart
                 bool alreadyAdded = false;
                 foreach (ChartType chartType in list)
                 {
-                    ChartType c = chartType;
-                    if (c == s.ChartType)
+                    if (chartType == s.ChartType)
                     {
                         alreadyAdded = true;
                     }
@@ -629,8 +628,7 @@ namespace Infragistics.Silverlight.Chart
             int index = 0;
             foreach (ChartType chartType in list)
             {
-                ChartType c = chartType;
-                result[index] = c;
+                result[index] = chartType;
                 index++;
             }
             return result;
@@ -886,9 +884,8 @@ namespace Infragistics.Silverlight.Chart
                         }
                         foreach (ChartParameter param in series.ChartParameters)
                         {
-                            ChartParameter param1 = param;
-                            param1.Owner = series;
-                            param1.ChartControl = this;
+                            param.Owner = series;
+                            param.ChartControl = this;
                         }
                         foreach (DataPoint datapoint in series.DataPoints)
                         {
@@ -896,9 +893,8 @@ namespace Infragistics.Silverlight.Chart
                             datapoint.Series = series;
                             foreach (ChartParameter param in datapoint.ChartParameters)
                             {
-                                ChartParameter param1 = param;
-                                param1.Owner = datapoint;
-                                param1.ChartControl = this;
+                                param.Owner = datapoint;
+                                param.ChartControl = this;
                             }
                         }
                         Scene.Refresh();
