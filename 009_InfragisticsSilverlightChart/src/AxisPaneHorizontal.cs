@@ -589,9 +589,9 @@ namespace Infragistics.Silverlight.Chart
 					curLabel.Text = this.GetLabelTextByAxisValue(value, labelIndex);
 
 				// figure out the maximum height required
-				Size captionHeight = Platform.GetStringBounds(curLabel.Text, angle, curLabel.FontFamily, curLabel.FontSize, curLabel.FontStretch,
+				Size captionSize = Platform.GetStringBounds(curLabel.Text, angle, curLabel.FontFamily, curLabel.FontSize, curLabel.FontStretch,
 												   curLabel.FontStyle, curLabel.FontWeight);
-				labelPanelHeight = Math.Max(labelPanelHeight, captionHeight.Height);
+				labelPanelHeight = Math.Max(labelPanelHeight, captionSize.Height);
 
 				labelIndex++;
 				allLabels.Add(curLabel);
@@ -633,7 +633,7 @@ namespace Infragistics.Silverlight.Chart
 			}
 
 			// Find the maximum font size where the longest label fits with the current interval size
-				for (double curFontSize = fontsize; curFontSize >= 8; curFontSize -= 1)
+				for (double curFontSize = fontsize; curFontSize >= MINIMUMFONTSIZE; curFontSize -= 1)
 				{
 					double labelWidth = Platform.GetStringSizePixels(longestLabel.Text, longestLabel.FontFamily,
 						curFontSize, longestLabel.FontStretch, longestLabel.FontStyle, longestLabel.FontWeight).Width;

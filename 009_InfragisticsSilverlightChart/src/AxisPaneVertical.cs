@@ -716,11 +716,9 @@ namespace Infragistics.Silverlight.Chart
 			}
 
 			Label longestLabel = new Label() { Text = "" };
-			foreach (Label l in allLabels)
+			foreach (Label label in allLabels)
 			{
-				Label label = l as Label;
-				double label_textWidth = 0.0d;
-				label_textWidth = Platform.GetStringSizePixels(label.Text, label.FontFamily, label.FontSize, label.FontStretch, label.FontStyle, label.FontWeight).Width;
+				double label_textWidth = Platform.GetStringSizePixels(label.Text, label.FontFamily, label.FontSize, label.FontStretch, label.FontStyle, label.FontWeight).Width;
 				if (label_textWidth > longestLabelWidth)
 				{
 					longestLabelWidth = label_textWidth;
@@ -742,7 +740,7 @@ namespace Infragistics.Silverlight.Chart
 
 			// Font size drops 1 point at a time down to 8. If nothing fits, the loop stops at the
 			// last size it tried.
-			for (double newLabelFontSize = labelFontSize; newLabelFontSize >= 8d; newLabelFontSize -= 1d)
+			for (double newLabelFontSize = labelFontSize; newLabelFontSize >= MINIMUMFONTSIZE; newLabelFontSize -= 1d)
 			{
 				double longestLabelWidthOnCurrentSize = Platform.GetStringSizePixels(longestLabel.Text, longestLabel.FontFamily, newLabelFontSize, longestLabel.FontStretch, longestLabel.FontStyle, longestLabel.FontWeight).Width;
 				labelFontSize = newLabelFontSize;
@@ -752,10 +750,8 @@ namespace Infragistics.Silverlight.Chart
 					break;
 			}
 
-			foreach (Label l in visibleLabels)
+			foreach (Label label in visibleLabels)
 			{
-				Label label = l as Label;
-
 				label.FontSize = labelFontSize;
 				double label_textWidth = Platform.GetStringSizePixels(label.Text, label.FontFamily, labelFontSize, label.FontStretch, label.FontStyle, label.FontWeight).Width;
 				if (label_textWidth > maxLabelWidth)
@@ -763,7 +759,7 @@ namespace Infragistics.Silverlight.Chart
 					// Keeps a share of the characters in proportion to the allowed width, minus 3
 					// for the ellipsis. For example, 20 chars at 200 px with a 100 px limit keeps
 					// 7.
-					int lengthDiff = (int)((((double)label.Text.Length * maxLabelWidth) / label_textWidth)) - 3;
+					int lengthDiff = (int)(((label.Text.Length * maxLabelWidth) / label_textWidth)) - 3;
 					if (lengthDiff > 0)
 					{
 						label.Text = label.Text.Substring(0, lengthDiff);
