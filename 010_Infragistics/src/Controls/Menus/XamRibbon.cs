@@ -1861,17 +1861,17 @@ namespace Infragistics.Controls.Menus
 				list.Add(Tabs[i]);
 			}
 
-			foreach (XamRibbonContextualTab iktp in ContextualTabs)
+			foreach (XamRibbonContextualTab contextualTab in ContextualTabs)
 			{
-				list.AddRange(((IKeyTipContainer)iktp).GetKeyTipProviders());
+				list.AddRange(((IKeyTipContainer)contextualTab).GetKeyTipProviders());
 			}
 
-			QuickAccessToolbar iktp2 = this.QuickAccessToolbar;
-			if (iktp2 != null)
+			QuickAccessToolbar quickAccessToolbar = this.QuickAccessToolbar;
+			if (quickAccessToolbar != null)
 			{
-				list.Add(iktp2);
+				list.Add(quickAccessToolbar);
 				list.AddRange( 
-					((IKeyTipContainer)iktp2).GetKeyTipProviders());
+					((IKeyTipContainer)quickAccessToolbar).GetKeyTipProviders());
 			}
 
 			switch (this.ApplicationMenuMode)
