@@ -950,18 +950,18 @@ namespace Infragistics.Controls.Menus
         {
 			// A snapshot is iterated, so the open lists can change while items are closing without
 			// breaking the enumeration.
-			List<MenuToolControlBase> prb = 
+			List<MenuToolControlBase> openMenus = 
 				new List<MenuToolControlBase>(this._openMenuItems);
-			foreach (MenuToolControlBase item in prb)
+			foreach (MenuToolControlBase item in openMenus)
             {
 				item.IsDroppedDown = false;
 			}
 			// Passing false closes only menu drop-downs and leaves group drop-downs open.
 			if (closeGroups)
 			{
-				List<RibbonGroupControl> gpb =
+				List<RibbonGroupControl> openGroups =
 					new List<RibbonGroupControl>(this._openGroups);
-				foreach (RibbonGroupControl item in gpb)
+				foreach (RibbonGroupControl item in openGroups)
 				{
 					item.IsDroppedDown = false;
 				}
