@@ -1230,8 +1230,8 @@ namespace Infragistics.Controls.Menus
 				// Nested container tools are unregistered recursively under the same outer group.
 				if (control.ItemType == RibbonGroupItemType.Container)
 				{
-					IProvideRibbonTools cpt = (IProvideRibbonTools)control;
-					UnregisterTools(cpt.Tools, ribbon, group);
+					IProvideRibbonTools toolProvider = (IProvideRibbonTools)control;
+					UnregisterTools(toolProvider.Tools, ribbon, group);
 				}
 			}
 		}
@@ -1282,8 +1282,8 @@ namespace Infragistics.Controls.Menus
 				// collection.
 				if (control.ItemType == RibbonGroupItemType.Container)
 				{
-					IProvideRibbonTools cpt = (IProvideRibbonTools)control;
-					RegisterTools(cpt.Tools, ribbon, group);
+					IProvideRibbonTools toolProvider = (IProvideRibbonTools)control;
+					RegisterTools(toolProvider.Tools, ribbon, group);
 				}
 			}
 		}
