@@ -1392,10 +1392,10 @@ namespace Infragistics.Controls.Menus
 
 			foreach ( RibbonToolBaseControl toolControl in this.ItemsPanel.Children )
 			{
-				IKeyTipProvider itkp = toolControl as IKeyTipProvider;
+				IKeyTipProvider keyTipProvider = toolControl as IKeyTipProvider;
 
-				if ( itkp != null )
-					list.Add(itkp);
+				if ( keyTipProvider != null )
+					list.Add(keyTipProvider);
 
 				IKeyTipContainer menu = toolControl as IKeyTipContainer;
 
