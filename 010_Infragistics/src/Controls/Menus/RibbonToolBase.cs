@@ -84,8 +84,8 @@ namespace Infragistics.Controls.Menus
 
 		private static void StyleChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
 		{
-			RibbonToolBase group = (RibbonToolBase)obj;
-			group.OnPropertyChanged("Style");
+			RibbonToolBase tool = (RibbonToolBase)obj;
+			tool.OnPropertyChanged("Style");
 		}
 
 		#endregion // Style
