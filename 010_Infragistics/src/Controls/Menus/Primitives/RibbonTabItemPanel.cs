@@ -338,7 +338,7 @@ namespace Infragistics.Controls.Menus.Primitives
             {
                 var tab = tabs[i];
 
-                List<RibbonTabItemInfo> equalHysterysis = new List<RibbonTabItemInfo>();
+                List<RibbonTabItemInfo> equalWidthTabs = new List<RibbonTabItemInfo>();
                 for (int j = i + 1; j < count; j++)
                 {
                     var nextTab = tabs[j];
@@ -393,16 +393,16 @@ namespace Infragistics.Controls.Menus.Primitives
                             remainingSpace = 0;
                         }
 
-                        if (equalHysterysis.Count > 0)
+                        if (equalWidthTabs.Count > 0)
                         {
-                            equalHysterysis.Add(tab);
+                            equalWidthTabs.Add(tab);
 
                             // We need to share 50% of the remainingspace amongst curr/parent Ribbon tab item only.
                             // But if some of the Ribbon tab items between current/parent are also same width those 
                             // should have shared the remaining space.
-                            toSubtract = toSubtract / equalHysterysis.Count;
+                            toSubtract = toSubtract / equalWidthTabs.Count;
 
-                            foreach (var t in equalHysterysis)
+                            foreach (var t in equalWidthTabs)
                             {
                                 t.Width -= toSubtract;
                             }
@@ -419,13 +419,13 @@ namespace Infragistics.Controls.Menus.Primitives
                     {
                         // Tabs with equal widths are collected so that the next reduction is
                         // shared among all of them.
-                        equalHysterysis.Add(tab);
+                        equalWidthTabs.Add(tab);
                         tab = nextTab;
                         i++;
                     }
                     else
                     {
-                        equalHysterysis.Clear();
+                        equalWidthTabs.Clear();
                     }
                 }
 
