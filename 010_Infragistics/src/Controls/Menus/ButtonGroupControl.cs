@@ -80,7 +80,7 @@ namespace Infragistics.Controls.Menus
 				c.Location = ToolLocation.RibbonGroup;
 				c.GroupControl = this.GroupControl;
 
-				// TFS Bug #58515, #58514
+				// Large tools in a button group are shown at normal size.
 				if (c.SizingMode == RibbonToolSizingMode.ImageAndTextLarge)
 				{
 					c.SizingMode = RibbonToolSizingMode.ImageAndTextNormal;

@@ -32,7 +32,7 @@ namespace Infragistics.Controls.Menus.Primitives
                 return new Size(totalWidth, desiredHeight);
             }
 
-            //Bug 55820 - we need to cache the desired size of the
+            //We need to cache the desired size of the
             //QAT menu because if we request it later there is a chance
             //that the Menu will not be in the visual tree and its desired
             //size will not be valid.
