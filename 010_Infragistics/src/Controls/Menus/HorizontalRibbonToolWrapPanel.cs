@@ -232,7 +232,7 @@ namespace Infragistics.Controls.Menus
             int rows = this.ResolveNumberOfRows();
             // Items per row, rounded up: 7 items over 3 rows gives 3, 3, 1; 2 items over 3 rows
             // gives 1, 1, 0.
-            int split = (int)Math.Ceiling((double)reductionList.Count / (double)rows);
+            int split = (int)Math.Ceiling((double)reductionList.Count / rows);
 
             for (int i = 1; i <= rows; i++)
             {

@@ -1416,7 +1416,7 @@ namespace Infragistics.Controls.Menus
 		/// <returns></returns>
 		protected override IKeyTipContainer GetContainer()
 		{
-			return this as IKeyTipContainer;
+			return this;
 		}
 			#endregion //GetContainer	
     

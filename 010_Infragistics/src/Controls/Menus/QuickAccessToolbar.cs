@@ -853,7 +853,7 @@ namespace Infragistics.Controls.Menus
 
         IKeyTipContainer IKeyTipProvider.GetContainer()
         {
-            return (IKeyTipContainer) this;
+            return this;
         }
         
         KeyTipAlignment IKeyTipProvider.Alignment

@@ -558,7 +558,7 @@ namespace Infragistics.Controls.Menus
                     }
 
                     // Menu tools keep the surrounding menus and popups open.
-                    if (!((object)tool is MenuToolBase))
+                    if (!(tool is MenuToolBase))
                     {
                         if (null != this.GroupControl && this.GroupControl.IsDroppedDown)
                             this.GroupControl.IsDroppedDown = false;

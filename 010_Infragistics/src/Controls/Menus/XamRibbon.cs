@@ -803,7 +803,7 @@ namespace Infragistics.Controls.Menus
 					        {
 						        _registeredTools.Add(bg.Id, bg);
 					        }
-					        else if ((IRibbonGroupItem)_registeredTools[bg.Id] != (IRibbonGroupItem)bg)
+					        else if (_registeredTools[bg.Id] != bg)
 					        {
 						        throw new System.NotSupportedException(
 							        string.Format(CultureInfo.CurrentCulture, SRRibbon.GetString("LE_ToolRegisteredWithSameId"), bg.Id));
@@ -825,7 +825,7 @@ namespace Infragistics.Controls.Menus
 					{
 						_registeredTools.Add(ribbonGroupItem.Id, ribbonGroupItem);
 					}
-					else if (_registeredTools[ribbonGroupItem.Id] != (IRibbonGroupItem)ribbonGroupItem)
+					else if (_registeredTools[ribbonGroupItem.Id] != ribbonGroupItem)
 					{
 						throw new System.NotSupportedException(
 							string.Format(CultureInfo.CurrentCulture, SRRibbon.GetString("LE_ToolRegisteredWithSameId"), ribbonGroupItem.Id));
@@ -1263,7 +1263,7 @@ namespace Infragistics.Controls.Menus
 						ribbon.RegisterTool(rt);
 						break;
                     case RibbonGroupItemType.ToolContainer:
-                        ButtonGroup bg = (IRibbonGroupItem)control as ButtonGroup;
+                        ButtonGroup bg = control as ButtonGroup;
                         if (bg != null)
                         {
                             bg.Group = group;

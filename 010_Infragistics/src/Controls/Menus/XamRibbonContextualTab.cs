@@ -72,7 +72,7 @@ namespace Infragistics.Controls.Menus
 		/// </summary>
 		public static readonly DependencyProperty KeyProperty = DependencyProperty.Register("Key",
 			typeof(string), typeof(XamRibbonContextualTab),
-			new PropertyMetadata((object)null,
+			new PropertyMetadata(null,
 				new PropertyChangedCallback(KeyChanged)));
 		/// <summary>
 		/// Returns or sets the value of the Key.

@@ -71,7 +71,7 @@ namespace Infragistics.Controls.Menus
         {
             get
             {
-                return (object)this.GetValue(XamRibbonTabItem.HeaderProperty);
+                return this.GetValue(XamRibbonTabItem.HeaderProperty);
             }
             set
             {

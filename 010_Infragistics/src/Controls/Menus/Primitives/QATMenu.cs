@@ -130,7 +130,7 @@ namespace Infragistics.Controls.Menus.Primitives
         /// </summary>
         public object Content
         {
-            get { return (object)this.GetValue(QATMenu.ContentProperty); }
+            get { return this.GetValue(QATMenu.ContentProperty); }
             set { this.SetValue(QATMenu.ContentProperty, value); }
         }
 		

@@ -1135,7 +1135,7 @@ namespace Infragistics.Controls.Menus.Primitives
 		protected virtual bool Equals(IKeyTipProvider provider)
 		{
 			// Reference equality: only this same instance matches.
-			return (object)provider == (object)this;
+			return provider == this;
 		}
 
 		IKeyTipContainer IKeyTipProvider.GetContainer()

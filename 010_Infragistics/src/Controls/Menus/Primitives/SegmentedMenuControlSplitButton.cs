@@ -51,7 +51,7 @@ namespace Infragistics.Controls.Menus.Primitives
         bool IKeyTipProvider.Equals(IKeyTipProvider provider)
         {
             // Equality is by reference to this instance.
-            return provider == (IKeyTipProvider)this;
+            return provider == this;
         }
 
         IKeyTipContainer IKeyTipProvider.GetContainer()
