@@ -803,7 +803,7 @@ namespace Infragistics.Controls.Menus
 					        {
 						        _registeredTools.Add(bg.Id, bg);
 					        }
-					        else if ((IRibbonGroupItem)_registeredTools[bg.Id] != (IRibbonGroupItem)bg)
+					        else if (_registeredTools[bg.Id] != bg)
 					        {
 						        throw new System.NotSupportedException(
 							        string.Format(CultureInfo.CurrentCulture, SRRibbon.GetString("LE_ToolRegisteredWithSameId"), bg.Id));
@@ -825,7 +825,7 @@ namespace Infragistics.Controls.Menus
 					{
 						_registeredTools.Add(ribbonGroupItem.Id, ribbonGroupItem);
 					}
-					else if (_registeredTools[ribbonGroupItem.Id] != (IRibbonGroupItem)ribbonGroupItem)
+					else if (_registeredTools[ribbonGroupItem.Id] != ribbonGroupItem)
 					{
 						throw new System.NotSupportedException(
 							string.Format(CultureInfo.CurrentCulture, SRRibbon.GetString("LE_ToolRegisteredWithSameId"), ribbonGroupItem.Id));
@@ -950,18 +950,18 @@ namespace Infragistics.Controls.Menus
         {
 			// A snapshot is iterated, so the open lists can change while items are closing without
 			// breaking the enumeration.
-			List<MenuToolControlBase> prb = 
+			List<MenuToolControlBase> openMenus = 
 				new List<MenuToolControlBase>(this._openMenuItems);
-			foreach (MenuToolControlBase item in prb)
+			foreach (MenuToolControlBase item in openMenus)
             {
 				item.IsDroppedDown = false;
 			}
 			// Passing false closes only menu drop-downs and leaves group drop-downs open.
 			if (closeGroups)
 			{
-				List<RibbonGroupControl> gpb =
+				List<RibbonGroupControl> openGroups =
 					new List<RibbonGroupControl>(this._openGroups);
-				foreach (RibbonGroupControl item in gpb)
+				foreach (RibbonGroupControl item in openGroups)
 				{
 					item.IsDroppedDown = false;
 				}
@@ -1230,8 +1230,8 @@ namespace Infragistics.Controls.Menus
 				// Nested container tools are unregistered recursively under the same outer group.
 				if (control.ItemType == RibbonGroupItemType.Container)
 				{
-					IProvideRibbonTools cpt = (IProvideRibbonTools)control;
-					UnregisterTools(cpt.Tools, ribbon, group);
+					IProvideRibbonTools toolProvider = (IProvideRibbonTools)control;
+					UnregisterTools(toolProvider.Tools, ribbon, group);
 				}
 			}
 		}
@@ -1263,7 +1263,7 @@ namespace Infragistics.Controls.Menus
 						ribbon.RegisterTool(rt);
 						break;
                     case RibbonGroupItemType.ToolContainer:
-                        ButtonGroup bg = (IRibbonGroupItem)control as ButtonGroup;
+                        ButtonGroup bg = control as ButtonGroup;
                         if (bg != null)
                         {
                             bg.Group = group;
@@ -1282,8 +1282,8 @@ namespace Infragistics.Controls.Menus
 				// collection.
 				if (control.ItemType == RibbonGroupItemType.Container)
 				{
-					IProvideRibbonTools cpt = (IProvideRibbonTools)control;
-					RegisterTools(cpt.Tools, ribbon, group);
+					IProvideRibbonTools toolProvider = (IProvideRibbonTools)control;
+					RegisterTools(toolProvider.Tools, ribbon, group);
 				}
 			}
 		}
@@ -1861,17 +1861,17 @@ namespace Infragistics.Controls.Menus
 				list.Add(Tabs[i]);
 			}
 
-			foreach (XamRibbonContextualTab iktp in ContextualTabs)
+			foreach (XamRibbonContextualTab contextualTab in ContextualTabs)
 			{
-				list.AddRange(((IKeyTipContainer)iktp).GetKeyTipProviders());
+				list.AddRange(((IKeyTipContainer)contextualTab).GetKeyTipProviders());
 			}
 
-			QuickAccessToolbar iktp2 = this.QuickAccessToolbar;
-			if (iktp2 != null)
+			QuickAccessToolbar quickAccessToolbar = this.QuickAccessToolbar;
+			if (quickAccessToolbar != null)
 			{
-				list.Add(iktp2);
+				list.Add(quickAccessToolbar);
 				list.AddRange( 
-					((IKeyTipContainer)iktp2).GetKeyTipProviders());
+					((IKeyTipContainer)quickAccessToolbar).GetKeyTipProviders());
 			}
 
 			switch (this.ApplicationMenuMode)
