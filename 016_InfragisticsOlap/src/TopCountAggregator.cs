@@ -35,12 +35,12 @@ namespace Infragistics.Olap
 			IAggregationResult<T, TopCountCache<T>> result = oldResult ?? new TopCountResult<T>();
 			TopCountCache<T> cache = result.Cache;
 
-            T itemsIndex;
+            T value;
 			foreach (object item in items)
 			{
                 // The value must be T when boxed, and null values are skipped by the cache.
-                itemsIndex = (T)aggregateable.GetValue(item);
-                cache.AddCount(itemsIndex);
+                value = (T)aggregateable.GetValue(item);
+                cache.AddCount(value);
 			}
 
 			return result;
