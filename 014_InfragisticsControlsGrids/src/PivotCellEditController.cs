@@ -248,18 +248,18 @@ namespace Infragistics.Controls.Grids
 		/// Returns the parsed value, or the text when there is no current value. Any parse failure
 		/// or unsupported type returns int 0 and clears _isValidValue.
 		/// </summary>
-		static object GetObject(string text, object value1)
+		static object GetObject(string text, object value)
 		{
 			_isValidValue = true;
 			// if there is no value, return the text
-			if (value1 == null)
+			if (value == null)
 				return text;
 
-			Type cd = value1.GetType();
+			Type valueType = value.GetType();
 
 			// Boxed values report their underlying type, so the nullable comparisons do not change
 			// the outcome.
-			if ((cd == typeof(Int32)) || (cd == typeof(Int32?)))
+			if ((valueType == typeof(Int32)) || (valueType == typeof(Int32?)))
 			{
 				Int32 t;
 
@@ -270,7 +270,7 @@ namespace Infragistics.Controls.Grids
 				return 0;
 			}
 
-			if ((cd == typeof(Int64)) || (cd == typeof(Int64?)))
+			if ((valueType == typeof(Int64)) || (valueType == typeof(Int64?)))
 			{
 				Int64 t;
 
@@ -281,7 +281,7 @@ namespace Infragistics.Controls.Grids
 				return 0;
 			}
 
-			if ((cd == typeof(Double)) || (cd == typeof(Double?)))
+			if ((valueType == typeof(Double)) || (valueType == typeof(Double?)))
 			{
 				Double t;
 
@@ -294,7 +294,7 @@ namespace Infragistics.Controls.Grids
 				return 0;
 			}
 
-			if ((cd == typeof(Single)) || (cd == typeof(Single?)))
+			if ((valueType == typeof(Single)) || (valueType == typeof(Single?)))
 			{
 				Single t;
 
@@ -305,7 +305,7 @@ namespace Infragistics.Controls.Grids
 				return 0;
 			}
 
-			if ((cd == typeof(Decimal)) || (cd == typeof(Decimal?)))
+			if ((valueType == typeof(Decimal)) || (valueType == typeof(Decimal?)))
 			{
 				Decimal t;
 
