@@ -77,7 +77,7 @@ namespace Infragistics.Controls.Grids
 			// With several measures, the measure list index says which tuple member names the
 			// measure. With one measure, index 0 is used.
 			if (numOfMeasures > 1)
-				measureListIndex = (pivotGrid.DataSource as Olap.DataSourceBase).MeasureListIndex;
+				measureListIndex = pivotGrid.DataSource.MeasureListIndex;
 
             // The measure is read from the axis that carries the measure list, using that axis's
             // tuple for this cell.
