@@ -44,7 +44,7 @@ namespace Infragistics.Controls.Grids
                 List<object> list = new List<object>() { measure };
                 // RemoveRange expects IAreaItemViewModel items, so the single item is wrapped in a
                 // list and cast.
-                var items = (IEnumerable<IAreaItemViewModel>)list.Cast<IAreaItemViewModel>();
+                var items = list.Cast<IAreaItemViewModel>();
                 dataSource.Owner.Grid.DataSource.Measures.RemoveRange(items);
                 this.CommandSource.Handled = true;
                 base.Execute(parameter);
@@ -61,19 +61,19 @@ namespace Infragistics.Controls.Grids
                 {
                     case PivotPartType.Rows:
                         {
-                            var items = (IEnumerable<IAreaItemViewModel>)list.Cast<IAreaItemViewModel>();
+                            var items = list.Cast<IAreaItemViewModel>();
                             dataSource.Owner.Grid.DataSource.Rows.RemoveRange(items);
                             break;
                         }
                     case PivotPartType.Columns:
                         {
-                            var items = (IEnumerable<IAreaItemViewModel>)list.Cast<IAreaItemViewModel>();
+                            var items = list.Cast<IAreaItemViewModel>();
                             dataSource.Owner.Grid.DataSource.Columns.RemoveRange(items);
                             break;
                         }
                     case PivotPartType.Filters:
                         {
-                            var items = (IEnumerable<IAreaItemViewModel>)list.Cast<IAreaItemViewModel>();
+                            var items = list.Cast<IAreaItemViewModel>();
                             dataSource.Owner.Grid.DataSource.Filters.RemoveRange(items);
                             break;
                         }
