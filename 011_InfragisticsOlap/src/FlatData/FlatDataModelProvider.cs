@@ -183,7 +183,7 @@ namespace Infragistics.Olap.FlatData
                                               AggregatorType.Sum
                                                   );
 
-                AddMeasure(cube as Cube, (IMeasure)measure);
+                AddMeasure(cube as Cube, measure);
             }
 
             OnLoadMeasuresCompleted(new AsyncCompletedEventArgs(null, false, cube));
@@ -1776,7 +1776,7 @@ namespace Infragistics.Olap.FlatData
             // A hierarchy with a descriptor is treated as user defined with several levels.
             // Without one it is a named set with a single level named after the column.
             HierarchyOrigin hierarchyOrigin = hierarchyDescriptor == null ? HierarchyOrigin.SystemEnabled : HierarchyOrigin.UserDefined;
-            var dymensionUniqueName = ((IOlapElement) dimension).UniqueName;
+            var dymensionUniqueName = dimension.UniqueName;
             IHierarchy hierarchy = new Hierarchy(columnName,
                                                  dymensionUniqueName,
                                                  caption,
@@ -1792,7 +1792,7 @@ namespace Infragistics.Olap.FlatData
                 {
                     var level = hierarchyDescriptor.LevelDescriptors[i];
                     string levelName = level.LevelName;
-                    var lvlUniqueName = ((IOlapElement) hierarchy).UniqueName + ".[" + levelName + "]";
+                    var lvlUniqueName = hierarchy.UniqueName + ".[" + levelName + "]";
 
                     // A level whose unique name already exists is not added again.
                     var lvl = hierarchy.Levels[lvlUniqueName];
@@ -1808,8 +1808,8 @@ namespace Infragistics.Olap.FlatData
             }
             else
             {
-                string levelName = ((IOlapElement) hierarchy).Name;
-                var lvlUniqueName = ((IOlapElement) hierarchy).UniqueName + ".[" + levelName + "]";
+                string levelName = hierarchy.Name;
+                var lvlUniqueName = hierarchy.UniqueName + ".[" + levelName + "]";
 
                 ILevel lvl = new Level(levelName, levelName,
                                        lvlUniqueName,
