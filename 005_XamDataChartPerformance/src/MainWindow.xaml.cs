@@ -175,54 +175,54 @@ namespace XamDataChartPerformance {
     public double X { get { return _x; } }
     public double Y { get { return _y; } }
 
-    DateTime column0;
+    DateTime _date;
     public DateTime Date {
-      get { return column0; }
+      get { return _date; }
       set {
-        column0 = value;
+        _date = value;
         RaisePropertyChanged("Date");
       }
     }
 
-    double column1;
+    double _open;
     public double Open {
-      get { return column1; }
+      get { return _open; }
       set {
-        column1 = value;
+        _open = value;
         RaisePropertyChanged("Open");
       }
     }
 
-    double column2;
+    double _high;
     public double High {
-      get { return column2; }
+      get { return _high; }
       set {
-        column2 = value;
+        _high = value;
         RaisePropertyChanged("High");
       }
     }
 
-    double column3;
+    double _low;
     public double Low {
-      get { return column3; }
+      get { return _low; }
       set {
-        column3 = value;
+        _low = value;
         RaisePropertyChanged("Low");
       }
     }
-    double column4;
+    double _close;
     public double Close {
-      get { return column4; }
+      get { return _close; }
       set {
-        column4 = value;
+        _close = value;
         RaisePropertyChanged("Close");
       }
     }
-    double column5;
+    double _volume;
     public double Volume {
-      get { return column5; }
+      get { return _volume; }
       set {
-        column5 = value;
+        _volume = value;
         RaisePropertyChanged("Volume");
       }
     }
