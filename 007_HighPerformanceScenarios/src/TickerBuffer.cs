@@ -57,27 +57,27 @@ namespace HighPerformanceScenarios
 
         public void AddRecordsFromHistoricalData(int recordCount)
         {
-           int d=100;
+           int price=100;
             for (int i = 0; i < recordCount; i++)
             {
                 // The source must be an IList with at least one item, otherwise the cast or the
                 // modulo fails. _position wraps, so with 300 source rows position 305 reads row 5.
                 _historicalDataSource.Add( ((IList)_inputSource)[_position % ((IList)_inputSource).Count] as Row);
                 if (i == recordCount / 2)
-                    d = 200;
+                    price = 200;
                 else
-                    d = 100;
+                    price = 100;
                 // Indexes by i rather than by the appended row, so these writes hit the first
                 // recordCount rows of the buffer, and the Row objects are shared with the source
                 // list.
-                _historicalDataSource[i].Open = d;
-                _historicalDataSource[i].High = d;
-                _historicalDataSource[i].Low = d;
-                _historicalDataSource[i].Close = d;
-                _historicalDataSource[i].Close1 = d;
-                _historicalDataSource[i].Close2 = d;
-                _historicalDataSource[i].Close3 = d;
-                _historicalDataSource[i].Close4 = d;
+                _historicalDataSource[i].Open = price;
+                _historicalDataSource[i].High = price;
+                _historicalDataSource[i].Low = price;
+                _historicalDataSource[i].Close = price;
+                _historicalDataSource[i].Close1 = price;
+                _historicalDataSource[i].Close2 = price;
+                _historicalDataSource[i].Close3 = price;
+                _historicalDataSource[i].Close4 = price;
                 _position++;
             }
 
