@@ -73,11 +73,11 @@ namespace HighPerformanceScenarios
             }
         }
 
-        private void RaisePropertyChanged(string p)
+        private void RaisePropertyChanged(string propertyName)
         {
             if (PropertyChanged != null)
             {
-                PropertyChanged(this, new PropertyChangedEventArgs(p));
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
             }
 
         }
