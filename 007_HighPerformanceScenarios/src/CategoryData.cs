@@ -12,7 +12,7 @@ namespace HighPerformanceScenarios
 			{
 				// Each step grows by one millisecond (0, 1, 2...), so the first two points share a
 				// Date and the fourth is 6 ms after the start.
-				dateTime = dateTime.AddMilliseconds((double)num);
+				dateTime = dateTime.AddMilliseconds(num);
 				CategoryDataPoint categoryDataPoint = new CategoryDataPoint();
 				categoryDataPoint.Name = num.ToString();
 				categoryDataPoint.Close = 100.0;
@@ -29,7 +29,7 @@ namespace HighPerformanceScenarios
 			// Names restart at "0", so Name is not unique across the two runs.
 			for (num = 0; num < 4999; num++)
 			{
-				dateTime = dateTime.AddMilliseconds((double)num);
+				dateTime = dateTime.AddMilliseconds(num);
 				CategoryDataPoint categoryDataPoint3 = new CategoryDataPoint();
 				categoryDataPoint3.Name = num.ToString();
 				categoryDataPoint3.Close = 100.0;
