@@ -16,7 +16,7 @@ namespace Infragistics.Windows.Editors
             get
             {
                 decimal value;
-                return decimal.TryParse(Text, NumberStyles.Number, CultureInfo.CurrentCulture, out value) ? (object)value : null;
+                return decimal.TryParse(Text, NumberStyles.Number, CultureInfo.CurrentCulture, out value) ? value : null;
             }
         }
     }

@@ -23,7 +23,7 @@ namespace System.Windows
                 if (_current == null)
                 {
                     Application app = Application.Current;
-                    _current = app != null ? (Deployment)app.Dispatcher.Invoke(new Func<Deployment>(() => new Deployment())) : new Deployment();
+                    _current = app != null ? app.Dispatcher.Invoke(new Func<Deployment>(() => new Deployment())) : new Deployment();
                 }
 
                 return _current;

@@ -153,7 +153,7 @@ namespace Tests.Olap
             var values = new decimal?[cells.GetLength(0), cells.GetLength(1)];
             for (int r = 0; r < cells.GetLength(0); r++)
                 for (int c = 0; c < cells.GetLength(1); c++)
-                    values[r, c] = cells[r, c] == null ? (decimal?)null : Convert.ToDecimal(cells[r, c].Value);
+                    values[r, c] = cells[r, c] == null ? null : Convert.ToDecimal(cells[r, c].Value);
             return values;
         }
     }
