@@ -169,7 +169,7 @@ namespace Infragistics.Silverlight.Chart
                             zb = this.ScrollBar;
                         }
 
-                        // [DE] [26329] Scrollbar is not initialized and first shown when changing WindowScale and using ReplaceValue
+                        // Scrollbar is not initialized and first shown when changing WindowScale and using ReplaceValue
                         if (zb != null && this.ChartControl.IsAxisChart())
                         {
                             // The zoombar is added only once; Detach is called before adding so an
@@ -236,7 +236,6 @@ namespace Infragistics.Silverlight.Chart
 			this.Axis.CalculateAxisSize();
 			this.Axis.CalculateWindowMinAndMax();
 
-            // [DE][23795][23322]
             if (!this.ChartControl.IsSceneType(SceneType.Pie))
             {
 			this.DrawTickMarks();
@@ -303,7 +302,6 @@ namespace Infragistics.Silverlight.Chart
 
             
 
-            // [DE]
             // When changing the Scale property, the AxisSize must be calculated, otherwise the ticks
             // and labels will not be drawn correctly.
             this.Axis.CalculateAxisSize();
@@ -318,7 +316,6 @@ namespace Infragistics.Silverlight.Chart
                 
                 this.UpdateLayers();
             }
-            // [DE]
             // Now Scroll the X-Axes ScrollViewers
             // Despite the name, the AxisLayers are not only used by an XAxis
             foreach (ChartLayerViewer layer in ChartControl.GetChartLayers(Axis))
@@ -436,7 +433,6 @@ namespace Infragistics.Silverlight.Chart
 				}
 				// Scales the Mark's default width by TickMarkSize.
 				tickmark.Width *= this.Axis.MajorTickMark.TickMarkSize;
-				// [DE][27743]
 				// Chart ignored the MajorTickMark.StrokeThickness value and always used a fixed value
 				tickmark.Height = tickmark.StrokeThickness = this.Axis.MajorTickMark.StrokeThickness;
 				tickmarkPanelWidth = Math.Max(tickmarkPanelWidth, tickmark.Width);
@@ -472,7 +468,6 @@ namespace Infragistics.Silverlight.Chart
 					tickmark.Stroke = Axis.MinorTickMark.Stroke;
 				}
 				tickmark.Width *= this.Axis.MinorTickMark.TickMarkSize;
-				// [DE][27743]
 				// Chart ignored the MinorTickMark.StrokeThickness value and always used a fixed value
 				tickmark.Height = tickmark.StrokeThickness = this.Axis.MinorTickMark.StrokeThickness;
 				tickmarkPanelWidth = Math.Max(tickmarkPanelWidth, tickmark.Width);
@@ -745,7 +740,6 @@ namespace Infragistics.Silverlight.Chart
 				double longestLabelWidthOnCurrentSize = Platform.GetStringSizePixels(longestLabel.Text, longestLabel.FontFamily, newLabelFontSize, longestLabel.FontStretch, longestLabel.FontStyle, longestLabel.FontWeight).Width;
 				labelFontSize = newLabelFontSize;
 
-				// [DE][36601]
 				if (longestLabelWidthOnCurrentSize <= maxLabelWidth)
 					break;
 			}
