@@ -244,12 +244,14 @@ namespace Infragistics.Olap
             var level = e.UserState as ILevel;
             var filterMember = e.UserState as IFilterMember;
 
+            bool isOwnLevel = level != null && this.Hierarchy.Levels[0] == level;
+            bool isOwnFilterMember = filterMember != null && filterMember.Member.ParentLevel.ParentHierarchy == this.Hierarchy;
             bool shouldCallEvent = false;
             if (!e.Cancelled)
             {
                 // Completions for other hierarchies on the same provider are ignored by these two
                 // checks.
-                if (level != null && this.Hierarchy.Levels[0] == level)
+                if (isOwnLevel)
                 {
                     // Replaces the whole root collection; FilterMembers is reassigned so bindings
                     // get a property change notification.
@@ -258,7 +260,7 @@ namespace Infragistics.Olap
                     shouldCallEvent = true;
                 }
 
-                if (filterMember != null && filterMember.Member.ParentLevel.ParentHierarchy == this.Hierarchy)
+                if (isOwnFilterMember)
                 {
                     if (filterMember.FilterMembers != null)
                     {
@@ -281,8 +283,7 @@ namespace Infragistics.Olap
 
             // Detached for every completion of this hierarchy, cancelled or not, to balance the
             // attach made for the request.
-            if ((level != null && this.Hierarchy.Levels[0] == level)
-                || (filterMember != null && filterMember.Member.ParentLevel.ParentHierarchy == this.Hierarchy))
+            if (isOwnLevel || isOwnFilterMember)
             {
                 this.DetachFromProvider();
             }

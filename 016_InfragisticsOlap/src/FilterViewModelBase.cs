@@ -286,27 +286,27 @@ namespace Infragistics.Olap
             var refereeForLevelLoad = e.UserState as ILevel;
             var refereeFilterMember = e.UserState as FilterMember;
             bool isSuccessfull = false;
-            bool isOwnRequest = (refereeForLevelLoad != null && Hierarchy.Levels[0] == refereeForLevelLoad)
-                || (refereeFilterMember != null && refereeFilterMember.Member.ParentLevel.ParentHierarchy == Hierarchy)
-                || (refereeForHierarchyLoad != null && refereeForHierarchyLoad == Hierarchy);
+            bool isOwnLevel = refereeForLevelLoad != null && Hierarchy.Levels[0] == refereeForLevelLoad;
+            bool isOwnFilterMember = refereeFilterMember != null && refereeFilterMember.Member.ParentLevel.ParentHierarchy == Hierarchy;
+            bool isOwnHierarchy = refereeForHierarchyLoad != null && refereeForHierarchyLoad == Hierarchy;
             if (!e.Cancelled)
             {
                 // A level result is applied only if it is this hierarchy's root level, and a
                 // member result only if its member belongs to this hierarchy. The provider event
                 // is shared, so results for other view models are ignored.
-                if (refereeForLevelLoad != null && Hierarchy.Levels[0] == refereeForLevelLoad)
+                if (isOwnLevel)
                 {
                     this.FillFromLevelMembers(refereeForLevelLoad);
                     isSuccessfull = true;
                 }
 
-                if (refereeFilterMember != null && refereeFilterMember.Member.ParentLevel.ParentHierarchy == Hierarchy)
+                if (isOwnFilterMember)
                 {
                     this.FillFromFilterMemberMembers(refereeFilterMember);
                     isSuccessfull = true;
                 }
 
-                if (refereeForHierarchyLoad != null && refereeForHierarchyLoad == Hierarchy)
+                if (isOwnHierarchy)
                 {
                     this.FillFromHierarchyMembers(refereeForHierarchyLoad);
                     isSuccessfull = true;
@@ -315,7 +315,7 @@ namespace Infragistics.Olap
 
             // Detach runs for every completion of this view model's own requests, including
             // cancelled ones, so each one balances one earlier attach.
-            if (isOwnRequest)
+            if (isOwnLevel || isOwnFilterMember || isOwnHierarchy)
             {
                 this.DetachFromProvider();
             }
