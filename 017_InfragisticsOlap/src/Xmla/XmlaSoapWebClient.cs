@@ -64,7 +64,6 @@ namespace Infragistics.Olap.Xmla
         /// the context that called RequestAsync.
         /// </summary>
         private SendOrPostCallback _asyncOpCompletedHandler;
-        private AsyncOperation _asyncOperation;
 
         #endregion Fields 
 
@@ -162,7 +161,6 @@ namespace Infragistics.Olap.Xmla
                 // Created on the calling thread so completion is posted to that thread's
                 // synchronization context and not to the worker thread.
                 AsyncOperation asyncOperation = AsyncOperationManager.CreateOperation(userData);
-                _asyncOperation = asyncOperation;
                 _webClient.Headers["Content-Type"] = "text/xml";
                 ThreadStart request = delegate()
                 {
@@ -202,9 +200,6 @@ namespace Infragistics.Olap.Xmla
         /// <param name="eventArgs">Event args for the completed event.</param>
         protected void AsyncOpCompleted(object eventArgs)
         {
-            // Cleared before the result is handled so a handler can start another request that
-            // creates a fresh operation.
-            _asyncOperation = null;
             UploadStringCompletedEventArgs e = eventArgs as UploadStringCompletedEventArgs;
             OnRequestCompletedImpl(e);
         }
