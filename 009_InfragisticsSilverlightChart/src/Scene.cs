@@ -226,10 +226,12 @@ namespace Infragistics.Silverlight.Chart
             // ChartControl.ErrorMessage here rather than thrown, so drawing continues after the
             // check.
             CheckSeries();
-            // A pie scene has no axes: default axes are removed and the axis panels are emptied,
-            // while axes the user added stay in the collection.
+            // A pie scene has no axes: the axis panels are emptied while the default axes are
+            // still in the collection, then default axes are removed, while axes the user added
+            // stay in the collection.
             if (isSceneType(SceneType.Pie))
             {
+                ClearChartPanels();
                 if (ChartControl.Axes != null)
                 {
                     ChartControl.Axes.ClearDefaultAxes();
@@ -248,7 +250,6 @@ namespace Infragistics.Silverlight.Chart
                 }
                 ChartControl.Axes.SuspendUpdates = false;
 
-                ClearChartPanels();
                 GridArea.Refresh();
             }
             else
