@@ -252,7 +252,8 @@ namespace Infragistics.Controls.Menus.Primitives
 				{
 					// When more than one page is left, the step is a whole number of items that
 					// fit in the view. For example, a view of 200 with 30 high items gives 6
-					// items, so the step is 180.
+					// items, so the step is 180; with no item height it is one view height. Less
+					// than one page left is scrolled as it is.
 					if (allowedHeight > this.ActualHeight)
 					{
 						if (_scrollPanel.ItemHeight != 0)
@@ -260,10 +261,10 @@ namespace Infragistics.Controls.Menus.Primitives
 							int visibleCount = (int)(this.ActualHeight / _scrollPanel.ItemHeight);
 							allowedHeight = (visibleCount) * _scrollPanel.ItemHeight;
 						}
-					}
-					else
-					{
-						allowedHeight = this.ActualHeight;
+						else
+						{
+							allowedHeight = this.ActualHeight;
+						}
 					}
 
 					_orginalPosition = this.ScrollPanel.ScrollPosition;
