@@ -182,10 +182,10 @@ namespace Infragistics.Controls.Grids
                     else
                         multipleColumnSort = (Keyboard.Modifiers & ModifierKeys.Shift) == ModifierKeys.Shift;
 
-                    this.SetSortedColumnState(value, multipleColumnSort);
-                    // This overwrites _isSorted with value even when SetSortedColumnState returned
-                    // false after a cancelled sort or during column resizing.
-                    this._isSorted = value;
+                    // A sort that is cancelled, or refused during column resizing, leaves
+                    // _isSorted as it was.
+                    if (this.SetSortedColumnState(value, multipleColumnSort))
+                        this._isSorted = value;
                 }
             }
         }
