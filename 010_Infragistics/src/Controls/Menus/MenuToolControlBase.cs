@@ -1676,9 +1676,9 @@ namespace Infragistics.Controls.Menus
 
 			this._mousePosition = e.GetPosition(null);
 
-			// Width comes from the items panel and height from the popup root, matching how the
+			// Width comes from the popup root and height from the items panel, matching how the
 			// natural size is recorded.
-			this._originalPopupRootElementSize = new Size(this._itemsPanel.ActualWidth, this._popupRootElement.ActualHeight);
+			this._originalPopupRootElementSize = new Size(this._popupRootElement.ActualWidth, this._itemsPanel.ActualHeight);
 
 			this._isResizeHandleGrabbed = true;
 		}
