@@ -737,10 +737,10 @@ namespace Infragistics.Olap.Xmla
 						}
 					}
 
-					// A member that is still false after matching becomes selected again, so no
-					// top-level member stays excluded. A null, partially selected state is left as
-					// it is.
-					if (fm.IsSelected == false && fm.IsSelected != null)
+					// FindFilterMember searches only below fm, so a top-level member that a
+					// prefilter names itself is selected here. A null, partially selected state is
+					// left as it is.
+					if (fm.IsSelected == false && prefilters.Cast<Match>().Any(prefilter => prefilter.Value == fm.Member.UniqueName))
 						fm.IsSelected = true;
 				}
 
